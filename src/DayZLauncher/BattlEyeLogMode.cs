@@ -1,0 +1,8 @@
+namespace Launcher
+{
+	public enum BattlEyeLogMode
+	{
+		DisplayConsoleWindow,
+		ReportStatusToOutput,
+	}
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace Launcher.Extensions
+{
+	public class RepairEventArgs : EventArgs
+	{
+		public RepairEventArgs(Models.ExtensionInfo extension)
+		{
+			
+		}
+	}
+}

@@ -1,0 +1,6 @@
+namespace Launcher.Extensions
+{
+	internal class LoadAllWithIntegrityCheckExtensionCommand : LoadedExtensionCommand, IOverrideCommand
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace Launcher.Extensions
+{
+	public class LoadedExtensionCommand
+	{
+		public TaskCompletionSource<object> TaskCompletionSource { get; set; }
+	}
+}

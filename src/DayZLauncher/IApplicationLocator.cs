@@ -1,0 +1,7 @@
+namespace Launcher
+{
+	public interface IApplicationLocator
+	{
+		IApp Current { get; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace Launcher
+{
+    public interface ICommandLineToArgsParser
+    {
+        string[] ParseCommandLine(string commandLine);
+    }
+}

@@ -1,0 +1,8 @@
+namespace Launcher
+{
+	public interface IGameLocator
+	{
+		GameLocatorResult GetGameExecutablePath();
+		GameLocatorSettings Settings { get; }
+	}
+}

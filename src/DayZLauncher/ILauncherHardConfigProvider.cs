@@ -1,0 +1,7 @@
+namespace Launcher
+{
+	internal interface ILauncherHardConfigProvider
+	{
+		LauncherHardConfig GetHardConfig();
+	}
+}

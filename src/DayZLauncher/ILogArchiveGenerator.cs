@@ -1,0 +1,7 @@
+namespace Launcher
+{
+	public interface ILogArchiveGenerator
+	{
+		string Generate();
+	}
+}

@@ -1,0 +1,19 @@
+using log4net;
+using Launcher.Models;
+using SharedResources;
+using SharedResources.IO;
+using SharedResources.Mvvm;
+using Utils;
+
+namespace Launcher.ViewModels
+{
+    public class SteamNotRunningStatus : StringModStatus
+    {
+        public SteamNotRunningStatus(string text) : base(text) { }
+    }
+
+    public class SteamOfflineStatus : StringModStatus
+    {
+        public SteamOfflineStatus(string text) : base(text) { }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Launcher.Controls
+{
+    public partial class AddonManagementOverlays
+    {
+        public AddonManagementOverlays()
+        {
+            InitializeComponent();
+        }
+    }
+}

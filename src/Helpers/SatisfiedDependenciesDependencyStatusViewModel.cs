@@ -1,0 +1,6 @@
+namespace Launcher.Extensions.ViewModels
+{
+    public class SatisfiedDependenciesDependencyStatusViewModel : DependencyStatusViewModel
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Launcher.Components
+{
+	public class ModsStatusType
+	{
+		public ModsStatusType()
+		{
+		}
+	}
+}

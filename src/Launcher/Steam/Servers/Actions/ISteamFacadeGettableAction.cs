@@ -1,0 +1,7 @@
+namespace Launcher.ViewModels.Servers.Actions
+{
+    public interface IExecutable
+    {
+        void Execute();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Launcher.ViewModels
+{
+    public interface IFluffParameters
+    {
+        string MissionName { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Launcher.ViewModels
+{
+    internal interface IMainProgressBarViewModel
+    {
+        IProgressBarStatus Status { get; }
+        double CurrentProgress { get; }
+
+        void InvokeUpdate();
+    }
+}

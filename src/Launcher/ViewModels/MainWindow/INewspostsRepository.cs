@@ -1,0 +1,8 @@
+namespace Launcher.ViewModels
+{
+    public interface INewsCacheRepository
+    {
+        NewsCacheData Load();
+        void Persist(NewsCacheData cache);
+    }
+}

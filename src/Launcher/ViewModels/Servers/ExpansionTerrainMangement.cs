@@ -1,0 +1,7 @@
+namespace Launcher.ViewModels.Servers
+{
+    public interface IServerStatusDecider2
+    {
+        IServerState GetServerState(ServerRowViewModel server);
+    }
+}

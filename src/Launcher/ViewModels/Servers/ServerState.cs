@@ -1,0 +1,60 @@
+using log4net;
+using System;
+using System.Collections.Concurrent;
+using Launcher.Configuration;
+using Launcher.Helpers;
+using Launcher.Resources;
+using Launcher.Services;
+using Launcher.ViewModels.Unity;
+using Launcher.Steam.Servers;
+using System.Runtime.Caching;
+using Launcher.ViewModels.Settings;
+using SharedResources.Workshop.DayZ;
+using Utils;
+using Utils.Collections.Concurrent;
+using Utils.Functional;
+
+namespace Launcher.ViewModels.Servers {
+    public class ExeMismatchState : IServerState, IUnableToConnectState {
+
+    }
+
+    public class FilePatchingMismatchState : IServerState {
+        public FilePatchingMismatchState() {
+        }
+    }
+
+
+    public class SameDataState : IServerState {
+    }
+
+    public class SameDataMismatchState : IServerState {
+        
+    }
+
+    public class PartialDataAdditionalDataState : IServerState {
+       
+    }
+
+    public class PartialDataMismatchState : IServerState {
+        
+    }
+
+    public class PartialDataMatchState : IServerState {
+    }
+
+    public class MissingHashState : IServerState {
+    }
+
+    public class UnknownServerState : IServerState {
+        public Exception Exception { get; private set; }
+
+        public UnknownServerState(Exception exception) {
+            this.Exception = exception;
+        }
+    }
+    
+
+    public class NoModsState : IServerState {
+    }
+}

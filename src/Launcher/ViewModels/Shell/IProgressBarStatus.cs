@@ -1,0 +1,7 @@
+namespace Launcher.ViewModels
+{
+    internal interface IProgressBarStatus
+    {
+        double Progress { get; set; }
+    }
+}

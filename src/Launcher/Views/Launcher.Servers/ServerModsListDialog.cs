@@ -1,0 +1,7 @@
+namespace Launcher.ViewModels.Servers
+{
+    public enum ServerModsListDialogResult
+    {
+        None, Join, ChangeMods
+    }
+}

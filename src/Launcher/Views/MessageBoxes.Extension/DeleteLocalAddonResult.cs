@@ -1,0 +1,7 @@
+namespace Launcher.Views
+{
+    public enum DeleteLocalAddonResult
+    {
+        Remove, RemoveAndDeleteFile, Cancel
+    }
+}

@@ -1,0 +1,7 @@
+namespace Launcher.ViewModels.Servers
+{
+    public enum WaitScreenItemStatus
+    {
+        NotSubscribed, Subscribed, Downloading, Downloaded, Installed
+    }
+}

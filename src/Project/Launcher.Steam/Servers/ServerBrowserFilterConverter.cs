@@ -1,0 +1,50 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+
+namespace Launcher.Steam.Servers
+{
+    public class ServerBrowserFilterConverter
+    {
+        private static readonly HashSet<FieldData> Ddd;
+
+        static ServerBrowserFilterConverter()
+        {
+            Ddd = new HashSet<FieldData>();
+            foreach (var pi in typeof (ServerBrowserFilter).GetProperties(BindingFlags.Instance | BindingFlags.Public))
+            {
+                var fieldData = new FieldData();
+                fieldData.FieldName = pi.Name;
+                fieldData.PropertyInfo = pi;
+                fieldData.DefaultValue = fieldData.PropertyInfo.PropertyType.IsValueType ? Activator.CreateInstance(fieldData.PropertyInfo.PropertyType) : null;
+                Ddd.Add(fieldData);
+            }
+        }
+
+        public string ToString(ServerBrowserFilter filter)
+        {
+            var builder = new StringBuilder();
+            foreach (var fieldData in Ddd)
+            {
+                var value = fieldData.PropertyInfo.GetValue(filter);
+                if (!Equals(value, fieldData.DefaultValue))
+                {
+                    builder.Append(" ");
+                    builder.Append(fieldData.FieldName);
+                    builder.Append(":");
+                    builder.Append(value);
+                }
+            }
+            return builder.ToString();
+        }
+
+        private class FieldData
+        {
+            public string FieldName { get; set; }
+            public PropertyInfo PropertyInfo { get; set; }
+            public object DefaultValue { get; set; }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using log4net;
+using Utils;
+
+namespace Launcher.ViewModels.Servers.Actions
+{
+    public class IgnoreAction : ServerModAction
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace Launcher
+{
+    internal class FocusMessageReceievedEventArgs : EventArgs
+    {
+    }
+}

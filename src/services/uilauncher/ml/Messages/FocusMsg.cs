@@ -1,0 +1,7 @@
+namespace Launcher
+{
+    [System.Serializable]
+    public class FocusMsg : Msg
+    {
+    }
+}

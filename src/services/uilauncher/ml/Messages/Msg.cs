@@ -1,0 +1,8 @@
+namespace Launcher
+{
+    [System.Serializable]
+    public class Msg
+    {
+        public MsgCode Code { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Launcher.Extensions
+{
+    public enum ChangeType
+    {
+        Add,
+        Remove,
+        Clear,
+        LoadAll,
+        LoadBatch,
+        Refresh
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Launcher.Extensions
+{
+    public interface IModDiscoveryStrategy
+    {
+        IEnumerable<CustomModDescriptor> FindMods();
+    }
+}

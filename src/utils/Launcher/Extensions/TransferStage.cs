@@ -1,0 +1,10 @@
+namespace Launcher.Extensions
+{
+    internal enum TransferStage
+    {
+        Init,
+        Gathering,
+        Transfer,
+        Recovery
+    }
+}

@@ -1,0 +1,8 @@
+namespace Launcher.Presets
+{
+    public enum EditMode
+    {
+        ReadOnly,
+        Edit
+    }
+}

@@ -1,0 +1,7 @@
+namespace Launcher.Reporting
+{
+    public interface IGameLogGatherer
+    {
+        string PrepareLogPackage();
+    }
+}
