@@ -1,0 +1,15 @@
+using System;
+
+namespace Utils
+{
+    public static class DateTimeExtensions
+    {
+        private static readonly DateTime UnixEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+
+        /// <summary>Seconds since 1970-01-01 UTC.</summary>
+        public static long ToUnixTime(this DateTime dateTime)
+        {
+            return (long)(dateTime.ToUniversalTime() - UnixEpoch).TotalSeconds;
+        }
+    }
+}

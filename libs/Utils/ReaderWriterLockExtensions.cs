@@ -1,0 +1,43 @@
+using System;
+using System.Threading;
+
+namespace Utils
+{
+    public static class ReaderWriterLockExtensions
+    {
+        public static void Read(this ReaderWriterLockSlim rwLock, Action action)
+        {
+            rwLock.EnterReadLock();
+            try { action(); }
+            finally { rwLock.ExitReadLock(); }
+        }
+
+        public static T Read<T>(this ReaderWriterLockSlim rwLock, Func<T> func)
+        {
+            rwLock.EnterReadLock();
+            try { return func(); }
+            finally { rwLock.ExitReadLock(); }
+        }
+
+        public static void ReadUpgradable(this ReaderWriterLockSlim rwLock, Action action)
+        {
+            rwLock.EnterUpgradeableReadLock();
+            try { action(); }
+            finally { rwLock.ExitUpgradeableReadLock(); }
+        }
+
+        public static void Write(this ReaderWriterLockSlim rwLock, Action action)
+        {
+            rwLock.EnterWriteLock();
+            try { action(); }
+            finally { rwLock.ExitWriteLock(); }
+        }
+
+        public static T Write<T>(this ReaderWriterLockSlim rwLock, Func<T> func)
+        {
+            rwLock.EnterWriteLock();
+            try { return func(); }
+            finally { rwLock.ExitWriteLock(); }
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using System;
+using System.Threading.Tasks;
+using System.Windows.Threading;
+
+namespace Utils.Threading
+{
+    /// <summary>An <see cref="IContext"/> on a WPF dispatcher.</summary>
+    public class DispatcherContext : IContext
+    {
+        private readonly Dispatcher _dispatcher;
+
+        public DispatcherContext(Dispatcher dispatcher)
+        {
+            if (dispatcher == null) throw new ArgumentNullException("dispatcher");
+            _dispatcher = dispatcher;
+        }
+
+        public static DispatcherContext FromCurrentDispatcher()
+        {
+            return new DispatcherContext(Dispatcher.CurrentDispatcher);
+        }
+
+        public void Invoke(Action action)
+        {
+            if (_dispatcher.CheckAccess())
+            {
+                action();
+            }
+            else
+            {
+                _dispatcher.Invoke(action);
+            }
+        }
+
+        public Task InvokeAsync(Action action)
+        {
+            return _dispatcher.InvokeAsync(action).Task;
+        }
+    }
+}
