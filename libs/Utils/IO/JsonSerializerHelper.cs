@@ -24,8 +24,7 @@ namespace Utils.IO
             {
                 Formatting = Formatting.Indented,
                 TypeNameHandling = TypeNameHandling.Auto,
-                SerializationBinder = new KnownTypesBinder(),
-                ObjectCreationHandling = ObjectCreationHandling.Replace
+                SerializationBinder = new KnownTypesBinder()
             };
         }
 
