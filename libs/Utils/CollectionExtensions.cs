@@ -40,6 +40,15 @@ namespace Utils
             return toRemove.Count;
         }
 
+        /// <summary>Removes each of the given items from the collection.</summary>
+        public static void RemoveAll<T>(this ICollection<T> collection, IEnumerable<T> items)
+        {
+            foreach (var item in items.ToList())
+            {
+                collection.Remove(item);
+            }
+        }
+
         public static void Apply<T>(this IEnumerable<T> source, Action<T> action)
         {
             foreach (var item in source)
