@@ -113,11 +113,5 @@ namespace SteamLayerWrap
 
     public class ServerFailedToRespondEventArgs : EventArgs
     {
-        public ServerFailedToRespondEventArgs(int serverIndex)
-        {
-            ServerIndex = serverIndex;
-        }
-
-        public int ServerIndex { get; private set; }
     }
 }

@@ -23,7 +23,7 @@ namespace SteamLayerWrap
             {
                 if (request == _request)
                 {
-                    ServerRulesFailedToRespond?.Invoke(this, new ServerRulesFailedToRespondEventArgs(ip, queryPort));
+                    ServerRulesFailedToRespond?.Invoke(this, new ServerRulesFailedToRespondEventArgs());
                 }
             });
         }
@@ -52,13 +52,5 @@ namespace SteamLayerWrap
 
     public class ServerRulesFailedToRespondEventArgs : EventArgs
     {
-        public ServerRulesFailedToRespondEventArgs(int ip, int queryPort)
-        {
-            Ip = ip;
-            QueryPort = queryPort;
-        }
-
-        public int Ip { get; private set; }
-        public int QueryPort { get; private set; }
     }
 }

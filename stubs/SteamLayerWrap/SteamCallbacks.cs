@@ -44,7 +44,6 @@ namespace SteamLayerWrap
     /// <summary>Result codes of the Steam client (EResult) that the stand-in reports.</summary>
     public static class SteamResult
     {
-        public const int OK = 1;
         public const int FileNotFound = 9;
     }
 }

@@ -18,7 +18,7 @@ namespace SteamLayerWrap
 
         public ulong PublishedId { get; set; }
 
-        /// <summary>Steam result code (EResult); <see cref="SteamResult.OK"/> on success.</summary>
+        /// <summary>Steam result code (EResult) of a failed request.</summary>
         public int ErrorCode { get; set; }
     }
 }

@@ -38,15 +38,11 @@ namespace SteamLayerWrap
 
     public class UGCDetailsFailedArgs : EventArgs
     {
-        public UGCDetailsFailedArgs(RequestIdentityWrap requestId, int errorCode)
+        public UGCDetailsFailedArgs(RequestIdentityWrap requestId)
         {
             RequestId = requestId;
-            ErrorCode = errorCode;
         }
 
         public RequestIdentityWrap RequestId { get; private set; }
-
-        /// <summary>Steam result code (EResult).</summary>
-        public int ErrorCode { get; private set; }
     }
 }
