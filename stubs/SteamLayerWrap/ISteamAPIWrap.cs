@@ -6,8 +6,8 @@ namespace SteamLayerWrap
 {
     public interface ISteamAPIWrap
     {
-        event EventHandler SubscribedListChanged;
-        event EventHandler AddonListChanged;
+        event EventHandler<ContentListChangedArgs> SubscribedListChanged;
+        event EventHandler<ContentListChangedArgs> AddonListChanged;
         event EventHandler<SubscribeArgs> Subscribed;
         event EventHandler<SubscribeArgs> SubscribeFailed;
         event EventHandler<SubscribeArgs> Unsubscribed;

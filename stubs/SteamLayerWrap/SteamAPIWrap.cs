@@ -14,8 +14,8 @@ namespace SteamLayerWrap
         private bool _raiseSubscribedItemsListChanged = true;
         private bool _raiseAddonListChanged = true;
 
-        public event EventHandler SubscribedListChanged;
-        public event EventHandler AddonListChanged;
+        public event EventHandler<ContentListChangedArgs> SubscribedListChanged;
+        public event EventHandler<ContentListChangedArgs> AddonListChanged;
         public event EventHandler<SubscribeArgs> Subscribed;
         public event EventHandler<SubscribeArgs> SubscribeFailed;
         public event EventHandler<SubscribeArgs> Unsubscribed;
@@ -63,12 +63,12 @@ namespace SteamLayerWrap
                 {
                     if (_raiseSubscribedItemsListChanged)
                     {
-                        SubscribedListChanged?.Invoke(this, EventArgs.Empty);
+                        SubscribedListChanged?.Invoke(this, new ContentListChangedArgs(GetAddonContentList()));
                     }
 
                     if (_raiseAddonListChanged)
                     {
-                        AddonListChanged?.Invoke(this, EventArgs.Empty);
+                        AddonListChanged?.Invoke(this, new ContentListChangedArgs(GetAddonContentList()));
                     }
                 });
             }
