@@ -1,5 +1,6 @@
 // Part of the stand-in for Bohemia's Steam client wrapper (SteamLayerWrap); see README.md, "Stand-ins".
 using System;
+using System.Threading;
 
 namespace SteamLayerWrap
 {
@@ -68,7 +69,7 @@ namespace SteamLayerWrap
         /// <summary>Stops the running query: it reports nothing more.</summary>
         public void CancelRequest()
         {
-            _request++;
+            Interlocked.Increment(ref _request);
         }
 
         public void Dispose()
@@ -78,10 +79,10 @@ namespace SteamLayerWrap
 
         private void StartQuery()
         {
-            var request = ++_request;
+            var request = Interlocked.Increment(ref _request);
             SteamCallbacks.Post(() =>
             {
-                if (request == _request)
+                if (request == Volatile.Read(ref _request))
                 {
                     RefreshComplete?.Invoke(this, new RefreshCompletedEventArgs(0));
                 }

@@ -1,5 +1,6 @@
 // Part of the stand-in for Bohemia's Steam client wrapper (SteamLayerWrap); see README.md, "Stand-ins".
 using System;
+using System.Threading;
 
 namespace SteamLayerWrap
 {
@@ -18,10 +19,10 @@ namespace SteamLayerWrap
         /// <param name="queryPort">The server's query port.</param>
         public void RequestServerRules(int ip, int queryPort)
         {
-            var request = ++_request;
+            var request = Interlocked.Increment(ref _request);
             SteamCallbacks.Post(() =>
             {
-                if (request == _request)
+                if (request == Volatile.Read(ref _request))
                 {
                     ServerRulesFailedToRespond?.Invoke(this, new ServerRulesFailedToRespondEventArgs());
                 }
@@ -31,7 +32,7 @@ namespace SteamLayerWrap
         /// <summary>Stops the running request: it reports nothing more.</summary>
         public void CancelRequest()
         {
-            _request++;
+            Interlocked.Increment(ref _request);
         }
 
         public void Dispose()

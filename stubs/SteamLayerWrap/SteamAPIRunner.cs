@@ -6,14 +6,13 @@ namespace SteamLayerWrap
 {
     /// <summary>
     /// Ticks the Steam API on its own thread: raises <see cref="BeforeTick"/>, delivers the pending call results
-    /// (under the API's lock) and raises <see cref="AfterTick"/>.
+    /// (SteamAPI_RunCallbacks) and raises <see cref="AfterTick"/>.
     /// </summary>
     public class SteamAPIRunner
     {
         private static readonly TimeSpan NormalInterval = TimeSpan.FromMilliseconds(50);
         private static readonly TimeSpan SlowInterval = TimeSpan.FromMilliseconds(500);
 
-        private readonly object _syncRoot;
         private readonly ManualResetEvent _stopped = new ManualResetEvent(false);
         private TimeSpan _interval = NormalInterval;
         private Thread _thread;
@@ -22,8 +21,8 @@ namespace SteamLayerWrap
         public event EventHandler AfterTick;
 
         /// <param name="steamApi">
-        /// The owner of the Steam API (the launcher's locked wrapper); its SyncRoot, when it has one, is held while
-        /// the call results are delivered.
+        /// The launcher's (locked) Steam API. Like SteamAPI_RunCallbacks, the runner delivers the call results of the
+        /// whole client, so it needs nothing of it.
         /// </param>
         public SteamAPIRunner(object steamApi)
         {
@@ -31,9 +30,6 @@ namespace SteamLayerWrap
             {
                 throw new ArgumentNullException(nameof(steamApi));
             }
-
-            var syncRootProperty = steamApi.GetType().GetProperty("SyncRoot");
-            _syncRoot = syncRootProperty?.GetValue(steamApi) ?? steamApi;
         }
 
         public void Run()
@@ -69,10 +65,7 @@ namespace SteamLayerWrap
             while (!_stopped.WaitOne(_interval))
             {
                 BeforeTick?.Invoke(this, EventArgs.Empty);
-                lock (_syncRoot)
-                {
-                    SteamCallbacks.Run();
-                }
+                SteamCallbacks.Run();
 
                 AfterTick?.Invoke(this, EventArgs.Empty);
             }
