@@ -88,6 +88,11 @@ namespace Utils
             }
         }
 
+        public static HashSet<TKey> ToHashSet<T, TKey>(this IEnumerable<T> source, Func<T, TKey> selector)
+        {
+            return new HashSet<TKey>(source.Select(selector));
+        }
+
         /// <summary>Like ToDictionary, but a repeated key keeps its first value instead of throwing.</summary>
         public static Dictionary<TKey, TValue> ToDictionarySafe<T, TKey, TValue>(this IEnumerable<T> source,
             Func<T, TKey> keySelector, Func<T, TValue> valueSelector)

@@ -13,6 +13,12 @@ namespace Utils
             _value = value;
         }
 
+        /// <summary>The lock that <see cref="Do(Action{T})"/> takes.</summary>
+        public object SyncRoot
+        {
+            get { return _lock; }
+        }
+
         public void Do(Action<T> action)
         {
             lock (_lock)
