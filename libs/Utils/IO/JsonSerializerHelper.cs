@@ -9,8 +9,8 @@ using Newtonsoft.Json.Serialization;
 namespace Utils.IO
 {
     /// <summary>
-    /// JSON storage of the launcher's data. Objects of the <see cref="KnownTypes"/> carry their type name where the
-    /// declared type is not the concrete one, so that polymorphic members come back as they were saved.
+    /// JSON storage of the launcher's data. Objects carry their type name where the declared type is not the concrete
+    /// one, so that polymorphic members come back as they were saved; only <see cref="KnownTypes"/> are read back.
     /// </summary>
     public static class JsonSerializerHelper
     {
@@ -73,12 +73,17 @@ namespace Utils.IO
             }
         }
 
+        /// <summary>Resolves type names written into the JSON to <see cref="KnownTypes"/> only; any other type is refused.</summary>
         private sealed class KnownTypesBinder : DefaultSerializationBinder
         {
             public override Type BindToType(string assemblyName, string typeName)
             {
                 var known = KnownTypes.ToList().FirstOrDefault(t => t.FullName == typeName);
-                return known ?? base.BindToType(assemblyName, typeName);
+                if (known == null)
+                {
+                    throw new JsonSerializationException(string.Format("Type {0} is not a known type.", typeName));
+                }
+                return known;
             }
         }
     }
