@@ -32,6 +32,12 @@ namespace Utils.Threading
             }
         }
 
+        /// <summary>Runs the function on the dispatcher's thread, waits for it and returns its result.</summary>
+        public T Invoke<T>(Func<T> func)
+        {
+            return _dispatcher.CheckAccess() ? func() : _dispatcher.Invoke(func);
+        }
+
         public Task InvokeAsync(Action action)
         {
             return _dispatcher.InvokeAsync(action).Task;
