@@ -88,6 +88,11 @@ namespace Utils
             }
         }
 
+        public static void Add<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, KeyValuePair<TKey, TValue> pair)
+        {
+            dictionary.Add(pair.Key, pair.Value);
+        }
+
         public static HashSet<TKey> ToHashSet<T, TKey>(this IEnumerable<T> source, Func<T, TKey> selector)
         {
             return new HashSet<TKey>(source.Select(selector));

@@ -6,9 +6,9 @@ namespace Utils
     {
         public EventArgs(T value)
         {
-            Value = value;
+            Parameter = value;
         }
 
-        public T Value { get; private set; }
+        public T Parameter { get; private set; }
     }
 }

@@ -32,6 +32,11 @@ namespace Utils.Threading
             }
         }
 
+        public Task Invoke(Func<Task> func)
+        {
+            return _dispatcher.CheckAccess() ? func() : _dispatcher.Invoke(func);
+        }
+
         /// <summary>Runs the function on the dispatcher's thread, waits for it and returns its result.</summary>
         public T Invoke<T>(Func<T> func)
         {

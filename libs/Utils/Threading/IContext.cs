@@ -9,6 +9,9 @@ namespace Utils.Threading
         /// <summary>Runs the action on the context and waits for it to finish.</summary>
         void Invoke(Action action);
 
+        /// <summary>Starts the asynchronous function on the context and returns its task.</summary>
+        Task Invoke(Func<Task> func);
+
         /// <summary>Queues the action on the context without waiting.</summary>
         Task InvokeAsync(Action action);
     }
