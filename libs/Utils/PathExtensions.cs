@@ -32,11 +32,5 @@ namespace Utils
             if (directory == null || other == null) return directory == other;
             return directory.FullName.NormalizePath() == other.FullName.NormalizePath();
         }
-
-        public static bool IsSame(this DirectoryInfo directory, string otherPath)
-        {
-            if (directory == null || otherPath == null) return false;
-            return directory.FullName.NormalizePath() == otherPath.NormalizePath();
-        }
     }
 }

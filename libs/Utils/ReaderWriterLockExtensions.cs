@@ -5,13 +5,6 @@ namespace Utils
 {
     public static class ReaderWriterLockExtensions
     {
-        public static void Read(this ReaderWriterLockSlim rwLock, Action action)
-        {
-            rwLock.EnterReadLock();
-            try { action(); }
-            finally { rwLock.ExitReadLock(); }
-        }
-
         public static T Read<T>(this ReaderWriterLockSlim rwLock, Func<T> func)
         {
             rwLock.EnterReadLock();
@@ -30,13 +23,6 @@ namespace Utils
         {
             rwLock.EnterWriteLock();
             try { action(); }
-            finally { rwLock.ExitWriteLock(); }
-        }
-
-        public static T Write<T>(this ReaderWriterLockSlim rwLock, Func<T> func)
-        {
-            rwLock.EnterWriteLock();
-            try { return func(); }
             finally { rwLock.ExitWriteLock(); }
         }
     }

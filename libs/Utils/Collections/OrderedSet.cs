@@ -6,18 +6,8 @@ namespace Utils.Collections
     /// <summary>A set that keeps its items in the order they were first added.</summary>
     public class OrderedSet<T> : ICollection<T>
     {
-        private readonly IDictionary<T, LinkedListNode<T>> _index;
+        private readonly Dictionary<T, LinkedListNode<T>> _index = new Dictionary<T, LinkedListNode<T>>();
         private readonly LinkedList<T> _items = new LinkedList<T>();
-
-        public OrderedSet()
-            : this(EqualityComparer<T>.Default)
-        {
-        }
-
-        public OrderedSet(IEqualityComparer<T> comparer)
-        {
-            _index = new Dictionary<T, LinkedListNode<T>>(comparer);
-        }
 
         public int Count
         {

@@ -9,15 +9,6 @@ namespace Utils.Collections
     {
         protected readonly object SyncRoot = new object();
 
-        public ThreadSafeObservableCollection()
-        {
-        }
-
-        public ThreadSafeObservableCollection(IEnumerable<T> items)
-            : base(items)
-        {
-        }
-
         /// <summary>A copy of the items taken under the lock.</summary>
         public T[] ToSyncArray()
         {

@@ -15,7 +15,7 @@ namespace Utils.GameData
             return Parse(File.ReadAllText(path));
         }
 
-        public IList<KeyValuePair<string, string>> Parse(string text)
+        private static IList<KeyValuePair<string, string>> Parse(string text)
         {
             var result = new List<KeyValuePair<string, string>>();
             var statement = new StringBuilder();

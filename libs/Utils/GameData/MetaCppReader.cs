@@ -1,16 +1,11 @@
 using System;
 using System.Globalization;
-using System.Linq;
 
 namespace Utils.GameData
 {
     /// <summary>The meta.cpp that Steam Workshop puts in a mod folder (protocol 1).</summary>
     public class MetaCppV1
     {
-        public ulong PublishedId { get; set; }
-
-        public string Name { get; set; }
-
         /// <summary>Publish time stamp; changes with every update of the item.</summary>
         public ulong Timestamp { get; set; }
     }
@@ -23,18 +18,9 @@ namespace Utils.GameData
             var result = new MetaCppV1();
             foreach (var entry in entries)
             {
-                var value = entry.Value.Trim().Trim('"');
-                switch (entry.Key.ToLowerInvariant())
+                if (string.Equals(entry.Key, "timestamp", StringComparison.OrdinalIgnoreCase))
                 {
-                    case "publishedid":
-                        result.PublishedId = ParseUnsigned(value);
-                        break;
-                    case "name":
-                        result.Name = value;
-                        break;
-                    case "timestamp":
-                        result.Timestamp = ParseUnsigned(value);
-                        break;
+                    result.Timestamp = ParseUnsigned(entry.Value.Trim().Trim('"'));
                 }
             }
             return result;

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 namespace Utils.Collections.Concurrent
 {
     /// <summary>A thread-safe set.</summary>
-    public class ConcurrentSet<T> : ICollection<T>, IReadOnlyCollection<T>
+    public class ConcurrentSet<T> : ICollection<T>
     {
         private readonly ConcurrentDictionary<T, byte> _items;
 

@@ -140,14 +140,9 @@ namespace Utils.Threading.Tasks
 
         public Exception Exception { get; private set; }
 
-        public bool Failed
-        {
-            get { return Exception != null; }
-        }
-
         public override string ToString()
         {
-            return Failed ? string.Format("{0} (failed: {1})", Description, Exception.Message) : Description;
+            return Exception != null ? string.Format("{0} (failed: {1})", Description, Exception.Message) : Description;
         }
     }
 }
