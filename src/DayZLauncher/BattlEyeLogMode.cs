@@ -4,5 +4,6 @@ namespace Launcher
 	{
 		DisplayConsoleWindow,
 		ReportStatusToOutput,
+		NoLog,
 	}
 }

@@ -301,11 +301,11 @@ namespace Launcher
 				Logger.Error(ex);
 				if (ex is Win32Exception && (ex as Win32Exception).NativeErrorCode == 1223) // user might not have confirmed elevation
 				{
-					return RunError.GameStartProcessUserDeclinedConfirmationForCurrentSession;
+					return RunError.Cancelled;
 				}
 				else
 				{
-					return RunError.GameStartProcessFatalError;
+					return RunError.Failed;
 				}
 			}
 

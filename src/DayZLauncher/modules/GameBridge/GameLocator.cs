@@ -52,7 +52,7 @@ namespace Launcher
 
             return new GameLocatorResult
             {
-                RunError = directoryPath != null ? RunError.Success : RunError.GameNotFound,
+                RunError = directoryPath != null ? RunError.Ok : RunError.GameExecutableNotFound,
                 GameFolder = directoryPath,
                 GameExecutablePath64 = gameExecutablePath.Item2,
                 BattlEyeExecutablePath = battlEyeExePath,
@@ -62,7 +62,7 @@ namespace Launcher
         private Tuple<RunError, Tuple<string, string>> TryGetGamePath()
         {
             var gameLocation = this.ProbeKnownPathsForGameExecutable();
-            return Tuple.Create(gameLocation == null ? RunError.GameNotFound : RunError.Success, gameLocation);
+            return Tuple.Create(gameLocation == null ? RunError.GameExecutableNotFound : RunError.Ok, gameLocation);
         }
 
         private string AssemblyExePath(bool useBattlEye, string gamePath)
