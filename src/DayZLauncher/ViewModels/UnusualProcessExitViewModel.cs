@@ -5,9 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using Launcher.Configuration;
-using Launcher.Models;
 using Launcher.Reporting;
-using Launcher.Resources;
 using Launcher.Views;
 using SharedResources;
 using SharedResources.Mvvm;
@@ -117,7 +115,7 @@ namespace Launcher.ViewModels
             ExitCode = processExitData.ExitCode;
 
 
-            ExitCodeConstName = ExitCodesToNameConverter.GetErrorCodeName((uint)processExitData.ExitCode);
+            ExitCodeConstName = SpecificExceptionCodes.GetErrorCodeName((uint)processExitData.ExitCode);
 
             MoreInformationCommand = new RelayCommand(() => BrowserUtils.TryOpenUrl(Config.UnusualProcessExitWebpage));
             CloseCommand = new RelayCommand(() => RequestClose.Raise(this, EventArgs.Empty));
@@ -164,6 +162,7 @@ namespace Launcher.ViewModels
                 }
 
                 var report = new BasicSystemInformationReport(lastReport, _processExitData);
+                report.Fill();
 
                 SystemInformation = report.ToString();
                 _report = report.ToString();
