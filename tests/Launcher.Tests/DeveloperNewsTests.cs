@@ -1,6 +1,15 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading.Tasks;
+using Launcher.Configuration;
 using Launcher.News;
+using Launcher.ViewModels;
 using Xunit;
 
 namespace Launcher.Tests
@@ -26,6 +35,85 @@ namespace Launcher.Tests
         public void MalformedTextFails()
         {
             Assert.ThrowsAny<Exception>(() => new DeveloperNewsJsonDeserializer().Parse("[{\"id\": 1, \"title\": ").ToList());
+        }
+
+        [Fact]
+        public void NewsAreDownloadedCachedAndShownFromTheCacheWhenTheServerIsGone()
+        {
+            var appData = Directory.CreateTempSubdirectory("news-cache").FullName;
+            var cache = new NewsCacheRepository(new Paths(appData));
+            using (var server = new NewsServer(@"[{""id"": 7, ""title"": ""Status Report"", ""public_date"": ""2026-01-02T10:00:00.000Z""},
+                                                  {""id"": 8, ""title"": ""Update 1.29"", ""public_date"": ""2026-01-09T10:00:00.000Z""}]"))
+            {
+                var posts = new LauncherNewsClient().DownloadDevelopmentNews(2, 10).ToList();
+                Assert.Equal("/news?page=2&rows=10", server.LastRequest);
+                cache.Persist(new NewsCacheData { Posts = posts, ReadPostIds = new List<int> { 7 } });
+            }
+
+            Assert.Empty(new LauncherNewsClient().DownloadDevelopmentNews());
+            var cached = cache.Load();
+            Assert.Equal(new[] { "Status Report", "Update 1.29" }, cached.Posts.Select(p => p.Title));
+            Assert.Equal(new[] { 7 }, cached.ReadPostIds);
+        }
+
+        [Fact]
+        public void ANewsPageThatIsNotJsonIsAParseError()
+        {
+            using (new NewsServer("<html>maintenance</html>"))
+                Assert.Throws<UnableParseDeveloperNewsDataException>(() => new LauncherNewsClient().DownloadDevelopmentNews().ToList());
+        }
+
+        private class Paths : IKnownPathsService
+        {
+            public Paths(string appData) { AppDataFolderPath = appData; }
+            public string AppDataFolderPath { get; }
+            public string AppDirectory => AppDataFolderPath;
+            public string ProgramDataDirectory => AppDataFolderPath;
+        }
+
+        /// <summary>A news server on 127.0.0.1 that Config's news address points at while it runs.</summary>
+        private sealed class NewsServer : IDisposable
+        {
+            private static readonly object Lock = new object();
+            private readonly HttpListener _listener = new HttpListener();
+            private readonly Task _serving;
+
+            public NewsServer(string body)
+            {
+                System.Threading.Monitor.Enter(Lock);
+                var probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+
+                // Config reads Launcher\Config.json once per process; point its news address at this server.
+                var keys = (IDictionary<string, string>)typeof(Config).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                keys["LauncherNewsUrlVariableCount"] = "http://127.0.0.1:" + port + "/news?page={0}&rows={1}";
+
+                _listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+                _listener.Start();
+                _serving = Task.Run(async () =>
+                {
+                    while (_listener.IsListening)
+                    {
+                        var context = await _listener.GetContextAsync();
+                        LastRequest = context.Request.RawUrl;
+                        var bytes = Encoding.UTF8.GetBytes(body);
+                        context.Response.ContentType = "application/json";
+                        await context.Response.OutputStream.WriteAsync(bytes, 0, bytes.Length);
+                        context.Response.Close();
+                    }
+                });
+            }
+
+            public string LastRequest { get; private set; }
+
+            public void Dispose()
+            {
+                _listener.Stop();
+                _listener.Close();
+                System.Threading.Monitor.Exit(Lock);
+            }
         }
     }
 }
