@@ -10,12 +10,8 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Xml.Linq;
 using Launcher.Extensions;
-using Launcher.Models;
-using Launcher.Models.Client;
-using Launcher.Steam.Friends;
 using Launcher.Steam.Messages;
 using Launcher.Steam.Servers;
-using Launcher.Updates;
 using log4net;
 using Microsoft.Win32;
 using Newtonsoft.Json;
@@ -558,14 +554,14 @@ namespace Launcher.ViewModels.Servers
 			}
 			if(filters.PlayerDensity.HasValue)
 			{
-				if(server.PlayerDensity != filters.PlayerDensity.GetValueOrDefault(PlayerDensity.None) && filters.PlayerDensity.HasValue)
+				if(server.PlayerDensity != filters.PlayerDensity.GetValueOrDefault() && filters.PlayerDensity.HasValue)
 				{
 					return false;
 				}
 			}
 			if(filters.GameTime.HasValue)
 			{
-				if(server.GameTimeEnum != filters.GameTime.GetValueOrDefault(GameTime.Indeterminate) && filters.GameTime.HasValue)
+				if(server.GameTimeEnum != filters.GameTime.GetValueOrDefault() && filters.GameTime.HasValue)
 				{
 					return false;
 				}

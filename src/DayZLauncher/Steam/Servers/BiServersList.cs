@@ -7,6 +7,7 @@ using System.Runtime.Serialization;
 using System.Threading;
 using System.Threading.Tasks;
 using Launcher.ViewModels.Servers;
+using Launcher.ViewModels.Settings;
 using Utils;
 using Utils.IO;
 using log4net;

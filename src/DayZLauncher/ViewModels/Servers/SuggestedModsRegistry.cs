@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Utils;
+using Launcher.ViewModels.Settings;
 
 namespace Launcher.ViewModels.Servers {
 	internal class SuggestedModsRegistry {

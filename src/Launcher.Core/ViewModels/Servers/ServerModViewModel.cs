@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using Utils;
-using Utils.Extensions;
 using SharedResources;
 using SharedResources.Mvvm;
 

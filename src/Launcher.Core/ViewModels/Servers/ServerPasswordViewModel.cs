@@ -2,7 +2,6 @@ using System;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Utils;
-using Utils.Extensions;
 using SharedResources;
 using SharedResources.Mvvm;
 

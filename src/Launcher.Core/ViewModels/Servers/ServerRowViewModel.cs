@@ -10,16 +10,12 @@ using System.Text.RegularExpressions;
 using System.Windows.Controls;
 using System.Windows.Input;
 using log4net;
-using Launcher.Model;
 using Launcher.Steam;
 using Launcher.Steam.Servers;
-using Launcher.Utils;
-using Launcher.ViewModels.Extensions;
 using SharedResources;
 using SharedResources.Mvvm;
 using Utils;
 using Utils.Collections;
-using Utils.Extensions;
 
 namespace Launcher.ViewModels.Servers
 {
@@ -466,7 +462,7 @@ namespace Launcher.ViewModels.Servers
 			}
 			else
 			{
-				sr.JoinButtonMode = sr.IsLocked ? ServerJoinButtonMode.Locked : ServerJoinButtonMode.Normal;
+				sr.JoinButtonMode = sr.IsLocked ? ServerJoinButtonMode.Locked : ServerJoinButtonMode.Join;
 			}
 			sr.Mods = string.Join("; ", serverInfo.ModList.Select(t => t.Name));
 			sr.SignatureCheckRequired = serverInfo.GameTags.VerifySignatures ?? false;

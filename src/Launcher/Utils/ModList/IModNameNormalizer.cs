@@ -36,5 +36,6 @@ namespace Launcher.ViewModels.Servers
         /// Name match.
         /// </summary>
         Name,
+        PartialHash,
     }
 }

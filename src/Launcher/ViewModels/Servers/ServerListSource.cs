@@ -6,16 +6,12 @@ using System.ServiceModel.Channels;
 using System.Threading;
 using System.Windows;
 using log4net;
-using Launcher.Helpers;
 using Launcher.Properties;
-using Launcher.Services;
 using Launcher.Steam.Servers;
 using SharedResources;
 using Utils;
 using Utils.Collections;
 using Utils.Collections.Concurrent;
-using Utils.Functional;
-using Constants = Launcher.Helpers.Constants;
 
 namespace Launcher.ViewModels.Servers {
     public abstract class ServerListSource : IServerListSource {

@@ -3,13 +3,10 @@ using System.Collections.Generic;
 using System.Resources;
 using System.Threading;
 using Launcher.Configuration;
-using Launcher.ViewModels.Mods;
 using Launcher.ViewModels.Settings;
 using Launcher.Steam.Servers;
-using SharedResources.Workshop.DayZ;
 using Utils;
 using Utils.Collections;
-using Utils.Functional;
 
 namespace Launcher.ViewModels.Servers {
     public class ServerModRegistry {

@@ -14,9 +14,7 @@ using System.Windows.Threading;
 using Launcher.Extensions;
 using Launcher.Extensions.Models;
 using Launcher.Steam;
-using Launcher.Steam.Authentication;
 using Launcher.Steam.Servers;
-using Launcher.ViewModels.Menus;
 using Launcher.ViewModels.Servers.Actions;
 using SharedResources;
 using SharedResources.Mvvm;
@@ -129,8 +127,8 @@ namespace Launcher.ViewModels.Servers
             else
             {
                 ServerJoinButtonMode = ServerRowViewModel.IsLocked
-                    ? ServerJoinButtonMode.Password
-                    : ServerJoinButtonMode.Default;
+                    ? ServerJoinButtonMode.Locked
+                    : ServerJoinButtonMode.Join;
             }
             UIContext = new DispatcherContext(Dispatcher.CurrentDispatcher);
         }

@@ -1,5 +1,4 @@
 using Launcher.Configuration;
-using Launcher.ViewModels.Mods;
 using Launcher.ViewModels.Settings;
 using Launcher.Steam.Servers;
 using System.Collections.Generic;

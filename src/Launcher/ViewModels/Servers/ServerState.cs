@@ -2,17 +2,11 @@ using log4net;
 using System;
 using System.Collections.Concurrent;
 using Launcher.Configuration;
-using Launcher.Helpers;
-using Launcher.Resources;
-using Launcher.Services;
-using Launcher.ViewModels.Unity;
 using Launcher.Steam.Servers;
 using System.Runtime.Caching;
 using Launcher.ViewModels.Settings;
-using SharedResources.Workshop.DayZ;
 using Utils;
 using Utils.Collections.Concurrent;
-using Utils.Functional;
 
 namespace Launcher.ViewModels.Servers {
     public class ExeMismatchState : IServerState, IUnableToConnectState {

@@ -5,17 +5,11 @@ using System.Runtime.Serialization;
 using System.Runtime.Serialization.Json;
 using log4net;
 using Launcher.Configuration;
-using Launcher.Helpers;
-using Launcher.Models;
-using Launcher.Resources;
-using Launcher.Services;
 using Launcher.ViewModels.Servers;
 using Launcher.Steam.Servers;
 using SharedResources;
-using SharedResources.Workshop.DayZ;
 using Utils;
 using Utils.Collections;
-using Utils.Functional;
 
 namespace Launcher.ViewModels.Settings {
     class ModMatchMask {

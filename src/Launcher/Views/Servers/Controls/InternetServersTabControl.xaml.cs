@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using Launcher.Controls;
-using Launcher.Utils;
 using Launcher.ViewModels.Servers;
 using Utils;
 

@@ -1,0 +1,9 @@
+namespace Launcher.Steam.Servers
+{
+    public enum LoadTargetKind
+    {
+        OfficialServers,
+        MonetizedServers,
+        BannedServers,
+    }
+}
