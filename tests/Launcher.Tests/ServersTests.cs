@@ -1,0 +1,136 @@
+using System;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Launcher.Steam.Servers;
+using Launcher.ViewModels.Servers;
+using SteamLayerWrap;
+using Xunit;
+
+namespace Launcher.Tests
+{
+    public class ServersTests
+    {
+        private static ServerBrowserService CreateServerBrowserService()
+        {
+            return new ServerBrowserService(new MatchmakingServiceWrap(), new ServerRulesServiceWrap(), new Version(1, 24), new ServerFavoritesServiceWrap());
+        }
+
+        private static GameServerItemWrap ServerItem(string name, uint ip, ushort queryPort)
+        {
+            return new GameServerItemWrap
+            {
+                IP = ip, QueryPort = queryPort, ConnectionPort = (ushort)(queryPort - 24714), Name = name, Map = "chernarusplus",
+                GameDescription = "DayZ", Players = 30, MaxPlayers = 60, Ping = 40, ServerVersion = 124, Password = true,
+                Tags = "battleye,no3rd,shard042,lqs0,etm4.000000,entm2.000000,12:30"
+            };
+        }
+
+        [Fact]
+        public async Task RefreshingAListQueriesSteamAndCompletesTheFuture()
+        {
+            var runner = new SteamAPIRunner(new object());
+            runner.Run();
+            try
+            {
+                var future = CreateServerBrowserService().GetList(ListType.Favorite, CancellationToken.None);
+
+                Assert.Same(future.CompletionTask, await Task.WhenAny(future.CompletionTask, Task.Delay(5000)));
+                Assert.Equal(0, future.NumberOfServers);
+                Assert.Empty(future.Servers);
+            }
+            finally
+            {
+                runner.Stop();
+            }
+        }
+
+        [Fact]
+        public void ServerOfAListIsReadWithItsTagsModsAndSignatures()
+        {
+            var info = ServerInfo.FromWrap(3, ServerItem("  DayZ Community 1 ", 0xC0000221, 27016));
+            var rules = new ServerDataWrap { DlcFlags = 1 };
+            rules.ModList.Add(new ServerModInfo { Name = "@CF", PublishedId = 1559212036, Hash = 77 });
+            rules.SignatureList.Add("cf");
+            ServerBrowserService.ApplyServerDataToServerInfo(rules, info);
+
+            Assert.Equal(new ServerKey(0xC0000221, 27016), info.Key);
+            Assert.Equal("192.0.2.33:27016", info.QueryEndPoint.ToString());
+            Assert.Equal(2302, info.ConnectionEndPoint.Port);
+            Assert.True(info.GameTags.BattlEye);
+            Assert.False(info.IsThirdPersonViewEnabled);
+            Assert.Equal("042", info.GameTags.shardID);
+            Assert.Equal(0.5f, info.PlayersRatio);
+            Assert.Equal(Dlcs.Livonia, info.DownloadableContent);
+            Assert.Equal(1559212036ul, info.ModList.Single().PublishedId);
+            Assert.Contains("CF", info.SignatureList);
+        }
+
+        [Fact]
+        public void FavouritesAreAddedAndRemovedInSteam()
+        {
+            var service = CreateServerBrowserService();
+            var key = new ServerKey(0xC0000221, 27016);
+
+            service.AddFavorite(key);
+            Assert.True(service.IsFavorite(key));
+            Assert.False(service.IsFavorite(new ServerKey(0xC0000221, 27017)));
+
+            service.RemoveFavorite(key);
+            Assert.False(service.IsFavorite(key));
+        }
+
+        [Fact]
+        public void FilterTextSetsTheFiltersAndKeepsTheRestAsFreeText()
+        {
+            var filter = new ServersFilterViewModel();
+            var updated = 0;
+            filter.FilterStringUpdated += (s, e) => updated++;
+
+            filter.FilterText = "map:chernarus nopassworded ping:100 battleye:no namalsk";
+
+            Assert.Equal("chernarus", filter.MapName);
+            Assert.True(filter.HidePasswordedServers);
+            Assert.False(filter.HideFullServers);
+            Assert.Equal(100, filter.Ping);
+            Assert.False(filter.BattlEye);
+            Assert.Equal("namalsk", filter.FreeText);
+            Assert.True(updated > 0);
+
+            filter.Reset();
+            Assert.Null(filter.MapName);
+            Assert.Null(filter.Ping);
+        }
+
+        [Fact]
+        public void DirectConnectReadsAddressAndPort()
+        {
+            string host;
+            ushort port;
+            Assert.True(DirectConnectViewModel.TryParse(" localhost:2402 ", out host, out port));
+            Assert.Equal("localhost", host);
+            Assert.Equal(2402, port);
+
+            Assert.True(DirectConnectViewModel.TryParse("localhost", out host, out port));
+            Assert.Equal(DirectConnectViewModel.DefaultPort, port);
+
+            Assert.False(DirectConnectViewModel.TryParse("localhost:0", out host, out port));
+            Assert.False(DirectConnectViewModel.TryParse("a:1:2", out host, out port));
+            Assert.False(new DirectConnectViewModel { Address = "" }.ConnectCommand.CanExecute(null));
+        }
+
+        [Fact]
+        public void ModNamesAreNormalisedAndMatched()
+        {
+            var normalizer = new ModNameNormalizer();
+
+            var name = normalizer.Normalize("@The Trader Mod v1.2.3");
+            Assert.Equal("The Trader Mod v1.2.3", name.NormalizedNameLevel1);
+            Assert.Equal("Trader", name.NormalizedNameLevel2);
+
+            Assert.True(name.Matches(normalizer.Normalize("trader")));
+            Assert.True(normalizer.Normalize("@CF").Matches(normalizer.Normalize("CF")));
+            Assert.False(name.Matches(normalizer.Normalize("Trader Plus")));
+        }
+    }
+}
