@@ -58,7 +58,12 @@ namespace Launcher.Steam.Servers
             var wanted = servers == null ? null : new HashSet<IPEndPoint>(servers);
             var future = new ServerBrowserListFuture(cancellationToken);
             var pending = new ConcurrentBag<Task>();
-            var request = _queue.Query(new RequestRequestT(requestedListType, true, new ServerFilterWrap(),
+            var filter = new ServerFilterWrap();
+            if (wanted != null && wanted.Count == 1)
+            {
+                filter.AddFilter("gameaddr", wanted.Single().ToString());
+            }
+            var request = _queue.Query(new RequestRequestT(requestedListType, true, filter,
                 (sender, e) => pending.Add(AddServerAsync(future, e, wanted, cancellationToken)), cancellationToken));
             request.Task.ContinueWith(async t =>
             {
