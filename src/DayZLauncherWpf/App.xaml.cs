@@ -252,6 +252,7 @@ namespace Launcher
         }
 
         private readonly InitArgs _initArgs;
+        private static readonly log4net.ILog Logger = log4net.LogManager.GetLogger(typeof(App));
         private const string ConfigHwaBlockingFiles = "HwaBlockingFiles";
         private const string ConfigHwaBlockingDirectories = "HwaBlockingDirectories";
         private static readonly char[] FileSystemEntrySeparators = new[] { ';' };

@@ -1,8 +1,6 @@
 #region
 
-using DayZCommon.Arma_3_Data;
 using SharedResources;
-using SharedResources.Common;
 
 #endregion
 

@@ -146,7 +146,7 @@ namespace Launcher
         string UnusualProcessExit_Heading { get; }
         string UnusualProcessExit_ShowMoreInfoOnWiki { get; }
         string UnusualProcessExit_Feedback_Tracker { get; }
-        string UnusualProcessExit_LansaVelSupport { get; }
+        string UnusualProcessExit_SelrovelInteractiveSupport { get; }
         string UnusuaProcessExit_ShowDetailButtonText { get; }
         string UnusuaProcessExit_Instruction { get; }
         string UnusualProcessExit_ExitCodeLabel { get; }

@@ -70,6 +70,7 @@ namespace Launcher
         private Panel _navigationButtonPanel;
         private static bool? TaskBarItemSafeToUseBackingField;
         private static readonly ILog Logger = LogManager.GetLogger("ShellWindow");
+        private bool UserDebugMode { get; set; }
 
         public static readonly DependencyProperty BackgroundImageMarginProperty = D.Register<Thickness, MainWindow>("BackgroundImageMargin");
 

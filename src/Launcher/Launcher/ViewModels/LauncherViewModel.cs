@@ -328,6 +328,10 @@ namespace Launcher.ViewModels {
 
 		public void PreInit() {
 			_launcherHardConfig = _launcherHardConfigProvider.GetHardConfig();
+			_comServer = new LauncherComServer();
+			_comServer.FocusMessageReceieved += ComServerOnFocusMessageReceieved;
+			_comServer.InviteMessageReceieved += ComServerOnInviteMessageReceieved;
+			_comServer.Start();
 
 			InitializeCommands();
 		}
@@ -898,6 +902,10 @@ namespace Launcher.ViewModels {
 
 			if(ServersViewModel != null) {
 				ServersViewModel.Shutdown();
+			}
+
+			if(_comServer != null) {
+				_comServer.Dispose();
 			}
 
 			if(_appLocator != null && _appLocator.Current != null) {
@@ -1639,6 +1647,26 @@ namespace Launcher.ViewModels {
 
 		private void ComServerOnFocusMessageReceieved(object sender, FocusMessageReceievedEventArgs e) {
 			RequestUnminimize.Raise(this, EventArgs.Empty);
+		}
+
+		private async void ComServerOnInviteMessageReceieved(object sender, InviteEventArgs e) {
+			RequestUnminimize.Raise(this, EventArgs.Empty);
+			try {
+				var splitted = e.ConnectAddress.Split(':');
+				int port = splitted.Length > 1 ? int.Parse(splitted[1]) : 2302;
+				foreach(int queryPort in new[] { port - 1, port }) {
+					ServerInfo info;
+					using(var query = new MatchmakingService(_steamFacade, new IPEndPoint(IPAddress.Parse(splitted[0]), queryPort))) {
+						info = await query.GetInfoAsync();
+					}
+					if(info != null) {
+						_uiContext.Invoke(() => ServersViewModel.ServerViewModelFactoryMethod(info).Join(ConstructionReason.SteamInvite));
+						return;
+					}
+				}
+			} catch(Exception ex) {
+				Logger.Warn(ex);
+			}
 		}
 		
 		[CanBeNull]

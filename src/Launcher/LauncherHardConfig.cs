@@ -1,0 +1,7 @@
+namespace Launcher
+{
+	internal class LauncherHardConfig
+	{
+		public string ImageCachePath { get; set; }
+	}
+}

@@ -1,0 +1,10 @@
+namespace Launcher
+{
+	internal class LauncherHardConfigProvider : ILauncherHardConfigProvider
+	{
+		public LauncherHardConfig GetHardConfig()
+		{
+			return new LauncherHardConfig { ImageCachePath = "ImageCache" };
+		}
+	}
+}
