@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using JetBrains.Annotations;
-using Utils;
 
 namespace Launcher
 {

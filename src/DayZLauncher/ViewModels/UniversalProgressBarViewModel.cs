@@ -1,11 +1,9 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Input;
-using Launcher.ViewModels.Progress;
 using log4net;
 using SharedResources;
 using SharedResources.Mvvm;
-using SharedResources.Progress;
 using Utils;
 
 namespace Launcher.ViewModels
