@@ -25,13 +25,10 @@ using Hardcodet.Wpf.TaskbarNotification;
 using Launcher.Configuration;
 using Launcher.Controls;
 using Launcher.Extensions.ViewModels;
-using Launcher.Key;
 using Launcher.News;
 using Launcher.Presets;
 using Launcher.Properties;
-using Launcher.Update;
 using Launcher.ViewModels;
-using Launcher.Views.Dialogs;
 using log4net;
 using log4net.Repository.Hierarchy;
 using Newtonsoft.Json.Linq;
@@ -39,10 +36,7 @@ using SharedResources;
 using SteamLayerWrap;
 using Utils;
 using Utils.IO;
-using Utils.Json;
-using Utils.Management;
 using Utils.Messaging;
-using Utils.Reporting;
 using Utils.Threading;
 using Point = System.Windows.Point;
 
@@ -70,6 +64,7 @@ namespace Launcher
         private Panel _navigationButtonPanel;
         private static bool? TaskBarItemSafeToUseBackingField;
         private static readonly ILog Logger = LogManager.GetLogger("ShellWindow");
+        private bool UserDebugMode { get; set; }
 
         public static readonly DependencyProperty BackgroundImageMarginProperty = D.Register<Thickness, MainWindow>("BackgroundImageMargin");
 
