@@ -1,8 +1,6 @@
 using SharedResources.Mvvm;
 using Launcher.Components;
 using Utils.Environment;
-using AbstractionLayer.IntegratedServices;
-using Common;
 using System.Runtime.Serialization.Json;
 using System.Windows;
 using Launcher.Extensions.ViewModels;

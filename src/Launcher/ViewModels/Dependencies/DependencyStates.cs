@@ -5,6 +5,7 @@ namespace Launcher.ViewModels
         Ok,
         NotSubscribed,
         NotLoaded,
+        Subscribed,
     }
 
     public enum DependencyLoadViewModelResult

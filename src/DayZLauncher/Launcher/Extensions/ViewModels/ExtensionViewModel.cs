@@ -991,8 +991,8 @@ namespace Launcher.Extensions.ViewModels
             if (ExtensionSource == ExtensionSource.Local)
             {
                 var deleteAddonResult = new DeleteLocalAddonMessageBox {Extension = this, Owner = null}.ShowModal();
-                Debug.Assert(deleteAddonResult == DeleteLocalAddonResult.Ok || deleteAddonResult == DeleteLocalAddonResult.Cancel || deleteAddonResult == DeleteLocalAddonResult.RemoveAndDeleteFile);
-                if (deleteAddonResult == DeleteLocalAddonResult.Ok)
+                Debug.Assert(deleteAddonResult == DeleteLocalAddonResult.Remove || deleteAddonResult == DeleteLocalAddonResult.Cancel || deleteAddonResult == DeleteLocalAddonResult.RemoveAndDeleteFile);
+                if (deleteAddonResult == DeleteLocalAddonResult.Remove)
                 {
                     _parent.ExtensionManager.DeleteAddon(addon, true);
                     return;

@@ -1,0 +1,6 @@
+namespace Launcher.Extensions
+{
+    public interface IModIntegrityCheckerResult
+    {
+    }
+}

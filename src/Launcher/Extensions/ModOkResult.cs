@@ -1,0 +1,6 @@
+namespace Launcher.Extensions
+{
+    internal class ModOkResult : IModIntegrityCheckerResult
+    {
+    }
+}

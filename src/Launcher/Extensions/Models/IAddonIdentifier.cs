@@ -1,0 +1,8 @@
+using System;
+
+namespace Launcher.Extensions.Models
+{
+    public interface IAddonIdentifier : IEquatable<IAddonIdentifier>
+    {
+    }
+}

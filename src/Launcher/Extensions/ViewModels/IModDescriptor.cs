@@ -1,0 +1,6 @@
+namespace Launcher.Extensions.ViewModels
+{
+    internal interface IModDescriptor
+    {
+    }
+}
