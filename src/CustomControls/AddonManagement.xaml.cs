@@ -30,7 +30,7 @@ namespace CustomControls
         private void LoadedListBoxOnSpecialMove(object sender, SpecialMoveEventArgs e)
         {
             var reorderListBox = (ReorderListBox)e.OriginalSource;
-            var movedItem = reorderListBox.ItemContainerGenerator.ItemFromContainer(e.Item) as Launcher.Extensions.ViewModels.ExtensionViewModel;
+            var movedItem = reorderListBox.ItemContainerGenerator.ItemFromContainer((System.Windows.DependencyObject)e.Item) as Launcher.Extensions.ViewModels.ExtensionViewModel;
             if (movedItem == null) return;
 
             var control = (Launcher.ViewModels.ILauncherViewModel)DataContext;
@@ -55,7 +55,7 @@ namespace CustomControls
         private async void ReorderListBoxOnSpecialMove(object sender, SpecialMoveEventArgs e)
         {
             var reorderListBox = (ReorderListBox)e.OriginalSource;
-            var movedItem = reorderListBox.ItemContainerGenerator.ItemFromContainer(e.Item) as Launcher.Extensions.ViewModels.ExtensionViewModel;
+            var movedItem = reorderListBox.ItemContainerGenerator.ItemFromContainer((System.Windows.DependencyObject)e.Item) as Launcher.Extensions.ViewModels.ExtensionViewModel;
             if (movedItem == null) return;
 
             var control = (Launcher.ViewModels.ILauncherViewModel)DataContext;
@@ -83,7 +83,7 @@ namespace CustomControls
 
                     if (!movedItem.IsLoaded && newItem.IsLoaded)
                     {
-                        vm.ExtensionManager.CheckExtensionIntegrity(movedItem.Model);
+                        vm.ExtensionManager.CheckExtensionIntegrity(movedItem.ExtensionInfo);
 
                         if (movedItem.IsCorrupted) return;
 

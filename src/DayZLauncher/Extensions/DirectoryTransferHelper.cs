@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Launcher.Extensions.Models;
-using Launcher.Helpers;
 using Launcher.ViewModels;
 using log4net;
 using Utils;

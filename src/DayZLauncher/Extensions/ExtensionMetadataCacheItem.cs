@@ -21,10 +21,10 @@ namespace Launcher.Extensions
             Identifier = id;
         }
 
-        public ExtensionMetadataCacheItem(IAddonIdentifier id, string title, ulong? fileSize, string author, string description) : this(id)
+        public ExtensionMetadataCacheItem(IAddonIdentifier id, string displayName, ulong? sizeInByte, string author, string description = null) : this(id)
         {
-            Title = title;
-            FileSize = fileSize;
+            Title = displayName;
+            FileSize = sizeInByte;
             Author = author;
             Description = description;
         }

@@ -3,6 +3,7 @@ using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Runtime.Serialization;
 using Launcher.Extensions.Models;
+using Utils.Collections;
 
 namespace Launcher.Extensions
 {

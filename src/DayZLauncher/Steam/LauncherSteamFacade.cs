@@ -9,7 +9,6 @@ using Launcher.Steam;
 using Launcher.Steam.Messages;
 using Launcher.Steam.Servers;
 using SharedResources;
-using SharedResources.DataStructures;
 using SteamLayerWrap;
 using SteamLayerWrap.DataStructures;
 using SteamLayerWrap.DataStructures.Servers;
@@ -20,8 +19,6 @@ using Utils.Threading;
 
 namespace Launcher.Steam
 {
-    using DataStructures;
-
     public class LauncherSteamFacade : ILauncherSteamFacade
     {
         private readonly ConcurrentQueue<SteamReplyMessage> _replies = new ConcurrentQueue<SteamReplyMessage>();

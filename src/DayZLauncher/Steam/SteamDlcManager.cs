@@ -51,7 +51,7 @@ namespace Launcher.Steam
                     dlc.name = info.name;
                     if (_steamFacade.IsAppSubscribed(info.dlcId))
                     {
-                        dlc.state = _steamFacade.IsDlcInstalled(dlc.appId) ? DlcState.OWNED : DlcState.AVAILABLE;
+                        dlc.state = _steamFacade.IsDlcInstalled(dlc.appId) ? DlcState.READY : DlcState.AVAILABLE;
                         _dlcs.Add(dlc.appId, dlc);
                     }
                   

@@ -11,7 +11,7 @@ namespace Launcher.Steam
         private static readonly char[] CharsForbiddenOnEnd = new[] {'.'};
 
 
-        public static string CombineSteamAddonDownloadPath([NotNull] string itemName, [NotNull] string dayzPath)
+        public static string CombineSteamAddonDownloadPath([NotNull] this string itemName, [NotNull] string dayzPath)
         {
             if (itemName == null)
                 throw new ArgumentNullException("itemName");
@@ -30,7 +30,7 @@ namespace Launcher.Steam
             return ("@" + modName.ReplaceAll(PathSeparatorChars, '-')).Replace("..", "").TrimEnd(CharsForbiddenOnEnd);
         }
 
-        public static string CombineDirSteamAddonDownloadPath([NotNull] string itemName, [NotNull] string dayzPath)
+        public static string CombineDirSteamAddonDownloadPath([NotNull] this string itemName, [NotNull] string dayzPath)
         {
             if (itemName == null)
                 throw new ArgumentNullException("itemName");

@@ -56,18 +56,18 @@ namespace Launcher.Steam
 
         private void OnDownloadComplete(UgcDownloadCompleteMessage m)
         {
-            UgcDownloadCompleteArg eventArgs = m.Args;
+            var eventArgs = m.Args;
 
         }
 
         private void OnUgcDownloadProgressChanged(UgcDownloadProgressChangedMessage m)
         {
-            UgcDownloadProgressChangedArg eventArgs = m.Args;
+            var eventArgs = m.Args;
         }
 
         private void OnUgcDownloadStarted(UgcDownloadStartedMessage m)
         {
-            UgcStartedArg eventArgs = m.Args;
+            var eventArgs = m.Args;
 
 
         }

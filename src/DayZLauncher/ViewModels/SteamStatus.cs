@@ -1,5 +1,4 @@
 using log4net;
-using Launcher.Models;
 using SharedResources;
 using SharedResources.IO;
 using SharedResources.Mvvm;

@@ -1,7 +1,7 @@
 using Launcher.Steam;
 using SteamLayerWrap;
+using Utils;
 using System;
-using Launcher.Mods;
 
 namespace Launcher.Steam
 {

@@ -4,7 +4,6 @@ namespace Launcher.Steam
 
     using Launcher.Extensions;
     using Launcher.Extensions.Models;
-    using Launcher.Mods.UpdateStatus;
 
     using Utils;
 

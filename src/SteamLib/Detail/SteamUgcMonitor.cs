@@ -1,5 +1,4 @@
 using System;
-using Launcher.Steam.Impl;
 using SteamLayerWrap;
 using Utils;
 using Utils.Messaging;

@@ -13,7 +13,6 @@ using Launcher.Extensions.Models;
 using Launcher.Steam;
 using Launcher.ViewModels;
 using Launcher.Views;
-using Launcher.Windows;
 using Microsoft.Win32;
 using SharedResources;
 using SharedResources.Mvvm;

@@ -7,7 +7,6 @@ using log4net;
 using log4net.Repository.Hierarchy;
 using Utils;
 using Launcher.Extensions.Models;
-using Launcher.Settings;
 
 namespace Launcher.Extensions
 {

@@ -333,7 +333,7 @@ namespace Launcher.Extensions.ViewModels
                         return;
                     }
                     // try resolve dependencies first
-                    _parent.LoadWithDependencies(ExtensionInfo.Identifier);
+                    _parent.LoadWithDependencies(new[] { ExtensionInfo.Identifier });
                     NotifyPropertyChanged();
                 }
                 else

@@ -2,8 +2,6 @@ using System.Windows.Media;
 using log4net;
 using System;
 using System.Threading;
-using Launcher.Extensions.Events;
-using Launcher.Repair;
 using Utils;
 
 namespace Launcher.Extensions.Models

@@ -3,7 +3,6 @@ using System.Collections.Specialized;
 using Launcher.Configuration;
 using Launcher.Extensions;
 using Launcher.Extensions.Models;
-using Launcher.Utility.ExtensionPackage;
 using Launcher.Steam;
 using SharedResources;
 using SharedResources.Mvvm;
@@ -16,7 +15,6 @@ using System.Collections.Generic;
 using System.Threading;
 using Utils;
 
-using Launcher.Utility.Extensions;
 
 
 

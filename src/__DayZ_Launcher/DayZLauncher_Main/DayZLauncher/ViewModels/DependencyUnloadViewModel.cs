@@ -5,6 +5,7 @@ using SharedResources.Mvvm;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using Utils;
 using System.Linq;
 using System.Windows.Input;
 

@@ -11,11 +11,8 @@ using Microsoft.Win32;
 using Utils;
 using Utils.Collections;
 using Utils.ViewModels;
-using Launcher.Addons;
 using System.Runtime.Caching;
 using Launcher.Extensions.Models;
-using Launcher.Extensions.Views;
-using Launcher.Settings;
 using Launcher.Steam;
 using Utils.Commands;
 

@@ -1,0 +1,9 @@
+namespace Launcher.Steam.Messages
+{
+    public class UgcDownloadItemCompleteMessage : SteamReplyMessage<UgcItemDownloadCompleteEventArgs>
+    {
+        public UgcDownloadItemCompleteMessage(UgcItemDownloadCompleteEventArgs args) : base(args)
+        {
+        }
+    }
+}
