@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
 using System.Runtime.Serialization;
 
@@ -33,13 +35,19 @@ namespace SharedResources
             return property.Value;
         }
 
-        protected virtual bool SetValue<T>(NotifyingProperty<T> property, T value, bool forceUpdate = false)
+        protected bool SetValue<T>(ref T field, T value, Expression<Func<T>> property)
         {
-            if (!forceUpdate && EqualityComparer<T>.Default.Equals(property.Value, value))
-                return false;
+            return SetValue(ref field, value, ((MemberExpression)property.Body).Member.Name);
+        }
+
+        /// <summary>Stores the value and raises PropertyChanged unless <paramref name="silent"/>; returns whether the value changed.</summary>
+        protected virtual bool SetValue<T>(NotifyingProperty<T> property, T value, bool silent = false)
+        {
+            var changed = !EqualityComparer<T>.Default.Equals(property.Value, value);
             property.Value = value;
-            NotifyPropertyChanged(property.Name);
-            return true;
+            if (!silent)
+                NotifyPropertyChanged(property.Name);
+            return changed;
         }
 
         protected object GetValue(NotifyingProperty property)
