@@ -72,7 +72,7 @@ namespace Launcher.ViewModels
         public string Url { get; set; }
 
         [UsedInXaml, DataMember]
-        public ReportType? ReportType { get; set; }
+        public ReportType ReportType { get; set; }
 
         [UsedInXaml]
         public bool IsNew
@@ -242,7 +242,7 @@ namespace Launcher.ViewModels
             }
         }
 
-        private static ReportType? GetReportType(string type)
+        private static ReportType GetReportType(string type)
         {
             if (string.IsNullOrEmpty(type)) {
                 return ReportType.None;
