@@ -40,6 +40,15 @@ namespace Utils
             return toRemove.Count;
         }
 
+        /// <summary>Removes each of the given items from the collection.</summary>
+        public static void RemoveAll<T>(this ICollection<T> collection, IEnumerable<T> items)
+        {
+            foreach (var item in items.ToList())
+            {
+                collection.Remove(item);
+            }
+        }
+
         public static void Apply<T>(this IEnumerable<T> source, Action<T> action)
         {
             foreach (var item in source)
@@ -77,6 +86,16 @@ namespace Utils
                     collection.Move(oldIndex, i);
                 }
             }
+        }
+
+        public static void Add<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, KeyValuePair<TKey, TValue> pair)
+        {
+            dictionary.Add(pair.Key, pair.Value);
+        }
+
+        public static HashSet<TKey> ToHashSet<T, TKey>(this IEnumerable<T> source, Func<T, TKey> selector)
+        {
+            return new HashSet<TKey>(source.Select(selector));
         }
 
         /// <summary>Like ToDictionary, but a repeated key keeps its first value instead of throwing.</summary>
