@@ -264,6 +264,12 @@ namespace HTMLConverter
                         return null;
                     return new XElement(Xaml + "Paragraph", new XElement(Xaml + "Hyperlink", new XAttribute("NavigateUri", source), source));
                 default:
+                    if (!node.Children.Any(IsBlock))
+                    {
+                        var paragraph = new XElement(Xaml + "Paragraph");
+                        AddInlines(paragraph, node.Children);
+                        return paragraph.HasElements ? paragraph : null;
+                    }
                     var section = new XElement(Xaml + "Section");
                     AddBlocks(section, node.Children);
                     return section.HasElements ? section : null;

@@ -63,6 +63,23 @@ namespace Launcher.Tests
                 Assert.Throws<UnableParseDeveloperNewsDataException>(() => new LauncherNewsClient().DownloadDevelopmentNews().ToList());
         }
 
+        [Fact]
+        public void PostHtmlBecomesFlowDocumentXaml()
+        {
+            var xaml = HTMLConverter.HtmlToXamlConverter.ConvertHtmlToXaml(
+                "<h2>Status Report</h2><p>Hello <b>survivors</b>,<br/>read <a href='https://news.example/post/7'>more</a> &amp; more<p>Next</p>" +
+                "<ul><li>Fixes</li><li>Crashes</li></ul><script>track()</script><img src=\"https://news.example/a.png\" width=\"640\">", true);
+
+            var ns = (System.Xml.Linq.XNamespace)"http://schemas.microsoft.com/winfx/2006/xaml/presentation";
+            var document = System.Xml.Linq.XElement.Parse(xaml);
+            Assert.Equal(ns + "FlowDocument", document.Name);
+            Assert.Equal(new[] { "Paragraph", "Paragraph", "Paragraph", "List", "BlockUIContainer" }, document.Elements().Select(e => e.Name.LocalName));
+            Assert.Equal("Hello survivors,read more & more", string.Concat(document.Elements().ElementAt(1).Descendants(ns + "Run").Select(r => r.Value)).Replace("  ", " "));
+            Assert.Equal("https://news.example/post/7", (string)document.Descendants(ns + "Hyperlink").Single().Attribute("NavigateUri"));
+            Assert.Equal(2, document.Descendants(ns + "ListItem").Count());
+            Assert.DoesNotContain("track", xaml);
+        }
+
         private class Paths : IKnownPathsService
         {
             public Paths(string appData) { AppDataFolderPath = appData; }
