@@ -1,10 +1,9 @@
 namespace Launcher.Controls
 {
     /// <summary>
-    /// Marks a <see cref="ModalDialogUserControl"/> whose height changes while it is shown: for it the
-    /// <see cref="ModalDialogFrame"/> takes the requested height as a minimum and grows with the content.
+    /// Content of the modal dialog frame that sizes itself: the frame only keeps a minimum height for it.
     /// </summary>
-    internal interface IModalResizingDialog
+    public interface IModalResizingDialog
     {
     }
 }
