@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using Launcher.Components;
@@ -23,14 +24,14 @@ namespace Launcher.ViewModels
 		}
 
 		private readonly LauncherViewModel _launcherViewModel;
-		private readonly SteamExtensionStorage _steamExtensionStorage;
+		private readonly ISteamExtensionStorage _steamExtensionStorage;
 		private readonly ISteamUgcDownloadStatus _downloadStatus;
 		private IProgressBarStatus _status = new StringModStatus("");
 		private double _currentProgress;
 		private Sta _summaryStatusKind;
 		private bool _isExtensionManagerAttached;
 
-		public MainProgressBarViewModel(LauncherViewModel launcherViewModel, SteamExtensionStorage steamExtensionStorage, ISteamUgcDownloadStatus downloadStatus)
+		public MainProgressBarViewModel(LauncherViewModel launcherViewModel, ISteamExtensionStorage steamExtensionStorage, ISteamUgcDownloadStatus downloadStatus)
 		{
 			_launcherViewModel = launcherViewModel;
 			_steamExtensionStorage = steamExtensionStorage;
@@ -76,7 +77,7 @@ namespace Launcher.ViewModels
 		public void InvokeUpdate()
 		{
 			var mods = _launcherViewModel.ExtensionManagementViewModel == null
-				? new ModStatus[0]
+				? new List<ModStatus>()
 				: _launcherViewModel.ExtensionManagementViewModel.Loaded.ToList()
 					.Concat(_launcherViewModel.ExtensionManagementViewModel.Available.ToList())
 					.Select(t => t.ModStatus).ToList();

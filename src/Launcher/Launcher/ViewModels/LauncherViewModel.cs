@@ -831,7 +831,7 @@ namespace Launcher.ViewModels {
 
 				Parameters.Initialize(GameFolder, Profiles);
 
-				Settings.Default.PropertyChanged += SettingChanged;
+				Properties.Settings.Default.PropertyChanged += SettingChanged;
 			} catch(Exception ex) {
 				Logger.Error(ex);
 				throw;
@@ -1270,7 +1270,7 @@ namespace Launcher.ViewModels {
 
 		private void UpdateSpeed(bool isAppActive, MainViewMode currentViewMode, bool isGameRunning) {
 			if(_steamFacade != null) {
-				_steamFacade.SetSpeed((isAppActive || (currentViewMode == MainViewMode.Servers && !isGameRunning)) ? SteamFacadeUpdateSpeed.Normal : SteamFacadeUpdateSpeed.Long);
+				_steamFacade.SetSpeed((isAppActive || (currentViewMode == MainViewMode.Servers && !isGameRunning)) ? SteamFacadeUpdateSpeed.Normal : SteamFacadeUpdateSpeed.Slow);
 			}
 		}
 
