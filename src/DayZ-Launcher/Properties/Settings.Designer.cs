@@ -909,29 +909,5 @@ namespace Launcher.Properties {
                 this["PreselectedUnitValue"] = value;
             }
         }
-        
-        [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool MissionFile {
-            get {
-                return ((bool)(this["MissionFile"]));
-            }
-            set {
-                this["MissionFile"] = value;
-            }
-        }
-        
-        [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
-        public string MissionFileValue {
-            get {
-                return ((string)(this["MissionFileValue"]));
-            }
-            set {
-                this["MissionFileValue"] = value;
-            }
-        }
     }
 }

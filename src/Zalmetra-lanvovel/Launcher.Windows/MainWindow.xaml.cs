@@ -470,8 +470,8 @@ namespace Launcher
                     if (x == MessageBoxResult.Cancel) return;
 
 
-                    Settings.Default.MissionFile = true;
-                    Settings.Default.MissionFileValue = missionFiles.First();
+                    Settings.Default.Mission = true;
+                    Settings.Default.MissionValue = missionFiles.First();
                     if (x == MessageBoxResult.Yes)
                     {
                         await Dispatcher.InvokeAsync(() =>
