@@ -1,6 +1,5 @@
 using log4net;
 using SharedResources;
-using SharedResources.IO;
 using SharedResources.Mvvm;
 using Utils;
 

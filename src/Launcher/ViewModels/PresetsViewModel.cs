@@ -1,6 +1,5 @@
 using SharedResources.Mvvm;
 using Launcher.Components;
-using Utils.Environment;
 using System.Runtime.Serialization.Json;
 using System.Windows;
 using Launcher.Extensions.ViewModels;

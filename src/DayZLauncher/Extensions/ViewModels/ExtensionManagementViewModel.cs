@@ -19,8 +19,6 @@ using SharedResources.Mvvm;
 using SharedResources.Win32.FileDialogs;
 using Utils;
 using Utils.Collections;
-using Utils.Extensions;
-using Utils.Managers;
 using Utils.Threading;
 
 namespace Launcher.Extensions.ViewModels

@@ -12,7 +12,6 @@ using Launcher.Properties;
 using Launcher.Reporting;
 using Launcher.Steam.Servers;
 using Utils;
-using Utils.Win32.NativeMethods;
 using System.ServiceModel.Configuration;
 
 namespace Launcher.Steam

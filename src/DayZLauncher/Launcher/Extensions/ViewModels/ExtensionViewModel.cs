@@ -19,8 +19,6 @@ using SharedResources.Mvvm;
 using Utils;
 using Utils.Fun;
 using Utils.IO;
-using Utils.IO.FileSystemEvents;
-using Utils.IO.PortableExecutable;
 using Utils.Presentation;
 using Utils.Steam;
 

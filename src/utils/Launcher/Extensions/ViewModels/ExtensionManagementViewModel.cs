@@ -10,11 +10,9 @@ using System.Windows.Input;
 using Microsoft.Win32;
 using Utils;
 using Utils.Collections;
-using Utils.ViewModels;
 using System.Runtime.Caching;
 using Launcher.Extensions.Models;
 using Launcher.Steam;
-using Utils.Commands;
 
 namespace Launcher.Extensions.ViewModels
 {
