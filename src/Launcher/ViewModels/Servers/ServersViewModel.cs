@@ -37,7 +37,6 @@ namespace Launcher.ViewModels.Servers
         private readonly ILauncherSteamFacade _steamFacade;
         private readonly IContext _uiContext;
         private readonly IExtensionManager _extensionManager;
-        private readonly ILauncherViewModel _launcherViewModel;
         private readonly IDialogService _dialogService;
         private readonly IKnownPathsService _knownPathsService;
         private readonly ISteamUgcDownloadManager _ugcDownloadManager;
@@ -50,7 +49,7 @@ namespace Launcher.ViewModels.Servers
         private int _selectedTabIndex;
 
         public ServersViewModel(IGameExecutor gameExecutor, IGameLauncher gameLauncher, ILauncherSteamFacade steamFacade, IContext uiContext,
-            Version gameVersion, IExtensionManager extensionManager, ILauncherViewModel launcherViewModel, IDialogService dialogService,
+            Version gameVersion, IExtensionManager extensionManager, IRequestCloseViewModel launcherViewModel, IDialogService dialogService,
             IMediator mediator, IKnownPathsService knownPathsService, ISteamUgcDownloadManager ugcDownloadManager,
             ILoadedExtensionsManager loadManager, IParametersViewModel parameters)
         {
@@ -58,7 +57,6 @@ namespace Launcher.ViewModels.Servers
             _steamFacade = steamFacade;
             _uiContext = uiContext;
             _extensionManager = extensionManager;
-            _launcherViewModel = launcherViewModel;
             _dialogService = dialogService;
             _knownPathsService = knownPathsService;
             _ugcDownloadManager = ugcDownloadManager;
@@ -249,10 +247,6 @@ namespace Launcher.ViewModels.Servers
                     var modsViewModel = new ServerModsListViewModel(server, _steamFacade, _extensionManager, _ugcDownloadManager, _loadManager, _parameters);
                     await _dialogService.ShowDialog(new ServerModsWindow(modsViewModel), async () => await modsViewModel.LoadAsync());
                     modsViewModel.Dispose();
-                    if (modsViewModel.ModalResult == ServerModsListDialogResult.ChangeMods)
-                    {
-                        _launcherViewModel.MainViewMode = MainViewMode.Addons;
-                    }
                     if (modsViewModel.ModalResult != ServerModsListDialogResult.Join)
                     {
                         return;
