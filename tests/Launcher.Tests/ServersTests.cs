@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Launcher.Steam.Servers;
+using Launcher.ViewModels;
 using Launcher.ViewModels.Servers;
 using SteamLayerWrap;
 using Xunit;
@@ -24,25 +25,6 @@ namespace Launcher.Tests
                 GameDescription = "DayZ", Players = 30, MaxPlayers = 60, Ping = 40, ServerVersion = 124, Password = true,
                 Tags = "battleye,no3rd,shard042,lqs0,etm4.000000,entm2.000000,12:30"
             };
-        }
-
-        [Fact]
-        public async Task RefreshingAListQueriesSteamAndCompletesTheFuture()
-        {
-            var runner = new SteamAPIRunner(new object());
-            runner.Run();
-            try
-            {
-                var future = CreateServerBrowserService().GetList(ListType.Favorite, CancellationToken.None);
-
-                Assert.Same(future.CompletionTask, await Task.WhenAny(future.CompletionTask, Task.Delay(5000)));
-                Assert.Equal(0, future.NumberOfServers);
-                Assert.Empty(future.Servers);
-            }
-            finally
-            {
-                runner.Stop();
-            }
         }
 
         [Fact]
@@ -131,6 +113,107 @@ namespace Launcher.Tests
             Assert.True(name.Matches(normalizer.Normalize("trader")));
             Assert.True(normalizer.Normalize("@CF").Matches(normalizer.Normalize("CF")));
             Assert.False(name.Matches(normalizer.Normalize("Trader Plus")));
+        }
+        private static ServerRowViewModel Row(string name, int ping, bool official = false, IServerState state = null)
+        {
+            var row = new ServerRowViewModel(null, null) { Name = name, Ping = ping, IsOfficial = official };
+            row.ServerState = state;
+            return row;
+        }
+
+        [Fact]
+        public void PingSortPutsOfficialFirstAndUnreachableLast()
+        {
+            var rows = new[] { Row("B", 80), Row("A", 20), Row("C", 50, official: true), Row("D", 10, state: new ExeMismatchState()) };
+            var sorter = new PingSorter { Mode = PingSorterMode.Ping };
+
+            Array.Sort(rows, sorter);
+            Assert.Equal(new[] { "C", "A", "B", "D" }, rows.Select(r => r.Name));
+
+            sorter.IsReversed = true;
+            Array.Sort(rows, sorter);
+            Assert.Equal(new[] { "C", "B", "A", "D" }, rows.Select(r => r.Name));
+        }
+
+        [Fact]
+        public void ServerStatusFollowsTheMatchOfItsMods()
+        {
+            var server = new ServerRowViewModel(null, null) { CurrentGameVersion = new Version(1, 24) };
+            server.ModList.Add(new ModViewModel { ModName = "@CF", MatchType = ExtensionMatchType.Name });
+            server.ModList.Add(new ModViewModel { ModName = "@Trader", MatchType = ExtensionMatchType.NotFound });
+            var decider = new DefaultServerStatusDecider2(new Version(1, 24));
+
+            var decision = decider.GetServerState(server);
+            Assert.IsType<PartialDataMismatchState>(decision.ServerState);
+            Assert.Equal(1, decision.OkCount);
+            Assert.Equal(1, decision.ErrorCount);
+
+            server.ModList[1].MatchType = ExtensionMatchType.PartialHash;
+            Assert.IsType<PartialDataAdditionalDataState>(decider.GetServerState(server).ServerState);
+            server.SameModsRequired = true;
+            Assert.IsType<SameDataMismatchState>(decider.GetServerState(server).ServerState);
+            server.ModList[1].MatchType = ExtensionMatchType.Name;
+            Assert.IsType<SameDataState>(decider.GetServerState(server).ServerState);
+            server.IsGameVersionMismatch = true;
+            Assert.IsType<ExeMismatchState>(decider.GetServerState(server).ServerState);
+            Assert.IsType<NoModsState>(decider.GetServerState(new ServerRowViewModel(null, null)).ServerState);
+        }
+
+        [Fact]
+        public void SuggestedModRegistryResolvesAServerModByItsNormalisedName()
+        {
+            var mask = new SuggestedModsRegistry().ResolveMod(null, new ModViewModel { ModName = "@CBA_A3 v3.15" });
+
+            Assert.Equal("CBA_A3", mask.DisplayName);
+            Assert.Equal(450814997ul, mask.Data.SteamId);
+            Assert.Null(new SuggestedModsRegistry().ResolveMod(null, new ModViewModel { ModName = "@Unknown Thing" }));
+        }
+
+        [Fact]
+        public async Task RefreshingATabCompletesThroughTheSteamQuery()
+        {
+            var runner = new SteamAPIRunner(new object());
+            runner.Run();
+            try
+            {
+                var source = new RecentServerListSource(_ => null, CreateServerBrowserService());
+                var completed = new TaskCompletionSource<bool>();
+                source.Completed += (s, e) => completed.TrySetResult(true);
+
+                source.RefreshAsync(CancellationToken.None);
+
+                Assert.True(await completed.Task.WaitAsync(TimeSpan.FromSeconds(5)));
+            }
+            finally
+            {
+                runner.Stop();
+            }
+        }
+
+        [Fact]
+        public async Task ServersOfTheFutureReachTheTabInABatch()
+        {
+            var source = new RecentServerListSource(_ => null, CreateServerBrowserService());
+            var expanded = new TaskCompletionSource<IServerInfo[]>();
+            source.ExpandedRaw += (s, e) => expanded.TrySetResult(e.Servers.ToArray());
+            var future = new ServerBrowserListFuture(CancellationToken.None);
+            source.HookFuture(future);
+
+            var info = ServerInfo.FromWrap(0, ServerItem("DayZ 1", 0xC0000221, 27016));
+            future.RaiseNewServer(info);
+
+            Assert.Same(info, (await expanded.Task.WaitAsync(TimeSpan.FromSeconds(5))).Single());
+        }
+
+        [Fact]
+        public void JoiningAPasswordedServerHandsAddressPortAndPasswordToTheGame()
+        {
+            var context = ServersViewModel.CreateJoinContext("localhost", 2302, "secret", true);
+
+            var commandLine = new FailsafeGameParameterProcessor().ProcessParameters(context, GameLauncherInvocationSource.JoinServer);
+
+            Assert.Equal("-connect=localhost -port=2302 -password=secret", commandLine.Trim());
+            Assert.True(context.BattlEyeRequired);
         }
     }
 }
