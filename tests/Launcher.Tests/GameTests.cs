@@ -34,11 +34,13 @@ namespace Launcher.Tests
             {
                 var executor = new GameExecutor(new GameLocator(new GameLocatorSettingsFactory()));
                 var exited = new TaskCompletionSource<int>();
+                var running = new TaskCompletionSource<bool>();
+                executor.IsGameRunningChanged += (sender, e) => running.TrySetResult(e.State);
                 executor.GameProcessExited += (sender, e) => exited.TrySetResult(e.ExitCode);
 
                 Assert.True(commandLine.IsPresentNoLauncher);
                 Assert.Equal(RunError.Ok, executor.RunGame(commandLine.NonLauncherParameters, false, BattlEyeLogMode.DisplayConsoleWindow));
-                Assert.True(executor.IsGameRunning);
+                Assert.True(await running.Task.WaitAsync(TimeSpan.FromSeconds(10)));
                 Assert.Equal(3, await exited.Task.WaitAsync(TimeSpan.FromSeconds(10)));
             }
             finally
@@ -120,6 +122,20 @@ namespace Launcher.Tests
                 using (var reader = new StreamReader(zip.GetEntry("DayZ/DayZ_x64_2026.rpt").Open()))
                     Assert.Equal("Error: out of memory", reader.ReadToEnd());
             }
+        }
+
+        [Fact]
+        public void ErrorReportNamesTheExitCodeAndEndsWithTheGameReport()
+        {
+            var exit = new ProcessExitData(42, unchecked((int)0xE06D7363), new System.DateTime(2026, 1, 2, 10, 0, 0), new System.DateTime(2026, 1, 2, 10, 5, 0), "DayZ_x64.exe", "-window");
+            var report = new BasicSystemInformationReport("line 1\nline 2\nCrash at 0x0", exit);
+
+            report.Fill();
+
+            var text = report.ToString();
+            Assert.Contains("(0xE06D7363) STATUS_CPP_EH_EXCEPTION", text);
+            Assert.Contains("Running time: 00:05:00", text);
+            Assert.EndsWith("Crash at 0x0" + System.Environment.NewLine, text);
         }
 
         [Fact]
