@@ -22,9 +22,7 @@ namespace Launcher.Tests
         {
             var gameFolder = Directory.CreateTempSubdirectory("dayz").FullName;
             var game = Path.Combine(gameFolder, "DayZ_x64.exe");
-            File.WriteAllText(game, "#!/bin/sh\nprintf '%s\\n' \"$@\" > \"$(dirname \"$0\")/args.txt\"\nexit 3\n");
-            if (!OperatingSystem.IsWindows())
-                File.SetUnixFileMode(game, UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
+            Script(game, "printf '%s\\n' \"$@\" > \"$(dirname \"$0\")/args.txt\"\nexit 3");
             var launcherArgs = new DayZStyleCommandLineToArgsParser().ParseCommandLine("-noLauncher \"-name=Survivor Joe\" -mod=@CF -window");
             var commandLine = new LauncherCommandParametersProcessor().Parse(launcherArgs);
 
@@ -48,6 +46,43 @@ namespace Launcher.Tests
                 Directory.SetCurrentDirectory(previousFolder);
             }
             Assert.Equal(new[] { "-name=Survivor Joe", "-mod=@CF", "-window" }, File.ReadAllLines(Path.Combine(gameFolder, "args.txt")));
+        }
+
+        [Fact]
+        public async Task WithBattlEyeTheBattlEyeLauncherStartsTheGameAndItsStatesAreReported()
+        {
+            var gameFolder = Directory.CreateTempSubdirectory("dayz-be").FullName;
+            Script(Path.Combine(gameFolder, "DayZ_x64.exe"), "exit 0");
+            Script(Path.Combine(gameFolder, "DayZ_BE.exe"), "printf '%s\\n' \"$@\" > \"$(dirname \"$0\")/args.txt\"\nprintf '\\000\\003\\013\\013blocked.dll'");
+
+            var previousFolder = Directory.GetCurrentDirectory();
+            Directory.SetCurrentDirectory(gameFolder);
+            try
+            {
+                var executor = new GameExecutor(new GameLocator(new GameLocatorSettingsFactory()));
+                var states = new List<BattlEyeEventArgs>();
+                var ended = new TaskCompletionSource<bool>();
+                executor.BattlEyeStatusChanged += (sender, e) => states.Add(e);
+                executor.BattlEyeProcessChanged += (sender, e) => { if (executor.BattlEyeProcess == null) ended.TrySetResult(true); };
+
+                Assert.Equal(RunError.Ok, executor.RunGame("-window", true, BattlEyeLogMode.ReportStatusToOutput));
+                await ended.Task.WaitAsync(TimeSpan.FromSeconds(10));
+
+                Assert.Equal(new[] { BattlEyeStatusCode.InstallingService, BattlEyeStatusCode.Starting, BattlEyeStatusCode.FileLoadingBlocked }, states.Select(t => t.Code));
+                Assert.Equal(new[] { "blocked.dll" }, states[2].Messages);
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(previousFolder);
+            }
+            Assert.Equal(new[] { "0", "1", "1", "-exe", "DayZ_x64.exe", "-window" }, File.ReadAllLines(Path.Combine(gameFolder, "args.txt")));
+        }
+
+        private static void Script(string path, string body)
+        {
+            File.WriteAllText(path, "#!/bin/sh\n" + body + "\n");
+            if (!OperatingSystem.IsWindows())
+                File.SetUnixFileMode(path, UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
         }
 
         [Fact]
