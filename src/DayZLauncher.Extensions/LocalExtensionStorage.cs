@@ -562,6 +562,7 @@ namespace Launcher.Extensions
 					Logger.Error(ex);
 				}
 			}
+			else IsPreloaded = true; // nothing saved yet (first start): scanning is enabled all the same
 		}
 
 		private static bool FilterValidAndExistingDirectories(string path)

@@ -1,0 +1,262 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using Launcher.Extensions;
+using Launcher.Extensions.Graphs;
+using Launcher.Extensions.Models;
+using Launcher.Presets;
+using Xunit;
+
+namespace Launcher.Tests
+{
+    public class ModsTests
+    {
+        private static string NewFolder(string name)
+        {
+            return Directory.CreateTempSubdirectory(name).FullName;
+        }
+
+        private static string MakeMod(string parent, string name, string pbo = "data.pbo")
+        {
+            var addons = Directory.CreateDirectory(Path.Combine(parent, name, "Addons")).FullName;
+            File.WriteAllBytes(Path.Combine(addons, pbo), new byte[64]);
+            return Path.Combine(parent, name);
+        }
+
+        // PboRegistry/BisignRegistry (Utils) are made through the types that ExtensionManager exposes
+        private static object Registry(string property)
+        {
+            return Activator.CreateInstance(typeof(ExtensionManager).GetProperty(property).PropertyType);
+        }
+
+        private static LocalExtensionStorage NewLocalStorage(string game)
+        {
+            return (LocalExtensionStorage)Activator.CreateInstance(typeof(LocalExtensionStorage), game, game, new ModPropertyUpdater(), Registry("PboRegistry"), Registry("BisignRegistry"));
+        }
+
+        private class NoAppSettings : IAppSettings
+        {
+            public Launcher.Properties.IApplicationSettings ApplicationSettings { get { return null; } }
+            public Launcher.Properties.IPresetSettings PresetSettings { get { return null; } }
+            public void LoadSettings() { }
+        }
+
+        private static ModInfo SteamMod(ulong id, params ulong[] dependencies)
+        {
+            var mod = new ModInfo(new SteamAddonIdentifier(id)) { DisplayName = "mod" + id, IsInstalled = true, StorageInfo = new SteamStorageInfo { PublishedId = id } };
+            mod.SetDependencies(dependencies);
+            return mod;
+        }
+
+        /// <summary>The Workshop mods of a test: a storage that only holds the given extensions.</summary>
+        private class ListStorage : IExtensionStorage
+        {
+            private readonly List<ExtensionInfo> _extensions;
+            public ListStorage(IEnumerable<ExtensionInfo> extensions) { _extensions = extensions.ToList(); }
+            public event EventHandler<ModSynchronizedArgs> ModSynchronized { add { } remove { } }
+            public event EventHandler<ModSynchronizedArgs> ModInstalled { add { } remove { } }
+            public event EventHandler ExtensionListChanged { add { } remove { } }
+            public event EventHandler Started { add { } remove { } }
+            public IExtensionManager Owner { get; set; }
+            public bool CanRepairExtension { get { return false; } }
+            public bool CanRemoveExtension { get { return false; } }
+            public IEnumerable<ExtensionInfo> Extensions { get { return _extensions; } }
+            public bool IsDayZRunning { set { } }
+            public bool IsPreloaded { get { return true; } }
+            public bool IsRunning { get { return true; } }
+            public void RequestExtensionListUpdate() { }
+            public void RemoveExtension(ExtensionInfo extension) { _extensions.Remove(extension); }
+            public void RepairExtension(ExtensionInfo extension) { }
+            public IModIntegrityCheckerResult CheckExtensionIntegrity(ExtensionInfo extension) { return new ModOkResult(); }
+            public Task RunAsync() { return Task.CompletedTask; }
+            public void Shutdown() { }
+            public Task PreloadData(string settings) { return Task.CompletedTask; }
+            public string SaveData() { return ""; }
+        }
+
+        /// <summary>
+        /// Stands for LoadedExtensionManager, which cannot be created on .NET 10 (its SynchronizedCollection lives in
+        /// System.ServiceModel): the dependency manager only asks it whether a mod is loaded.
+        /// </summary>
+        private class NothingLoaded : ILoadedExtensionsManager
+        {
+            public event System.Collections.Specialized.NotifyCollectionChangedEventHandler LoadedExtensionsListChanged { add { } remove { } }
+            public IEnumerable<IAddonIdentifier> LoadedExtensions { get { return new IAddonIdentifier[0]; } }
+            public int GetLoadOrder(IAddonIdentifier identifier) { return -1; }
+            public bool IsLoaded(IAddonIdentifier identifier) { return false; }
+            public IReadOnlyList<IAddonIdentifier> GetLoadedExtensions() { return new IAddonIdentifier[0]; }
+            public Task Set(IEnumerable<IAddonIdentifier> ids) { throw new NotSupportedException(); }
+            public Task SetExactly(IEnumerable<IAddonIdentifier> ids) { throw new NotSupportedException(); }
+            public void Load(ExtensionInfo extension) { throw new NotSupportedException(); }
+            public void LoadAll() { throw new NotSupportedException(); }
+            public void Unload(ExtensionInfo extension) { throw new NotSupportedException(); }
+            public void UnloadAll() { throw new NotSupportedException(); }
+            public void Change(ExtensionInfo moved, ExtensionInfo target) { throw new NotSupportedException(); }
+            public Task WaitForLoadedListUpdate() { return Task.CompletedTask; }
+            public void LoadExtensions(IList<IAddonIdentifier> ids) { throw new NotSupportedException(); }
+            public void Initialize(Func<IEnumerable<ExtensionInfo>> func) { }
+            public void HandleLazyLoad(System.Collections.Specialized.NotifyCollectionChangedEventArgs e) { }
+            public void RequestLazyLoad(IEnumerable<IAddonIdentifier> identifiers) { }
+        }
+
+        /// <summary>Extension manager and dependency manager joined as LauncherViewModel joins them.</summary>
+        private static async Task<Tuple<ExtensionManager, DependencyManager>> StartManagersAsync(params IExtensionStorage[] storages)
+        {
+            var loadManager = new NothingLoaded();
+            var dependencyManager = new DependencyManager();
+            var manager = (ExtensionManager)Activator.CreateInstance(typeof(ExtensionManager), NewFolder("appdata"), Registry("PboRegistry"), Registry("BisignRegistry"), loadManager);
+            for (int i = 0; i < storages.Length; i++)
+                manager.RegisterStorage(new StorageId("S" + i), storages[i]);
+            dependencyManager.Initialize(manager, loadManager);
+            manager.Init();
+            await manager.Run();
+            return Tuple.Create(manager, dependencyManager);
+        }
+
+        private static async Task<List<ExtensionInfo>> WaitForExtensionsAsync(ExtensionManager manager, int count)
+        {
+            for (int i = 0; i < 100 && manager.ObservableExtensions.Count() != count; i++)
+                await Task.Delay(50);
+            return manager.ObservableExtensions.ToList();
+        }
+
+        [Fact]
+        public async Task LocalModsOfTheGameFolderAreListed()
+        {
+            var game = NewFolder("game");
+            MakeMod(game, "@CF");
+            MakeMod(game, "@Trader", "trader.ebo");
+            Directory.CreateDirectory(Path.Combine(game, "NotAMod"));
+            var local = NewLocalStorage(game);
+            await StartManagersAsync(local);
+
+            local.AddWatcher(game);
+
+            var mods = local.Extensions.ToList();
+            Assert.Equal(new[] { "@CF", "@Trader" }, mods.Select(t => t.FileSystemObject.Name).OrderBy(t => t));
+            Assert.All(mods, t => Assert.IsType<LocalAddonIdentifier>(t.Identifier));
+        }
+
+        [Fact]
+        public async Task LoadOrderKeepsTheChosenOrderAndPutsDependenciesFirst()
+        {
+            var app = SteamMod(10, 11);
+            var framework = SteamMod(11, 12);
+            var core = SteamMod(12);
+            var map = SteamMod(13);
+            var managers = await StartManagersAsync(new ListStorage(new[] { app, framework, core, map }));
+            await WaitForExtensionsAsync(managers.Item1, 4);
+
+            managers.Item2.Recalculate();
+            var order = managers.Item2.HandleDependenciesInAvailableExtensions(new List<IAddonIdentifier> { map.Identifier, app.Identifier, core.Identifier, framework.Identifier });
+
+            Assert.Equal(new[] { map.Identifier, core.Identifier, framework.Identifier, app.Identifier }, order);
+        }
+
+        [Fact]
+        public async Task LoadingAModFindsItsDependenciesAndReportsAMissingOne()
+        {
+            var app = SteamMod(20, 21, 99);
+            var framework = SteamMod(21);
+            var managers = await StartManagersAsync(new ListStorage(new[] { app, framework }));
+            await WaitForExtensionsAsync(managers.Item1, 2);
+
+            var result = managers.Item2.PreviewDependencyChain(new[] { app.Identifier }, ChangeType.Add, null, new List<IAddonIdentifier>());
+
+            Assert.Equal(new IAddonIdentifier[] { new SteamAddonIdentifier(99) }, result.MissingNodes.Select(t => t.Identifier));
+            Assert.Contains(framework.Identifier, result.AllDependencies.Select(t => t.Identifier));
+        }
+
+        [Fact]
+        public void DependencyGraphSortsDependenciesFirstAndReportsACycle()
+        {
+            var graph = new DependencyGraph<string>();
+            graph.AddNode("app").DependsOn("framework");
+            graph.AddNode("framework").DependsOn("core");
+            graph.AddNode("core");
+            var order = graph.SortTopologically().SelectMany(t => t).ToList();
+            Assert.True(order.IndexOf("core") < order.IndexOf("framework") && order.IndexOf("framework") < order.IndexOf("app"), string.Join(",", order));
+
+            graph.AddDependency("core", "app");
+            Assert.Single(graph.GetCycles());
+            Assert.Throws<CyclicDependencyException>(() => graph.SortTopologically());
+        }
+
+        [Fact]
+        public async Task ImportingAFolderOfModsAddsEachModAndRefusesCorruptedOnes()
+        {
+            var game = NewFolder("game");
+            var pack = NewFolder("pack");
+            MakeMod(pack, "@A");
+            MakeMod(pack, "@B");
+            Directory.CreateDirectory(Path.Combine(pack, "@Broken", "Addons"));
+            var local = NewLocalStorage(game);
+            await StartManagersAsync(local);
+
+            var results = new SmartLocalModImporter(new NoAppSettings(), local).AddLocalModsFromPaths(new[] { pack }).ToList();
+
+            Assert.Equal(new[] { "@A", "@B" }, results.Where(t => t.CheckResult is ModOkResult).Select(t => t.DirectoryInfo.Name).OrderBy(t => t));
+            Assert.Equal(new[] { "@A", "@B" }, local.Extensions.Select(t => t.FileSystemObject.Name).OrderBy(t => t));
+        }
+
+        [Fact]
+        public async Task DeletingALocalModRemovesItFromTheListAndTheDisk()
+        {
+            var game = NewFolder("game");
+            var modPath = MakeMod(NewFolder("mods"), "@Old");
+            var local = NewLocalStorage(game);
+            var managers = await StartManagersAsync(local);
+            local.AddDirectory(modPath);
+            var mod = local.Extensions.Single();
+
+            managers.Item1.DeleteAddon(mod, true);
+            CommonExtensionUtils.DeleteFromFileSystem(mod);
+
+            Assert.Empty(local.Extensions);
+            Assert.False(Directory.Exists(modPath));
+        }
+
+        [Fact]
+        public void IntegrityCheckTellsWhatIsWrongWithAModFolder()
+        {
+            var root = NewFolder("integrity");
+            var checker = new ModFolderIntegrityChecker();
+
+            Assert.IsType<ModOkResult>(checker.Check(MakeMod(root, "@Good")));
+            Assert.Equal(ModCorruptionReason.FileSystemObjectNotExists, ((ModCorruptedResult)checker.Check(Path.Combine(root, "@Gone"))).Reason);
+            Directory.CreateDirectory(Path.Combine(root, "@NoAddons"));
+            Assert.Equal(ModCorruptionReason.AddonFolderNotFound, ((ModCorruptedResult)checker.Check(Path.Combine(root, "@NoAddons"))).Reason);
+            Directory.CreateDirectory(Path.Combine(root, "@Empty", "Addons"));
+            Assert.Equal(ModCorruptionReason.NoPboOrEboFoundInAddonsFolder, ((ModCorruptedResult)checker.Check(Path.Combine(root, "@Empty"))).Reason);
+
+            var mod = new ModInfo(new LocalAddonIdentifier(Path.Combine(root, "@Empty")));
+            mod.SetFileSystemObject(Path.Combine(root, "@Empty"));
+            Assert.IsType<ModCorruptedResult>(new ModIntegrityChecker().CheckAndMark(mod));
+            Assert.True(mod.IsCorrupted());
+        }
+
+        [Fact]
+        public void PresetsAreSavedLoadedRenamedAndDeletedAsFiles()
+        {
+            var folder = NewFolder("presets");
+            var manager = new FileBasedPresetManager(folder);
+            var local = new LocalAddonIdentifier(Path.Combine(folder, "@Local"));
+            manager.SavePreset(new PresetInfo("Survival", new IAddonIdentifier[] { new SteamAddonIdentifier(5), local }));
+            manager.SaveDefaultPreset(new PresetInfo("dummy", new IAddonIdentifier[] { new SteamAddonIdentifier(7) }));
+
+            var loaded = manager.LoadPresets().Single();
+            Assert.Equal("Survival", loaded.PresetName);
+            Assert.Equal(new IAddonIdentifier[] { new SteamAddonIdentifier(5), local }, loaded.Addons);
+            Assert.Equal(new IAddonIdentifier[] { new SteamAddonIdentifier(7) }, manager.LoadDefaultPreset().Addons);
+
+            manager.RemovePreset(new PresetInfo("Survival"));
+            manager.SavePreset(new PresetInfo("Hardcore", loaded.Addons));
+            Assert.Equal("Hardcore", manager.LoadPresets().Single().PresetName);
+
+            manager.RemovePreset(new PresetInfo("Hardcore"));
+            Assert.Empty(manager.LoadPresets());
+        }
+    }
+}
