@@ -20,7 +20,8 @@ namespace Launcher.Extensions
     }
 
     /// <summary>
-    /// Hash of a mod folder: SHA1 over the SHA1 hashes that close each .pbo/.ebo of its Addons folder (ordered by file name).
+    /// Hash of a mod folder: SHA1 over the SHA1 hashes that close each .pbo/.ebo of its Addons folder (ordered by file name),
+    /// taken from the PBO registry when it knows the file.
     /// Servers report the same hash for their mods, which is how the server browser matches them.
     /// </summary>
     internal class ModHashCalculator
@@ -54,6 +55,10 @@ namespace Launcher.Extensions
 
         private byte[] GetPboHash(FileInfo file)
         {
+            var cached = _pboRegistry == null ? null : _pboRegistry.Get(file);
+            if (cached != null && cached.Hash != null)
+                return cached.Hash;
+
             var hash = new byte[PboHashLength];
             if (file.Length < PboHashLength)
                 return hash;
