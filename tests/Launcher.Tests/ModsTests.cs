@@ -156,6 +156,20 @@ namespace Launcher.Tests
         }
 
         [Fact]
+        public async Task ModsDependingOnEachOtherAreBothLoaded()
+        {
+            var a = SteamMod(30, 31);
+            var b = SteamMod(31, 30);
+            var managers = await StartManagersAsync(new ListStorage(new[] { a, b }));
+            await WaitForExtensionsAsync(managers.Item1, 2);
+            managers.Item2.Recalculate();
+
+            var order = managers.Item2.HandleDependenciesInAvailableExtensions(new List<IAddonIdentifier> { a.Identifier, b.Identifier });
+
+            Assert.Equal(new[] { a.Identifier, b.Identifier }.OrderBy(t => t.ToString()), order.OrderBy(t => t.ToString()));
+        }
+
+        [Fact]
         public async Task LoadingAModFindsItsDependenciesAndReportsAMissingOne()
         {
             var app = SteamMod(20, 21, 99);
