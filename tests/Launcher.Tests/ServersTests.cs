@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Launcher.Extensions.Models;
 using Launcher.Steam.Servers;
 using Launcher.ViewModels;
 using Launcher.ViewModels.Servers;
@@ -119,6 +120,18 @@ namespace Launcher.Tests
             var row = new ServerRowViewModel(null, null) { Name = name, Ping = ping, IsOfficial = official };
             row.ServerState = state;
             return row;
+        }
+
+        [Fact]
+        public void ServerModsAreMatchedToLocalModsBySteamIdOrName()
+        {
+            var cf = new ModInfo(new SteamAddonIdentifier(1559212036)) { DisplayName = "@CF" };
+            var trader = new ModInfo(new SteamAddonIdentifier(42)) { DisplayName = "Trader Mod v2" };
+            var matching = new ModMatching(new ExtensionInfo[] { cf, trader });
+
+            Assert.Same(cf, matching.GetBySteamId(1559212036));
+            Assert.Null(matching.GetBySteamId(7));
+            Assert.Equal(new ExtensionInfo[] { trader }, matching.GetByName("@Trader"));
         }
 
         [Fact]
