@@ -48,6 +48,7 @@ namespace Launcher.ViewModels.Servers
         private CancellationTokenSource _refreshCancellation = new CancellationTokenSource();
         private int _selectedTabIndex;
 
+        /// <param name="launcherViewModel">The launcher's view model; after "Change mods" the player goes to the mods page himself.</param>
         public ServersViewModel(IGameExecutor gameExecutor, IGameLauncher gameLauncher, ILauncherSteamFacade steamFacade, IContext uiContext,
             Version gameVersion, IExtensionManager extensionManager, IRequestCloseViewModel launcherViewModel, IDialogService dialogService,
             IMediator mediator, IKnownPathsService knownPathsService, ISteamUgcDownloadManager ugcDownloadManager,
@@ -213,8 +214,6 @@ namespace Launcher.ViewModels.Servers
                     return ListType.Official;
                 case ServerBrowserTab.Friends:
                     return ListType.Friends;
-                case ServerBrowserTab.Recent:
-                    return ListType.Recent;
                 case ServerBrowserTab.Favorites:
                     return ListType.Favorite;
                 case ServerBrowserTab.Lan:
