@@ -6,6 +6,7 @@ using Launcher.Components;
 using Launcher.Extensions;
 using Launcher.Steam;
 using SharedResources.Mvvm;
+using Utils.Presentation;
 
 namespace Launcher.ViewModels
 {
@@ -74,7 +75,17 @@ namespace Launcher.ViewModels
 			InvokeUpdate();
 		}
 
+		/// <summary>Recomputes the status on the UI thread (the sources change on any thread).</summary>
 		public void InvokeUpdate()
+		{
+			var uiContext = Execute.Context;
+			if (uiContext != null)
+				uiContext.InvokeAsync(Update);
+			else
+				Update();
+		}
+
+		private void Update()
 		{
 			var mods = _launcherViewModel.ExtensionManagementViewModel == null
 				? new List<ModStatus>()
