@@ -40,8 +40,9 @@ namespace Launcher
 			{
 				try
 				{
-					var pipe = _pipe = new NamedPipeServerStream(_pipeName, PipeDirection.In, NamedPipeServerStream.MaxAllowedServerInstances);
-					pipe.WaitForConnection();
+					var pipe = _pipe = new NamedPipeServerStream(_pipeName, PipeDirection.In, NamedPipeServerStream.MaxAllowedServerInstances,
+						PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
+					pipe.WaitForConnectionAsync().Wait(); // asynchronous, so that Dispose ends the wait
 					ThreadPool.QueueUserWorkItem(delegate { Receive(pipe); });
 				}
 				catch (Exception ex)
