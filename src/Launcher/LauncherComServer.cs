@@ -38,15 +38,19 @@ namespace Launcher
 		{
 			while (!_stopped)
 			{
+				NamedPipeServerStream pipe = null;
 				try
 				{
-					var pipe = _pipe = new NamedPipeServerStream(_pipeName, PipeDirection.In, NamedPipeServerStream.MaxAllowedServerInstances,
+					pipe = _pipe = new NamedPipeServerStream(_pipeName, PipeDirection.In, NamedPipeServerStream.MaxAllowedServerInstances,
 						PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
 					pipe.WaitForConnectionAsync().Wait(); // asynchronous, so that Dispose ends the wait
-					ThreadPool.QueueUserWorkItem(delegate { Receive(pipe); });
+					var connected = pipe;
+					ThreadPool.QueueUserWorkItem(delegate { Receive(connected); });
 				}
 				catch (Exception ex)
 				{
+					if (pipe != null)
+						pipe.Dispose();
 					if (_stopped)
 						return;
 					Logger.Warn(ex);
