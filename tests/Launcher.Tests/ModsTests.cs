@@ -140,6 +140,24 @@ namespace Launcher.Tests
         }
 
         [Fact]
+        public async Task AddedModFoldersAndWatchedFoldersAreListedAgainAfterARestart()
+        {
+            var game = NewFolder("game");
+            MakeMod(game, "@CF");
+            var added = MakeMod(NewFolder("mods"), "@Own");
+            var before = NewLocalStorage(game);
+            await StartManagersAsync(before);
+            before.AddWatcher(game);
+            before.AddDirectory(added);
+
+            var saved = ((IAsyncPreloadable)before).SaveData();
+            var after = NewLocalStorage(game);
+            await ((IAsyncPreloadable)after).PreloadData(saved);
+
+            Assert.Equal(new[] { "@CF", "@Own" }, after.Extensions.Select(t => t.FileSystemObject.Name).OrderBy(t => t));
+        }
+
+        [Fact]
         public async Task LoadOrderKeepsTheChosenOrderAndPutsDependenciesFirst()
         {
             var app = SteamMod(10, 11);
