@@ -97,7 +97,7 @@ namespace Launcher.Tests
                 new TextValueParameterDefinition(group, Adapter(settings, s => s.Name), Adapter(settings, s => s.NameValue)) { CommandLineParameter = "name" },
                 new IntegerValueParameterDefinition(group, Adapter(settings, s => s.Port), Adapter(settings, s => s.PortValue)) { CommandLineParameter = "port" },
             };
-            var processor = new LoadedModsProcessor(@"C:\Games\DayZ\!Workshop\@Trader Mod") { CanProcessMods = true };
+            var processor = new GameParameterProcessor(LoadedMods.With(@"C:\Games\DayZ\!Workshop\@Trader Mod")) { CanProcessMods = true };
 
             var commandLine = processor.ProcessParameters(new GameParameterProcessorContext
             {
@@ -208,11 +208,22 @@ namespace Launcher.Tests
             public string GetCommandLine() => string.Join(" ", _parameters.Where(t => t.IsVisible && !t.Ignore && (t.IsEnabled || t.IsAlwaysPresent)));
         }
 
-        private class LoadedModsProcessor : GameParameterProcessorBase
+        /// <summary>The mods page with loaded mods (only GetLoadedMods is asked).</summary>
+        public class LoadedMods : System.Reflection.DispatchProxy
         {
-            private readonly string[] _mods;
-            public LoadedModsProcessor(params string[] mods) { _mods = mods; }
-            protected override List<string> GetLoadedMods() => CanProcessMods ? _mods.ToList() : new List<string>();
+            private string[] _paths;
+
+            internal static Launcher.Extensions.ViewModels.IExtensionManagementViewModel With(params string[] paths)
+            {
+                var proxy = Create<Launcher.Extensions.ViewModels.IExtensionManagementViewModel, LoadedMods>();
+                ((LoadedMods)(object)proxy)._paths = paths;
+                return proxy;
+            }
+
+            protected override object Invoke(System.Reflection.MethodInfo targetMethod, object[] args) =>
+                targetMethod.Name == "GetLoadedMods"
+                    ? _paths.Select(p => new Launcher.Extensions.ViewModels.LoadedModItem(Path.GetFileName(p), p)).ToList()
+                    : throw new NotSupportedException(targetMethod.Name);
         }
     }
 }
