@@ -88,7 +88,7 @@ namespace Launcher.Tests
         [Fact]
         public void ParameterSetAndLoadedModsMakeTheGameCommandLine()
         {
-            var settings = new ParameterSettings { Window = true, Name = true, NameValue = "Survivor Joe", Mod = true, ModValue = "@CF", PortValue = 2302 };
+            var settings = new Launcher.Properties.Settings { Window = true, Name = true, NameValue = "Survivor Joe", Mod = true, ModValue = "@CF", Port = false };
             var group = new ParameterGroup("Basic", "basic");
             var parameters = new IBasicParameterDefinition[]
             {
@@ -114,7 +114,7 @@ namespace Launcher.Tests
         [Fact]
         public void IntegerParameterKeepsItsValueWhenTheTextIsNoNumber()
         {
-            var settings = new ParameterSettings { Port = true, PortValue = 2302 };
+            var settings = new Launcher.Properties.Settings { Port = true, PortValue = 2302 };
             var port = new IntegerValueParameterDefinition(new ParameterGroup("Client", "client"), Adapter(settings, s => s.Port), Adapter(settings, s => s.PortValue)) { CommandLineParameter = "port" };
 
             port.Value = "23o2";
@@ -184,20 +184,9 @@ namespace Launcher.Tests
             Assert.Equal("\"-mod=@CF; @My Mod\" \"-profiles=C:\\My Docs\" -window", container.ToString());
         }
 
-        private static IValueAdapter<T> Adapter<T>(ParameterSettings settings, System.Linq.Expressions.Expression<Func<ParameterSettings, T>> property)
+        private static IValueAdapter<T> Adapter<T>(Launcher.Properties.IApplicationSettings settings, System.Linq.Expressions.Expression<Func<Launcher.Properties.IApplicationSettings, T>> property)
         {
-            return new GenericValueAdapter<ParameterSettings, T>(settings, property);
-        }
-
-        public class ParameterSettings
-        {
-            public bool Mod { get; set; }
-            public string ModValue { get; set; }
-            public bool Window { get; set; }
-            public bool Name { get; set; }
-            public string NameValue { get; set; }
-            public bool Port { get; set; }
-            public int PortValue { get; set; }
+            return new AppSettingsValueAdapter<T>(settings, property);
         }
 
         /// <summary>The parameters page's command line: the visible enabled parameters (as ParametersViewModel.GetCommandLine).</summary>
