@@ -7,6 +7,7 @@ using Launcher.Extensions;
 using Launcher.Extensions.Graphs;
 using Launcher.Extensions.Models;
 using Launcher.Presets;
+using Launcher.ViewModels;
 using Xunit;
 
 namespace Launcher.Tests
@@ -289,6 +290,28 @@ namespace Launcher.Tests
 
             manager.RemovePreset(new PresetInfo("Hardcore"));
             Assert.Empty(manager.LoadPresets());
+        }
+
+        [Fact]
+        public void PresetNamesMustBeLettersOrDigitsNotEmptyAndNotTaken()
+        {
+            var previous = Strings.Instance;
+            Strings.Instance = new DummyStrings();
+            try
+            {
+                var presets = new[] { new PresetViewModel(null) { Name = "Survival" } };
+                Assert.NotEqual("", PresetNameErrorHandling.GetErrorMessageForPresetName(" ", presets));
+                Assert.NotEqual("", PresetNameErrorHandling.GetErrorMessageForPresetName("Bad/Name", presets));
+                Assert.NotEqual("", PresetNameErrorHandling.GetErrorMessageForPresetName(new string('a', 31), presets));
+                Assert.NotEqual("", PresetNameErrorHandling.GetErrorMessageForPresetName("Survival", presets));
+                Assert.Equal("", PresetNameErrorHandling.GetErrorMessageForPresetName("Hardcore 2", presets));
+                Assert.True(PresetNameErrorHandling.CheckNameIsValidForRename("Survival", "SURVIVAL", presets));
+                Assert.Equal("Imported preset 1", PresetNameErrorHandling.Clear(" Imported preset #1! "));
+            }
+            finally
+            {
+                Strings.Instance = previous;
+            }
         }
     }
 }
