@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using Launcher.Extensions;
 using Launcher.Extensions.Graphs;
 using Launcher.Extensions.Models;
+using Launcher.Extensions.ViewModels;
 using Launcher.Presets;
 using Launcher.ViewModels;
 using Xunit;
@@ -290,6 +291,25 @@ namespace Launcher.Tests
 
             manager.RemovePreset(new PresetInfo("Hardcore"));
             Assert.Empty(manager.LoadPresets());
+        }
+
+        [Fact]
+        public void PresetsAreExportedAsHtmlAndImportedBack()
+        {
+            var workshop = SteamMod(450814997);
+            workshop.Url = "https://steamcommunity.com/sharedfiles/filedetails/?id=450814997";
+            var ownPath = MakeMod(NewFolder("mods"), "@Own");
+            var local = new ModInfo(new LocalAddonIdentifier(ownPath)) { DisplayName = "Own mod", ModMetadataName = "Own mod" };
+            local.SetFileSystemObject(ownPath);
+            var file = Path.Combine(NewFolder("export"), "DayZ Mod Preset Survival.html");
+            var sharer = new ExtensionListSharer(null, null, null);
+
+            sharer.ExportPreset(file, "Survival", new ExtensionInfo[] { workshop, local });
+            var imported = sharer.LoadPresetFromFile(File.ReadAllText(file));
+
+            Assert.Equal("Survival", imported.PresetName);
+            Assert.Equal(450814997UL, imported.ModDescriptors.OfType<SteamModDescriptor>().Single().SteamId);
+            Assert.Equal("Own mod", imported.ModDescriptors.OfType<LocalModDescriptor>().Single().DisplayName);
         }
 
         [Fact]
