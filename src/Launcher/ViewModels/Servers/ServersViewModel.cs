@@ -37,6 +37,7 @@ namespace Launcher.ViewModels.Servers
         private readonly ILauncherSteamFacade _steamFacade;
         private readonly IContext _uiContext;
         private readonly IExtensionManager _extensionManager;
+        private readonly ILauncherViewModel _launcherViewModel;
         private readonly IDialogService _dialogService;
         private readonly IKnownPathsService _knownPathsService;
         private readonly ISteamUgcDownloadManager _ugcDownloadManager;
@@ -48,9 +49,8 @@ namespace Launcher.ViewModels.Servers
         private CancellationTokenSource _refreshCancellation = new CancellationTokenSource();
         private int _selectedTabIndex;
 
-        /// <param name="launcherViewModel">The launcher's view model; after "Change mods" the player goes to the mods page himself.</param>
         public ServersViewModel(IGameExecutor gameExecutor, IGameLauncher gameLauncher, ILauncherSteamFacade steamFacade, IContext uiContext,
-            Version gameVersion, IExtensionManager extensionManager, IRequestCloseViewModel launcherViewModel, IDialogService dialogService,
+            Version gameVersion, IExtensionManager extensionManager, ILauncherViewModel launcherViewModel, IDialogService dialogService,
             IMediator mediator, IKnownPathsService knownPathsService, ISteamUgcDownloadManager ugcDownloadManager,
             ILoadedExtensionsManager loadManager, IParametersViewModel parameters)
         {
@@ -58,6 +58,7 @@ namespace Launcher.ViewModels.Servers
             _steamFacade = steamFacade;
             _uiContext = uiContext;
             _extensionManager = extensionManager;
+            _launcherViewModel = launcherViewModel;
             _dialogService = dialogService;
             _knownPathsService = knownPathsService;
             _ugcDownloadManager = ugcDownloadManager;
@@ -246,6 +247,10 @@ namespace Launcher.ViewModels.Servers
                     var modsViewModel = new ServerModsListViewModel(server, _steamFacade, _extensionManager, _ugcDownloadManager, _loadManager, _parameters);
                     await _dialogService.ShowDialog(new ServerModsWindow(modsViewModel), async () => await modsViewModel.LoadAsync());
                     modsViewModel.Dispose();
+                    if (modsViewModel.ModalResult == ServerModsListDialogResult.ChangeMods)
+                    {
+                        _launcherViewModel.MainViewMode = MainViewMode.Addons;
+                    }
                     if (modsViewModel.ModalResult != ServerModsListDialogResult.Join)
                     {
                         return;
