@@ -88,7 +88,7 @@ namespace Launcher.Tests
         [Fact]
         public void ParameterSetAndLoadedModsMakeTheGameCommandLine()
         {
-            var settings = new ParameterSettings { Window = true, Name = true, NameValue = "Survivor Joe", Mod = true, ModValue = "@CF", PortValue = 2302 };
+            var settings = new Launcher.Properties.Settings { Window = true, Name = true, NameValue = "Survivor Joe", Mod = true, ModValue = "@CF", Port = false };
             var group = new ParameterGroup("Basic", "basic");
             var parameters = new IBasicParameterDefinition[]
             {
@@ -97,7 +97,7 @@ namespace Launcher.Tests
                 new TextValueParameterDefinition(group, Adapter(settings, s => s.Name), Adapter(settings, s => s.NameValue)) { CommandLineParameter = "name" },
                 new IntegerValueParameterDefinition(group, Adapter(settings, s => s.Port), Adapter(settings, s => s.PortValue)) { CommandLineParameter = "port" },
             };
-            var processor = new LoadedModsProcessor(@"C:\Games\DayZ\!Workshop\@Trader Mod") { CanProcessMods = true };
+            var processor = new GameParameterProcessor(LoadedMods.With(@"C:\Games\DayZ\!Workshop\@Trader Mod")) { CanProcessMods = true };
 
             var commandLine = processor.ProcessParameters(new GameParameterProcessorContext
             {
@@ -114,7 +114,7 @@ namespace Launcher.Tests
         [Fact]
         public void IntegerParameterKeepsItsValueWhenTheTextIsNoNumber()
         {
-            var settings = new ParameterSettings { Port = true, PortValue = 2302 };
+            var settings = new Launcher.Properties.Settings { Port = true, PortValue = 2302 };
             var port = new IntegerValueParameterDefinition(new ParameterGroup("Client", "client"), Adapter(settings, s => s.Port), Adapter(settings, s => s.PortValue)) { CommandLineParameter = "port" };
 
             port.Value = "23o2";
@@ -184,20 +184,9 @@ namespace Launcher.Tests
             Assert.Equal("\"-mod=@CF; @My Mod\" \"-profiles=C:\\My Docs\" -window", container.ToString());
         }
 
-        private static IValueAdapter<T> Adapter<T>(ParameterSettings settings, System.Linq.Expressions.Expression<Func<ParameterSettings, T>> property)
+        private static IValueAdapter<T> Adapter<T>(Launcher.Properties.IApplicationSettings settings, System.Linq.Expressions.Expression<Func<Launcher.Properties.IApplicationSettings, T>> property)
         {
-            return new GenericValueAdapter<ParameterSettings, T>(settings, property);
-        }
-
-        public class ParameterSettings
-        {
-            public bool Mod { get; set; }
-            public string ModValue { get; set; }
-            public bool Window { get; set; }
-            public bool Name { get; set; }
-            public string NameValue { get; set; }
-            public bool Port { get; set; }
-            public int PortValue { get; set; }
+            return new AppSettingsValueAdapter<T>(settings, property);
         }
 
         /// <summary>The parameters page's command line: the visible enabled parameters (as ParametersViewModel.GetCommandLine).</summary>
@@ -208,11 +197,22 @@ namespace Launcher.Tests
             public string GetCommandLine() => string.Join(" ", _parameters.Where(t => t.IsVisible && !t.Ignore && (t.IsEnabled || t.IsAlwaysPresent)));
         }
 
-        private class LoadedModsProcessor : GameParameterProcessorBase
+        /// <summary>The mods page with loaded mods (only GetLoadedMods is asked).</summary>
+        public class LoadedMods : System.Reflection.DispatchProxy
         {
-            private readonly string[] _mods;
-            public LoadedModsProcessor(params string[] mods) { _mods = mods; }
-            protected override List<string> GetLoadedMods() => CanProcessMods ? _mods.ToList() : new List<string>();
+            private string[] _paths;
+
+            internal static Launcher.Extensions.ViewModels.IExtensionManagementViewModel With(params string[] paths)
+            {
+                var proxy = Create<Launcher.Extensions.ViewModels.IExtensionManagementViewModel, LoadedMods>();
+                ((LoadedMods)(object)proxy)._paths = paths;
+                return proxy;
+            }
+
+            protected override object Invoke(System.Reflection.MethodInfo targetMethod, object[] args) =>
+                targetMethod.Name == "GetLoadedMods"
+                    ? _paths.Select(p => new Launcher.Extensions.ViewModels.LoadedModItem(Path.GetFileName(p), p)).ToList()
+                    : throw new NotSupportedException(targetMethod.Name);
         }
     }
 }
