@@ -6,7 +6,9 @@ using System.Threading.Tasks;
 using Launcher.Extensions;
 using Launcher.Extensions.Graphs;
 using Launcher.Extensions.Models;
+using Launcher.Extensions.ViewModels;
 using Launcher.Presets;
+using Launcher.ViewModels;
 using Xunit;
 
 namespace Launcher.Tests
@@ -289,6 +291,47 @@ namespace Launcher.Tests
 
             manager.RemovePreset(new PresetInfo("Hardcore"));
             Assert.Empty(manager.LoadPresets());
+        }
+
+        [Fact]
+        public void PresetsAreExportedAsHtmlAndImportedBack()
+        {
+            var workshop = SteamMod(450814997);
+            workshop.Url = "https://steamcommunity.com/sharedfiles/filedetails/?id=450814997";
+            var ownPath = MakeMod(NewFolder("mods"), "@Own");
+            var local = new ModInfo(new LocalAddonIdentifier(ownPath)) { DisplayName = "Own mod", ModMetadataName = "Own mod" };
+            local.SetFileSystemObject(ownPath);
+            var file = Path.Combine(NewFolder("export"), "DayZ Mod Preset Survival.html");
+            var sharer = new ExtensionListSharer(null, null, null);
+
+            sharer.ExportPreset(file, "Survival", new ExtensionInfo[] { workshop, local });
+            var imported = sharer.LoadPresetFromFile(File.ReadAllText(file));
+
+            Assert.Equal("Survival", imported.PresetName);
+            Assert.Equal(450814997UL, imported.ModDescriptors.OfType<SteamModDescriptor>().Single().SteamId);
+            Assert.Equal("Own mod", imported.ModDescriptors.OfType<LocalModDescriptor>().Single().DisplayName);
+        }
+
+        [Fact]
+        public void PresetNamesMustBeLettersOrDigitsNotEmptyAndNotTaken()
+        {
+            var previous = Strings.Instance;
+            Strings.Instance = new DummyStrings();
+            try
+            {
+                var presets = new[] { new PresetViewModel(null) { Name = "Survival" } };
+                Assert.NotEqual("", PresetNameErrorHandling.GetErrorMessageForPresetName(" ", presets));
+                Assert.NotEqual("", PresetNameErrorHandling.GetErrorMessageForPresetName("Bad/Name", presets));
+                Assert.NotEqual("", PresetNameErrorHandling.GetErrorMessageForPresetName(new string('a', 31), presets));
+                Assert.NotEqual("", PresetNameErrorHandling.GetErrorMessageForPresetName("Survival", presets));
+                Assert.Equal("", PresetNameErrorHandling.GetErrorMessageForPresetName("Hardcore 2", presets));
+                Assert.True(PresetNameErrorHandling.CheckNameIsValidForRename("Survival", "SURVIVAL", presets));
+                Assert.Equal("Imported preset 1", PresetNameErrorHandling.Clear(" Imported preset #1! "));
+            }
+            finally
+            {
+                Strings.Instance = previous;
+            }
         }
     }
 }
