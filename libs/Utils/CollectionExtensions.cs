@@ -10,6 +10,12 @@ namespace Utils
     {
         private static readonly ILog Logger = LogManager.GetLogger(typeof(CollectionExtensions));
 
+        /// <summary>Number of items the (filtered) collection view shows.</summary>
+        public static int Count(this System.ComponentModel.ICollectionView view)
+        {
+            return view.Cast<object>().Count();
+        }
+
         public static void AddRange<T>(this ICollection<T> collection, IEnumerable<T> items)
         {
             if (items == null) return;

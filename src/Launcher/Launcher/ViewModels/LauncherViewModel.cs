@@ -1066,7 +1066,7 @@ namespace Launcher.ViewModels {
 						lock(_statsSummary) {
 							_statsSummary.TotalLocalMods = _localExtensionStorage.Extensions.Count();
 							_statsSummary.TotalWorkshopMods = ses.Extensions.Count();
-							_statsSummary.TotalPresets = this.PresetsViewModel.PresetsSorted.Cast<object>().Count();
+							_statsSummary.TotalPresets = this.PresetsViewModel.PresetsSorted.Count();
 							_statsSummary.WatchedLocalPathsCount = _localExtensionStorage.Directories.Count;
 							_statsSummary.EmDataSet = true;
 						}

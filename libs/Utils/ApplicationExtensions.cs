@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows;
 
-// Kept in namespace Utils: every caller (also UnhandledExceptionWindow, which imports only Utils) sees it there.
 namespace Utils
 {
     /// <summary>Version and restart helpers of the running WPF application.</summary>
