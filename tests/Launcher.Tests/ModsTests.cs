@@ -9,6 +9,7 @@ using Launcher.Extensions.Models;
 using Launcher.Extensions.ViewModels;
 using Launcher.Presets;
 using Launcher.ViewModels;
+using Utils.GameData;
 using Xunit;
 
 namespace Launcher.Tests
@@ -27,15 +28,9 @@ namespace Launcher.Tests
             return Path.Combine(parent, name);
         }
 
-        // PboRegistry/BisignRegistry (Utils) are made through the types that ExtensionManager exposes
-        private static object Registry(string property)
-        {
-            return Activator.CreateInstance(typeof(ExtensionManager).GetProperty(property).PropertyType);
-        }
-
         private static LocalExtensionStorage NewLocalStorage(string game)
         {
-            return (LocalExtensionStorage)Activator.CreateInstance(typeof(LocalExtensionStorage), game, game, new ModPropertyUpdater(), Registry("PboRegistry"), Registry("BisignRegistry"));
+            return new LocalExtensionStorage(game, game, new ModPropertyUpdater(), new PboRegistry(), new BisignRegistry());
         }
 
         private class NoAppSettings : IAppSettings
@@ -108,7 +103,7 @@ namespace Launcher.Tests
         {
             var loadManager = new NothingLoaded();
             var dependencyManager = new DependencyManager();
-            var manager = (ExtensionManager)Activator.CreateInstance(typeof(ExtensionManager), NewFolder("appdata"), Registry("PboRegistry"), Registry("BisignRegistry"), loadManager);
+            var manager = new ExtensionManager(NewFolder("appdata"), new PboRegistry(), new BisignRegistry(), loadManager);
             for (int i = 0; i < storages.Length; i++)
                 manager.RegisterStorage(new StorageId("S" + i), storages[i]);
             dependencyManager.Initialize(manager, loadManager);
