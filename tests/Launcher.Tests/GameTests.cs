@@ -22,7 +22,7 @@ namespace Launcher.Tests
         {
             var gameFolder = Directory.CreateTempSubdirectory("dayz").FullName;
             var game = Path.Combine(gameFolder, "DayZ_x64.exe");
-            Script(game, "printf '%s\\n' \"$@\" > \"$(dirname \"$0\")/args.txt\"\nexit 3");
+            Script(game, "printf '%s\\n' \"$@\" > \"$(dirname \"$0\")/args.txt\"\nsleep 1\nexit 3");
             var launcherArgs = new DayZStyleCommandLineToArgsParser().ParseCommandLine("-noLauncher \"-name=Survivor Joe\" -mod=@CF -window");
             var commandLine = new LauncherCommandParametersProcessor().Parse(launcherArgs);
 
