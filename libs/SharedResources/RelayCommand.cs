@@ -4,49 +4,6 @@ using System.Windows.Input;
 
 namespace SharedResources
 {
-    /// <summary>Command that relays to delegates; CanExecute is re-queried with WPF's CommandManager or <see cref="Update"/>.</summary>
-    public class RelayCommand : IUpdateableCommand
-    {
-        private readonly Action _execute;
-        private readonly Func<bool> _canExecute;
-        private EventHandler _canExecuteChanged;
-
-        public RelayCommand(Action execute, Func<bool> canExecute = null)
-        {
-            _execute = execute ?? throw new ArgumentNullException(nameof(execute));
-            _canExecute = canExecute;
-        }
-
-        public event EventHandler CanExecuteChanged
-        {
-            add
-            {
-                CommandManager.RequerySuggested += value;
-                _canExecuteChanged += value;
-            }
-            remove
-            {
-                CommandManager.RequerySuggested -= value;
-                _canExecuteChanged -= value;
-            }
-        }
-
-        public bool CanExecute(object parameter)
-        {
-            return _canExecute == null || _canExecute();
-        }
-
-        public void Execute(object parameter)
-        {
-            _execute();
-        }
-
-        public void Update()
-        {
-            _canExecuteChanged?.Invoke(this, EventArgs.Empty);
-        }
-    }
-
     /// <summary>Command with a typed parameter.</summary>
     public class RelayCommand<T> : IUpdateableCommand
     {
@@ -97,6 +54,15 @@ namespace SharedResources
             if (parameter is T typed)
                 return typed;
             return (T)TypeDescriptor.GetConverter(typeof(T)).ConvertFrom(parameter);
+        }
+    }
+
+    /// <summary>Command without a parameter; CanExecute is re-queried with WPF's CommandManager or <see cref="RelayCommand{T}.Update"/>.</summary>
+    public class RelayCommand : RelayCommand<object>
+    {
+        public RelayCommand(Action execute, Func<bool> canExecute = null)
+            : base(execute == null ? (Action<object>)null : _ => execute(), canExecute == null ? (Func<object, bool>)null : _ => canExecute())
+        {
         }
     }
 }

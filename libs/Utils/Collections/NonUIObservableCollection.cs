@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Windows.Data;
@@ -20,9 +19,8 @@ namespace Utils.Collections
     /// An observable collection that view models fill from worker threads. Notifications can be held back while a batch
     /// of changes is made (<see cref="SuppressNotifications"/>) and are then sent as one reset.
     /// </summary>
-    public class NonUIObservableCollection<T> : ObservableCollection<T>, IEnumerable<T>
+    public class NonUIObservableCollection<T> : ThreadSafeObservableCollection<T>, IEnumerable<T>
     {
-        private readonly object _lock = new object();
         private readonly NonUIObservableCollectionMode _mode;
         private bool _suppressed;
 
@@ -36,7 +34,7 @@ namespace Utils.Collections
             _mode = mode;
             if (mode == NonUIObservableCollectionMode.Threadsafe)
             {
-                BindingOperations.EnableCollectionSynchronization(this, _lock);
+                BindingOperations.EnableCollectionSynchronization(this, SyncRoot);
             }
         }
 
@@ -59,7 +57,7 @@ namespace Utils.Collections
             {
                 return Items.GetEnumerator();
             }
-            lock (_lock)
+            lock (SyncRoot)
             {
                 return new List<T>(Items).GetEnumerator();
             }
@@ -78,31 +76,6 @@ namespace Utils.Collections
         protected override void OnPropertyChanged(PropertyChangedEventArgs e)
         {
             if (!_suppressed) base.OnPropertyChanged(e);
-        }
-
-        protected override void InsertItem(int index, T item)
-        {
-            lock (_lock) base.InsertItem(index, item);
-        }
-
-        protected override void RemoveItem(int index)
-        {
-            lock (_lock) base.RemoveItem(index);
-        }
-
-        protected override void SetItem(int index, T item)
-        {
-            lock (_lock) base.SetItem(index, item);
-        }
-
-        protected override void MoveItem(int oldIndex, int newIndex)
-        {
-            lock (_lock) base.MoveItem(oldIndex, newIndex);
-        }
-
-        protected override void ClearItems()
-        {
-            lock (_lock) base.ClearItems();
         }
     }
 }

@@ -1,9 +1,9 @@
 using System;
 
-namespace Launcher.Extensions.ViewModels
+namespace Utils
 {
     /// <summary>Creates <see cref="Lazy{T}"/> values with the type taken from the factory.</summary>
-    internal static class Lazy
+    public static class Lazy
     {
         public static Lazy<T> Create<T>(Func<T> valueFactory)
         {
