@@ -11,9 +11,9 @@ namespace Launcher
     {
         /// <param name="owner">The window the dialog belongs to, or null.</param>
         /// <param name="showHint">Whether a decline tells the player where BattlEye can be enabled later.</param>
-        /// <param name="noLaunch">Whether a decline means the game does not start.</param>
+        /// <param name="noLauncher">Whether the game starts without the launcher's window (-noLauncher).</param>
         /// <returns>Whether the EULA is accepted.</returns>
-        public static bool ShowBattlEyeEula(Window owner, bool showHint, bool noLaunch)
+        public static bool ShowBattlEyeEula(Window owner, bool showHint, bool noLauncher)
         {
             if (!Settings.Default.ShowBeEULA)
                 return true;
@@ -30,8 +30,8 @@ namespace Launcher
             }
 
             ModernMessageBox.Show(showHint
-                ? (noLaunch ? MessageBoxTemplates.BattlEyeEULADeclinedNoLauch : MessageBoxTemplates.BattlEyeEULADeclined)
-                : (noLaunch ? MessageBoxTemplates.BattlEyeEULADeclinedNoHintNoLauch : MessageBoxTemplates.BattlEyeEULADeclinedNoHint));
+                ? (noLauncher ? MessageBoxTemplates.BattlEyeEULADeclinedNoLauch : MessageBoxTemplates.BattlEyeEULADeclined)
+                : (noLauncher ? MessageBoxTemplates.BattlEyeEULADeclinedNoHintNoLauch : MessageBoxTemplates.BattlEyeEULADeclinedNoHint));
             return false;
         }
     }

@@ -33,10 +33,10 @@ namespace Launcher.ViewModels
     {
         private static readonly Dictionary<string, ReportType> ReportMapping = new Dictionary<string, ReportType>(StringComparer.InvariantCultureIgnoreCase) 
         {
-            { "sitrep", ReportType.SitRep },
-            { "techrep", ReportType.TechRep },
-            { "spotrep", ReportType.SpotRep },
-            { "oprep", ReportType.OpRep },
+            { "sitrep", ViewModels.ReportType.SitRep },
+            { "techrep", ViewModels.ReportType.TechRep },
+            { "spotrep", ViewModels.ReportType.SpotRep },
+            { "oprep", ViewModels.ReportType.OpRep },
         };
 
         private readonly NotifyingProperty _flowDocumentContentProperty = new NotifyingProperty("FlowDocumentContent", typeof(Stream), null);
@@ -72,7 +72,7 @@ namespace Launcher.ViewModels
         public string Url { get; set; }
 
         [UsedInXaml, DataMember]
-        public ReportType ReportType { get; set; }
+        public ReportType? ReportType { get; set; }
 
         [UsedInXaml]
         public bool IsNew
@@ -242,10 +242,10 @@ namespace Launcher.ViewModels
             }
         }
 
-        private static ReportType GetReportType(string type)
+        private static ReportType? GetReportType(string type)
         {
             if (string.IsNullOrEmpty(type)) {
-                return ReportType.None;
+                return ViewModels.ReportType.None;
             }
             else {
                 ReportType reportType;
