@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Text;
 using System.Threading.Tasks;
 using Launcher.Configuration;
@@ -88,24 +87,36 @@ namespace Launcher.Tests
             public string ProgramDataDirectory => AppDataFolderPath;
         }
 
-        /// <summary>A news server on 127.0.0.1 that Config's news address points at while it runs.</summary>
-        private sealed class NewsServer : IDisposable
+        /// <summary>A news server on 127.0.0.1, at the news address of the Launcher\Config.json written for these tests.</summary>
+        internal sealed class NewsServer : IDisposable
         {
             private static readonly object Lock = new object();
+            private static int _port;
             private readonly HttpListener _listener = new HttpListener();
             private readonly Task _serving;
+
+            /// <summary>Writes Launcher\Config.json in a game folder and has Config read it there, once per process as the program does.</summary>
+            [System.Runtime.CompilerServices.ModuleInitializer]
+            internal static void WriteConfig()
+            {
+                var probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                _port = ((IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+
+                var previousFolder = Directory.GetCurrentDirectory();
+                Directory.SetCurrentDirectory(Directory.CreateTempSubdirectory("dayz-config").FullName);
+                var path = Path.GetFullPath(@".\Launcher\Config.json");
+                Directory.CreateDirectory(Path.GetDirectoryName(path));
+                File.WriteAllText(path, "{\"appSettings\": {\"LauncherNewsUrlVariableCount\": \"http://127.0.0.1:" + _port + "/news?page={0}&rows={1}\"}}");
+                _ = Config.LauncherNewsUrlVariableCount; // Config reads the file now, while this is the current folder
+                Directory.SetCurrentDirectory(previousFolder);
+            }
 
             public NewsServer(string body)
             {
                 System.Threading.Monitor.Enter(Lock);
-                var probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-                probe.Stop();
-
-                // Config reads Launcher\Config.json once per process; point its news address at this server.
-                var keys = (IDictionary<string, string>)typeof(Config).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-                keys["LauncherNewsUrlVariableCount"] = "http://127.0.0.1:" + port + "/news?page={0}&rows={1}";
+                int port = _port;
 
                 _listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
                 _listener.Start();

@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using Launcher.Reporting;
 using Launcher.ViewModels;
 using Launcher.ViewModels.Parameters;
+using Utils;
 using Xunit;
 
 namespace Launcher.Tests
@@ -101,14 +102,14 @@ namespace Launcher.Tests
 
             var commandLine = processor.ProcessParameters(new GameParameterProcessorContext
             {
-                ParameterProvider = new Provider(parameters),
+                ParameterProvider = Parameters(settings, parameters),
                 DirectConnectIpAddress = "127.0.0.1",
                 DirectConnectPort = 2402
             }, GameLauncherInvocationSource.JoinServer);
 
             Assert.Equal("-window \"-name=Survivor Joe\" \"-mod=@CF;C:\\Games\\DayZ\\!Workshop\\@Trader Mod\" -connect=127.0.0.1 -port=2402", commandLine);
             Assert.Equal("-window \"-name=Survivor Joe\"", processor.ProcessParameters(
-                new GameParameterProcessorContext { ParameterProvider = new Provider(parameters), ForceVanilla = true }, GameLauncherInvocationSource.PlayButtonVanilla));
+                new GameParameterProcessorContext { ParameterProvider = Parameters(settings, parameters), ForceVanilla = true }, GameLauncherInvocationSource.PlayButtonVanilla));
         }
 
         [Fact]
@@ -130,6 +131,7 @@ namespace Launcher.Tests
             var withGameArgs = new LauncherCommandParametersProcessor().Parse(new List<string> { "restart", "-useBE", "-window" });
 
             Assert.True(restart.RunUIWithoutArgs);
+            Assert.True(restart.HasOnlyRestartCommand);
             Assert.Equal("", restart.NonLauncherParameters);
             Assert.False(withGameArgs.RunUIWithoutArgs);
             Assert.True(withGameArgs.IsUseBattleEyeParameterPresent);
@@ -189,12 +191,12 @@ namespace Launcher.Tests
             return new AppSettingsValueAdapter<T>(settings, property);
         }
 
-        /// <summary>The parameters page's command line: the visible enabled parameters (as ParametersViewModel.GetCommandLine).</summary>
-        private class Provider : ILegacyGameParametersProvider
+        /// <summary>The parameters page as LauncherViewModel creates it, holding the given parameters.</summary>
+        private static ParametersViewModel Parameters(Launcher.Properties.IApplicationSettings settings, IBasicParameterDefinition[] parameters)
         {
-            private readonly IBasicParameterDefinition[] _parameters;
-            public Provider(IBasicParameterDefinition[] parameters) { _parameters = parameters; }
-            public string GetCommandLine() => string.Join(" ", _parameters.Where(t => t.IsVisible && !t.Ignore && (t.IsEnabled || t.IsAlwaysPresent)));
+            var viewModel = new ParametersViewModel(new AppSettings(settings, null), null, null);
+            viewModel.ParameterDefinitions.SetRange(parameters);
+            return viewModel;
         }
 
         /// <summary>The mods page with loaded mods (only GetLoadedMods is asked).</summary>

@@ -6,6 +6,13 @@ using Xunit;
 
 namespace Launcher.Tests
 {
+    /// <summary>Keeps the settings that the tests save (user.config) in a temporary folder instead of the profile.</summary>
+    internal static class TemporaryProfile
+    {
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void Initialize() => Environment.SetEnvironmentVariable("XDG_DATA_HOME", System.IO.Directory.CreateTempSubdirectory("profile").FullName);
+    }
+
     public class ShellTests
     {
         [Fact]
@@ -17,15 +24,6 @@ namespace Launcher.Tests
             Assert.True(parameters.IsPresentNoLauncher);
             Assert.True(args.NoLauncherUseBE);
             Assert.Equal("-connect=192.0.2.1 -port=2302", args.ExtraCommandLineArgs);
-        }
-
-        [Fact]
-        public void ARestartAloneStartsTheLauncherWithDefaults()
-        {
-            var parameters = new LauncherCommandParametersProcessor().Parse(new[] { "restart", "restartAsPriviledged" });
-
-            Assert.True(parameters.HasOnlyRestartCommand);
-            Assert.Equal("", parameters.NonLauncherParameters);
         }
 
         [Fact]
