@@ -2,14 +2,20 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using Launcher.Extensions;
 using Launcher.Extensions.Graphs;
 using Launcher.Extensions.Models;
 using Launcher.Extensions.ViewModels;
 using Launcher.Presets;
+using Launcher.Steam;
 using Launcher.ViewModels;
+using SteamLayerWrap;
 using Utils.GameData;
+using Utils.IO;
+using Utils.Messaging;
+using Utils.Threading;
 using Xunit;
 
 namespace Launcher.Tests
@@ -152,6 +158,42 @@ namespace Launcher.Tests
             await ((IAsyncPreloadable)after).PreloadData(saved);
 
             Assert.Equal(new[] { "@CF", "@Own" }, after.Extensions.Select(t => t.FileSystemObject.Name).OrderBy(t => t));
+        }
+
+        private class CallerThread : IContext
+        {
+            public void Invoke(Action action) { action(); }
+            public Task Invoke(Func<Task> func) { return func(); }
+            public Task InvokeAsync(Action action) { action(); return Task.CompletedTask; }
+        }
+
+        /// <summary>The Workshop storage as LauncherViewModel creates it.</summary>
+        private static SteamExtensionStorage NewSteamStorage(string game)
+        {
+            var mediator = new Mediator();
+            var steam = new LauncherSteamFacade(new SteamAPIWrap(), mediator);
+            var files = new FileSystemUtils2(new FileService(), new DirectoryService(), new PathService());
+            return new SteamExtensionStorage(steam, new SteamDownloadManager(steam, new CallerThread(), files, mediator),
+                new SteamUgcDownloadManager(steam, new CallerThread(), files, mediator), FileSystemServiceContainer.FromDefault(),
+                new SteamExtensionStorageSettings { GameRootFolder = game, ModFolder = game, ImageCacheFolder = game },
+                mediator, new PboRegistry(), new BisignRegistry(), new NothingLoaded());
+        }
+
+        /// <summary>
+        /// Steam.json as the Workshop storage saves it, read as its PreloadData reads it on the next start (PreloadData
+        /// itself names WPF's ImageSource and cannot run on .NET 10). The stand-in's Workshop has no items: the mod is
+        /// put into the storage's list directly.
+        /// </summary>
+        [Fact]
+        public void WorkshopModsAreSavedWithTheirSteamData()
+        {
+            var storage = NewSteamStorage(NewFolder("game"));
+            var list = typeof(SteamExtensionStorage).GetField("_observableExtensionsFromSteam", BindingFlags.NonPublic | BindingFlags.Instance);
+            ((ObservableExtensionsCollection)list.GetValue(storage)).Add(SteamMod(450814997));
+
+            var saved = JsonSerializerHelper.DeserializeFromString<SteamStorageData>(((IAsyncPreloadable)storage).SaveData());
+
+            Assert.Equal(450814997UL, saved.Extensions.Single().StorageInfo.PublishedId);
         }
 
         [Fact]

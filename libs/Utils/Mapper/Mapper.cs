@@ -8,16 +8,13 @@ namespace Utils.Mapper
     {
         /// <summary>
         /// Sets every public writable property of <paramref name="target"/> that has a public readable property of the
-        /// same name and an assignable type on <paramref name="source"/> to the source's value.
+        /// same name on <paramref name="source"/> to the source's value, where the source's declared type or the value
+        /// itself fits the target property.
         /// </summary>
         public static void SetProperties(object source, object target)
         {
             if (source == null || target == null) return;
-            var sourceProperties = source.GetType()
-                .GetProperties(BindingFlags.Public | BindingFlags.Instance)
-                .Where(p => p.CanRead && p.GetIndexParameters().Length == 0 && p.GetGetMethod() != null)
-                .GroupBy(p => p.Name)
-                .ToDictionary(g => g.Key, g => g.First());
+            var sourceProperties = source.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance);
 
             foreach (var targetProperty in target.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
             {
@@ -26,10 +23,14 @@ namespace Utils.Mapper
                 {
                     continue;
                 }
-                PropertyInfo sourceProperty;
-                if (!sourceProperties.TryGetValue(targetProperty.Name, out sourceProperty)) continue;
-                if (!targetProperty.PropertyType.IsAssignableFrom(sourceProperty.PropertyType)) continue;
-                targetProperty.SetValue(target, sourceProperty.GetValue(source, null), null);
+                // The name first, so that only the types of same-named properties are read.
+                var sourceProperty = sourceProperties.FirstOrDefault(p => p.Name == targetProperty.Name && p.CanRead
+                    && p.GetGetMethod() != null && p.GetIndexParameters().Length == 0);
+                if (sourceProperty == null) continue;
+                var value = sourceProperty.GetValue(source, null);
+                if (!targetProperty.PropertyType.IsAssignableFrom(sourceProperty.PropertyType)
+                    && !targetProperty.PropertyType.IsInstanceOfType(value)) continue;
+                targetProperty.SetValue(target, value, null);
             }
         }
     }
