@@ -79,43 +79,19 @@ namespace Launcher.Tests
             public string SaveData() { return ""; }
         }
 
-        /// <summary>
-        /// Stands for LoadedExtensionManager, which cannot be created on .NET 10 (its SynchronizedCollection lives in
-        /// System.ServiceModel): the dependency manager only asks it whether a mod is loaded.
-        /// </summary>
-        private class NothingLoaded : ILoadedExtensionsManager
+        /// <summary>Extension, dependency and load managers joined as LauncherViewModel joins them.</summary>
+        private static async Task<Tuple<ExtensionManager, DependencyManager, LoadedExtensionManager>> StartManagersAsync(params IExtensionStorage[] storages)
         {
-            public event System.Collections.Specialized.NotifyCollectionChangedEventHandler LoadedExtensionsListChanged { add { } remove { } }
-            public IEnumerable<IAddonIdentifier> LoadedExtensions { get { return new IAddonIdentifier[0]; } }
-            public int GetLoadOrder(IAddonIdentifier identifier) { return -1; }
-            public bool IsLoaded(IAddonIdentifier identifier) { return false; }
-            public IReadOnlyList<IAddonIdentifier> GetLoadedExtensions() { return new IAddonIdentifier[0]; }
-            public Task Set(IEnumerable<IAddonIdentifier> ids) { throw new NotSupportedException(); }
-            public Task SetExactly(IEnumerable<IAddonIdentifier> ids) { throw new NotSupportedException(); }
-            public void Load(ExtensionInfo extension) { throw new NotSupportedException(); }
-            public void LoadAll() { throw new NotSupportedException(); }
-            public void Unload(ExtensionInfo extension) { throw new NotSupportedException(); }
-            public void UnloadAll() { throw new NotSupportedException(); }
-            public void Change(ExtensionInfo moved, ExtensionInfo target) { throw new NotSupportedException(); }
-            public Task WaitForLoadedListUpdate() { return Task.CompletedTask; }
-            public void LoadExtensions(IList<IAddonIdentifier> ids) { throw new NotSupportedException(); }
-            public void Initialize(Func<IEnumerable<ExtensionInfo>> func) { }
-            public void HandleLazyLoad(System.Collections.Specialized.NotifyCollectionChangedEventArgs e) { }
-            public void RequestLazyLoad(IEnumerable<IAddonIdentifier> identifiers) { }
-        }
-
-        /// <summary>Extension manager and dependency manager joined as LauncherViewModel joins them.</summary>
-        private static async Task<Tuple<ExtensionManager, DependencyManager>> StartManagersAsync(params IExtensionStorage[] storages)
-        {
-            var loadManager = new NothingLoaded();
             var dependencyManager = new DependencyManager();
+            var loadManager = new LoadedExtensionManager(dependencyManager);
             var manager = new ExtensionManager(NewFolder("appdata"), new PboRegistry(), new BisignRegistry(), loadManager);
             for (int i = 0; i < storages.Length; i++)
                 manager.RegisterStorage(new StorageId("S" + i), storages[i]);
             dependencyManager.Initialize(manager, loadManager);
+            loadManager.Initialize(() => manager.ObservableExtensions);
             manager.Init();
             await manager.Run();
-            return Tuple.Create(manager, dependencyManager);
+            return Tuple.Create(manager, dependencyManager, loadManager);
         }
 
         private static async Task<List<ExtensionInfo>> WaitForExtensionsAsync(ExtensionManager manager, int count)
@@ -176,7 +152,7 @@ namespace Launcher.Tests
             return new SteamExtensionStorage(steam, new SteamDownloadManager(steam, new CallerThread(), files, mediator),
                 new SteamUgcDownloadManager(steam, new CallerThread(), files, mediator), FileSystemServiceContainer.FromDefault(),
                 new SteamExtensionStorageSettings { GameRootFolder = game, ModFolder = game, ImageCacheFolder = game },
-                mediator, new PboRegistry(), new BisignRegistry(), new NothingLoaded());
+                mediator, new PboRegistry(), new BisignRegistry(), new LoadedExtensionManager(new DependencyManager()));
         }
 
         /// <summary>
@@ -210,6 +186,32 @@ namespace Launcher.Tests
             var order = managers.Item2.HandleDependenciesInAvailableExtensions(new List<IAddonIdentifier> { map.Identifier, app.Identifier, core.Identifier, framework.Identifier });
 
             Assert.Equal(new[] { map.Identifier, core.Identifier, framework.Identifier, app.Identifier }, order);
+        }
+
+        [Fact]
+        public async Task LoadedModsFollowTheirDependenciesAndUnloadingADependencyUnloadsItsUsers()
+        {
+            var map = SteamMod(40);
+            var app = SteamMod(41, 42);
+            var framework = SteamMod(42);
+            var managers = await StartManagersAsync(new ListStorage(new[] { map, app, framework }));
+            await WaitForExtensionsAsync(managers.Item1, 3);
+            var loaded = managers.Item3;
+
+            loaded.Load(map);
+            loaded.Load(app);
+            loaded.Load(framework);
+            Assert.Equal(new[] { map.Identifier, framework.Identifier, app.Identifier }, await WaitForLoadedAsync(loaded, 3));
+            managers.Item2.DependencyChangeByUnload += (sender, e) => e.Resolution = DependencyChangeByUnloadResolution.UnloadAll; // the unload window's answer
+            loaded.Unload(framework);
+            Assert.Equal(new[] { map.Identifier }, await WaitForLoadedAsync(loaded, 1));
+        }
+
+        private static async Task<IReadOnlyList<IAddonIdentifier>> WaitForLoadedAsync(LoadedExtensionManager loaded, int count)
+        {
+            for (int i = 0; i < 100 && loaded.GetLoadedExtensions().Count != count; i++)
+                await Task.Delay(50);
+            return loaded.GetLoadedExtensions();
         }
 
         [Fact]
