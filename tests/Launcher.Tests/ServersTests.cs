@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Net;
+using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using Launcher.Extensions.Models;
@@ -201,6 +203,35 @@ namespace Launcher.Tests
             {
                 runner.Stop();
             }
+        }
+
+        /// <summary>Lists the servers of the type as Steam's callbacks bring them in answer to the query.</summary>
+        private static async Task<string[]> ListAsync(ServerBrowserService service, MatchmakingServiceWrap steam, ListType type, IPEndPoint[] official, GameServerItemWrap[] servers)
+        {
+            var future = service.GetList(type, CancellationToken.None, official);
+            var responded = (EventHandler<ServerRespondedEventArgs>)typeof(MatchmakingServiceWrap).GetField("ServerResponded", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(steam);
+            for (var i = 0; i < servers.Length; i++)
+                responded(steam, new ServerRespondedEventArgs(i, servers[i]));
+            var runner = new SteamAPIRunner(new object());
+            runner.Run();
+            await future.CompletionTask.WaitAsync(TimeSpan.FromSeconds(5));
+            runner.Stop();
+            return future.Servers.Values.Select(t => t.Name).OrderBy(t => t).ToArray();
+        }
+
+        [Fact]
+        public async Task TheOfficialTabListsOfficialServersAndTheCommunityTabTheOthers()
+        {
+            var steam = new MatchmakingServiceWrap();
+            var service = new ServerBrowserService(steam, new ServerRulesServiceWrap(), new Version(1, 24), new ServerFavoritesServiceWrap());
+            var listed = ServerItem("Listed", 0xC0000222, 27016);
+            var community = ServerItem("Community", 0xC0000223, 27016);
+            listed.Tags = community.Tags = "battleye,shard123abc";
+            var servers = new[] { ServerItem("Shard 042", 0xC0000221, 27016), listed, community };
+            var official = new[] { new IPEndPoint(IPAddress.Parse("192.0.2.34"), 2302) };
+
+            Assert.Equal(new[] { "Listed", "Shard 042" }, await ListAsync(service, steam, ListType.Official, official, servers));
+            Assert.Equal(new[] { "Community" }, await ListAsync(service, steam, ListType.Community, official, servers));
         }
 
         [Fact]

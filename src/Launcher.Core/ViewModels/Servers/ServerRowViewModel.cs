@@ -241,18 +241,16 @@ namespace Launcher.ViewModels.Servers
 			get { return _shardId; }
 			set
 			{
-				_shardIsOfficial = false;
 				_shardId = value;
-				var shard = 0;
-
-				if (_shardId.Length == 3 && int.TryParse(_shardId, out shard))
-				{
-					if (shard < 100)
-					{
-						_shardIsOfficial = true;
-					}
-				}
+				_shardIsOfficial = IsOfficialShard(_shardId);
 			}
+		}
+
+		/// <summary>The rule of IsOfficial: an official shard's id is a number of three digits below 100.</summary>
+		public static bool IsOfficialShard(string shardId)
+		{
+			var shard = 0;
+			return shardId.Length == 3 && int.TryParse(shardId, out shard) && shard < 100;
 		}
 
 		public bool isShardOfficial

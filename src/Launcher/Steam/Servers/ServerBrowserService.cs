@@ -6,6 +6,7 @@ using System.Net;
 using System.Threading;
 using System.Threading.Tasks;
 using log4net;
+using Launcher.ViewModels.Servers;
 using SteamLayerWrap;
 
 namespace Launcher.Steam.Servers
@@ -53,18 +54,23 @@ namespace Launcher.Steam.Servers
             return GetList(requestedListType, cancellationToken, null);
         }
 
+        /// <param name="servers">
+        /// Only these servers; for the official and community lists, Bohemia's official servers: the official list keeps
+        /// them and the servers of an official shard (<see cref="ServerRowViewModel.IsOfficialShard"/>), the community list the others.
+        /// </param>
         public IServerBrowserListFuture GetList(ListType requestedListType, CancellationToken cancellationToken, IEnumerable<IPEndPoint> servers)
         {
             var wanted = servers == null ? null : new HashSet<IPEndPoint>(servers);
+            var official = requestedListType == ListType.Official || requestedListType == ListType.Community ? requestedListType == ListType.Official : (bool?)null;
             var future = new ServerBrowserListFuture(cancellationToken);
             var pending = new ConcurrentBag<Task>();
             var filter = new ServerFilterWrap();
-            if (wanted != null && wanted.Count == 1)
+            if (official == null && wanted != null && wanted.Count == 1)
             {
                 filter.AddFilter("gameaddr", wanted.Single().ToString());
             }
             var request = _queue.Query(new RequestRequestT(requestedListType, true, filter,
-                (sender, e) => pending.Add(AddServerAsync(future, e, wanted, cancellationToken)), cancellationToken));
+                (sender, e) => pending.Add(AddServerAsync(future, e, wanted, official, cancellationToken)), cancellationToken));
             request.Task.ContinueWith(async t =>
             {
                 if (t.IsCanceled)
@@ -78,12 +84,13 @@ namespace Launcher.Steam.Servers
             return future;
         }
 
-        private async Task AddServerAsync(ServerBrowserListFuture future, RequestTServerAddedEventArgs e, ISet<IPEndPoint> wanted, CancellationToken cancellationToken)
+        private async Task AddServerAsync(ServerBrowserListFuture future, RequestTServerAddedEventArgs e, ISet<IPEndPoint> wanted, bool? official, CancellationToken cancellationToken)
         {
             try
             {
                 var info = ServerInfo.FromWrap(e.ServerIndex, e.ServerData);
-                if (wanted != null && !wanted.Contains(info.QueryEndPoint) && !wanted.Contains(info.ConnectionEndPoint))
+                var listed = wanted != null && (wanted.Contains(info.QueryEndPoint) || wanted.Contains(info.ConnectionEndPoint));
+                if (official.HasValue ? (listed || ServerRowViewModel.IsOfficialShard(info.GameTags.shardID ?? "")) != official : wanted != null && !listed)
                 {
                     return;
                 }
@@ -143,7 +150,7 @@ namespace Launcher.Steam.Servers
 
         public async Task<KeyValuePair<ServerKey, IServerInfo>?> GetServerInfo(IPEndPoint serverKey, CancellationToken cancellationToken)
         {
-            var future = GetList(ListType.Community, cancellationToken, new[] { serverKey });
+            var future = GetList(ListType.Internet, cancellationToken, new[] { serverKey });
             await future.CompletionTask;
             return future.Servers.Any() ? future.Servers.First() : (KeyValuePair<ServerKey, IServerInfo>?)null;
         }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
@@ -76,7 +77,8 @@ namespace Launcher.ViewModels.Servers
             {
                 var source = tab == ServerBrowserTab.Recent
                     ? new RecentServerListSource(ServerViewModelFactoryMethod, steamFacade.ServerBrowserService)
-                    : (IServerListSource)new ListTypeServerListSource(ServerViewModelFactoryMethod, steamFacade.ServerBrowserService, ToListType(tab));
+                    : (IServerListSource)new ListTypeServerListSource(ServerViewModelFactoryMethod, steamFacade.ServerBrowserService, ToListType(tab),
+                        tab == ServerBrowserTab.Official || tab == ServerBrowserTab.Community ? _biServersList.OfficialServers.Select(t => new IPEndPoint(t.Address, t.Port)) : null);
                 _tabs[tab] = new ServersTabViewModel(tabParams, source, tab);
             }
             LoadSettings();

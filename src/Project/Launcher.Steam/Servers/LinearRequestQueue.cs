@@ -12,12 +12,14 @@ namespace Launcher.Steam.Servers
         private readonly object key = new object();
         private static readonly IDictionary<RequestActionKey, Action<MatchmakingServiceWrap, ServerFilterWrap>> ActionForDetails = new Dictionary<RequestActionKey, Action<MatchmakingServiceWrap, ServerFilterWrap>>
             {
+                {new RequestActionKey(ListType.Internet, true), (m, f) => m.RequestInternetServerListWithDetails(f)},
                 {new RequestActionKey(ListType.Official, true), (m, f) => m.RequestInternetServerListWithDetails(f)},
                 {new RequestActionKey(ListType.Community, true), (m, f) => m.RequestInternetServerListWithDetails(f)},
                 {new RequestActionKey(ListType.Favorite, true), (m, f) => m.RequestFavoritesServerListWithDetails(f)},
                 {new RequestActionKey(ListType.Friends, true), (m, f) => m.RequestFriendsServerListWithDetails(f)},
                 {new RequestActionKey(ListType.Recent, true), (m, f) => m.RequestHistoryServerListWithDetails(f)},
                 {new RequestActionKey(ListType.Lan, true), (m, f) => m.RequestLanServerListWithDetails()},
+                {new RequestActionKey(ListType.Internet, false), (m, f) => m.RequestInternetServerList(f)},
                 {new RequestActionKey(ListType.Official, false), (m, f) => m.RequestInternetServerList(f)},
                 {new RequestActionKey(ListType.Community, false), (m, f) => m.RequestInternetServerList(f)},
                 {new RequestActionKey(ListType.Favorite, false), (m, f) => m.RequestFavoritesServerList(f)},
