@@ -2,12 +2,14 @@ using System;
 using System.Linq;
 using System.Net;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
 using Launcher.Extensions.Models;
 using Launcher.Steam.Servers;
 using Launcher.ViewModels;
 using Launcher.ViewModels.Servers;
+using SharedResources;
 using SteamLayerWrap;
 using Xunit;
 
@@ -122,6 +124,20 @@ namespace Launcher.Tests
             var row = new ServerRowViewModel(null, null) { Name = name, Ping = ping, IsOfficial = official };
             row.ServerState = state;
             return row;
+        }
+
+        [Fact]
+        public void TheJoinableFilterLeavesOutServersThatCannotBeJoined()
+        {
+            // The tab's WPF view cannot be made here: the tab is taken without it and its filter run as the view runs it.
+            var tab = (ServersTabViewModel)RuntimeHelpers.GetUninitializedObject(typeof(ServersTabViewModel));
+            typeof(ServersTabViewModel).GetField("FilterProperty", BindingFlags.Instance | BindingFlags.NonPublic)
+                .SetValue(tab, N.Create("Filter", new ServersFilterViewModel { FilterText = "joinable" }));
+            Func<string, object[], object> call = (name, args) => typeof(ServersTabViewModel).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tab, args);
+
+            call("ParseFilter", null);
+            Assert.True((bool)call("FilterFnc", new object[] { Row("A", 20, state: new NoModsState()) }));
+            Assert.False((bool)call("FilterFnc", new object[] { Row("B", 20, state: new ExeMismatchState()) }));
         }
 
         [Fact]

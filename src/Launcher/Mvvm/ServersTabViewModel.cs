@@ -448,6 +448,7 @@ namespace Launcher.ViewModels.Servers
 					HideFull = Filter.HideFullServers,
 					HideMonetized = Filter.HideMonetizedServers,
 					OnlyOfficials = Filter.ShowOfficialServersOnly,
+					Joinable = Filter.ShowOnlyServersCanConnect,
 					MaxPing = Filter.Ping,
 					PlayerDensity = Filter.PlayerDensity,
 					GameTime = Filter.GameTime,
@@ -604,6 +605,13 @@ namespace Launcher.ViewModels.Servers
 			if(filters.HideMonetized)
 			{
 				if(server.IsMonetized)
+				{
+					return false;
+				}
+			}
+			if(filters.Joinable)
+			{
+				if(server.ServerState is IUnableToConnectState)
 				{
 					return false;
 				}
