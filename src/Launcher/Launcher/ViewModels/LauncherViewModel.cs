@@ -607,6 +607,12 @@ namespace Launcher.ViewModels {
 					await _loadManager.Set(readyIdentifiers);
 				}
 
+				if(context.BattlEyeRequired && !UseBattlEye && ModernMessageBox.Show(_appLocator.Current.MainWindow,
+					Strings.SBS_Label_TheServerYouWantToJoinRequiresBattleyeToBeEnabled + Environment.NewLine + Strings.SBS_Label_DoYouWantToEnableItAutomatically,
+					Strings.SBS_WindowTitle_BattleyeAntiCheatRequired, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes) {
+					_parameters.IsBattlEyeEnabled = true;
+				}
+
 				Logger.Info("Platform detection");
 				string gameParameters = "";
 				try {
