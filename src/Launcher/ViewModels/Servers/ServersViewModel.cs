@@ -282,7 +282,8 @@ namespace Launcher.ViewModels.Servers
         private async void DirectConnect()
         {
             var viewModel = new DirectConnectViewModel();
-            if (new DirectConnectWindow(viewModel).ShowDialog() != true)
+            var window = new DirectConnectWindow(viewModel);
+            if (window.ShowDialog() != true)
             {
                 return;
             }
@@ -290,7 +291,7 @@ namespace Launcher.ViewModels.Servers
             ushort port;
             if (DirectConnectViewModel.TryParse(viewModel.Address, out host, out port))
             {
-                await _gameLauncher.PlayAsync(CreateJoinContext(host, port, null, false), GameLauncherInvocationSource.DirectConnect);
+                await _gameLauncher.PlayAsync(CreateJoinContext(host, port, window.PasswordBox.Password, false), GameLauncherInvocationSource.DirectConnect);
             }
         }
 
