@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Reflection;
@@ -6,11 +7,13 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
 using Launcher.Extensions.Models;
+using Launcher.Steam;
 using Launcher.Steam.Servers;
 using Launcher.ViewModels;
 using Launcher.ViewModels.Servers;
 using SharedResources;
 using SteamLayerWrap;
+using Utils.Threading;
 using Xunit;
 
 namespace Launcher.Tests
@@ -131,8 +134,7 @@ namespace Launcher.Tests
         {
             // The tab's WPF view cannot be made here: the tab is taken without it and its filter run as the view runs it.
             var tab = (ServersTabViewModel)RuntimeHelpers.GetUninitializedObject(typeof(ServersTabViewModel));
-            typeof(ServersTabViewModel).GetField("FilterProperty", BindingFlags.Instance | BindingFlags.NonPublic)
-                .SetValue(tab, N.Create("Filter", new ServersFilterViewModel { FilterText = "joinable" }));
+            Set(tab, "FilterProperty", N.Create("Filter", new ServersFilterViewModel { FilterText = "joinable" }));
             Func<string, object[], object> call = (name, args) => typeof(ServersTabViewModel).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tab, args);
 
             call("ParseFilter", null);
@@ -221,13 +223,23 @@ namespace Launcher.Tests
             }
         }
 
+        /// <summary>Raises the event of a Steam stand-in as its callbacks do.</summary>
+        private static void Raise(object wrap, string name, EventArgs e)
+        {
+            ((Delegate)wrap.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(wrap)).DynamicInvoke(wrap, e);
+        }
+
+        private static void Set(object target, string field, object value)
+        {
+            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+        }
+
         /// <summary>Lists the servers of the type as Steam's callbacks bring them in answer to the query.</summary>
         private static async Task<string[]> ListAsync(ServerBrowserService service, MatchmakingServiceWrap steam, ListType type, IPEndPoint[] official, GameServerItemWrap[] servers)
         {
             var future = service.GetList(type, CancellationToken.None, official);
-            var responded = (EventHandler<ServerRespondedEventArgs>)typeof(MatchmakingServiceWrap).GetField("ServerResponded", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(steam);
             for (var i = 0; i < servers.Length; i++)
-                responded(steam, new ServerRespondedEventArgs(i, servers[i]));
+                Raise(steam, "ServerResponded", new ServerRespondedEventArgs(i, servers[i]));
             var runner = new SteamAPIRunner(new object());
             runner.Run();
             await future.CompletionTask.WaitAsync(TimeSpan.FromSeconds(5));
@@ -263,6 +275,56 @@ namespace Launcher.Tests
             future.RaiseNewServer(info);
 
             Assert.Same(info, (await expanded.Task.WaitAsync(TimeSpan.FromSeconds(5))).Single());
+        }
+
+        /// <summary>
+        /// Steam and the UI thread as a Steam invite meets them: no server answers the first query (as on the stand-in),
+        /// the invited server answers the second (with the Livonia DLC, not installed: a row without DLC reads WPF resources).
+        /// </summary>
+        public class InviteSteam : DispatchProxy
+        {
+            private readonly List<object> _wraps = new List<object>();
+
+            protected override object Invoke(MethodInfo method, object[] args)
+            {
+                switch (method.Name)
+                {
+                    case "CreateMatchmakingServiceWrap": _wraps.Add(new MatchmakingServiceWrap()); return _wraps.Last();
+                    case "CreateRulesManagerWrap": _wraps.Add(new ServerRulesServiceWrap()); return _wraps.Last();
+                    case "get_SyncRoot":
+                        if (_wraps.Count == 4)
+                        {
+                            Raise(_wraps[2], "ServerResponded", new ServerRespondedEventArgs(0, ServerItem("Invited", 0x7F000001, 27016)));
+                            Raise(_wraps[3], "RefreshComplete", new ServerRulesRefreshCompletedEventArgs(new ServerDataWrap { DlcFlags = 1 }));
+                        }
+                        return _wraps;
+                    case "IsDlcInstalled": return false;
+                    case "Invoke": ((Action)args[0])(); return null;
+                }
+                throw new NotSupportedException(method.Name);
+            }
+        }
+
+        [Fact]
+        public async Task AnInviteIsLookedForOnBothQueryPortsAndJoinedWithItsPassword()
+        {
+            // The launcher's and the browser's view models need WPF to be made: they are taken without it and given what the invite uses.
+            var steam = DispatchProxy.Create<ILauncherSteamFacade, InviteSteam>();
+            var joined = new TaskCompletionSource<ServerRowViewModel>();
+            var servers = RuntimeHelpers.GetUninitializedObject(typeof(ServersViewModel));
+            Set(servers, "_creationContext", new ServerRowViewModel.ServerRowViewModelCreationContext(new DefaultServerStatusDecider2(new Version(1, 24)),
+                null, null, joined.SetResult, CreateServerBrowserService(), null, new Version(1, 24), null, steam));
+            var launcher = RuntimeHelpers.GetUninitializedObject(typeof(LauncherViewModel));
+            Set(launcher, "_steamFacade", steam);
+            Set(launcher, "_uiContext", DispatchProxy.Create<IContext, InviteSteam>());
+            Set(launcher, "_serversViewModel", servers);
+
+            typeof(LauncherViewModel).GetMethod("ComServerOnInviteMessageReceieved", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(launcher, new object[] { null, new InviteEventArgs(new InviteMsg("127.0.0.1:2302", "secret")) });
+
+            var server = await joined.Task.WaitAsync(TimeSpan.FromSeconds(10));
+            Assert.Equal("127.0.0.1:2302", server.IpAddress + ":" + server.Port);
+            Assert.Equal("secret", server.Password);
         }
 
         [Fact]

@@ -170,6 +170,9 @@ namespace Launcher.ViewModels.Servers
 
 		public bool IsPasswordRequired { get; set; }
 
+		/// <summary>The password that a Steam invite brings along for the join (else it is asked for when needed).</summary>
+		public string Password { get; set; }
+
 		public bool IsAntiCheatEnabled { get; set; }
 
 		public Version GameVersion { get; set; }

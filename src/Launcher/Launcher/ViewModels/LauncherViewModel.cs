@@ -1655,22 +1655,7 @@ namespace Launcher.ViewModels {
 
 		private async void ComServerOnInviteMessageReceieved(object sender, InviteEventArgs e) {
 			RequestUnminimize.Raise(this, EventArgs.Empty);
-			try {
-				var splitted = e.ConnectAddress.Split(':');
-				int port = splitted.Length > 1 ? int.Parse(splitted[1]) : 2302;
-				foreach(int queryPort in new[] { port - 1, port }) {
-					ServerInfo info;
-					using(var query = new MatchmakingService(_steamFacade, new IPEndPoint(IPAddress.Parse(splitted[0]), queryPort))) {
-						info = await query.GetInfoAsync();
-					}
-					if(info != null) {
-						_uiContext.Invoke(() => ServersViewModel.ServerViewModelFactoryMethod(info).Join(ConstructionReason.SteamInvite));
-						return;
-					}
-				}
-			} catch(Exception ex) {
-				Logger.Warn(ex);
-			}
+			await ConnectAsync(new CommandLineContainer("+connect " + e.ConnectAddress), e.Password, ConstructionReason.SteamInvite);
 		}
 		
 		[CanBeNull]
@@ -1972,6 +1957,17 @@ namespace Launcher.ViewModels {
 					return;
 				}
 
+				await ConnectAsync(commandLine, null, ConstructionReason.ConnectParameter);
+			}
+
+			await ServersViewModel.InitializeAsync();
+		}
+
+		/// <summary>
+		/// Joins the server of "+connect address[:port]" (or -connect and -port) with the password, asking Steam on both of its
+		/// possible query ports: for the -connect start and for a Steam invite.
+		/// </summary>
+		private async Task ConnectAsync(CommandLineContainer commandLine, string password, ConstructionReason reason) {
 				try {
 					string connectParam = null;
 					for(int i = 0; i < commandLine.Parameters.Count; i++) {
@@ -2029,7 +2025,9 @@ namespace Launcher.ViewModels {
 
 						if(info != null) {
 							_uiContext.Invoke(() => {
-								ServersViewModel.ServerViewModelFactoryMethod(info).Join(ConstructionReason.ConnectParameter);
+								var server = ServersViewModel.ServerViewModelFactoryMethod(info);
+								server.Password = password;
+								server.Join(reason);
 							});
 						}
 
@@ -2038,9 +2036,6 @@ namespace Launcher.ViewModels {
 				} catch(Exception ex) {
 					Logger.Warn(ex);
 				}
-			}
-
-			await ServersViewModel.InitializeAsync();
 		}
 		#endregion
 

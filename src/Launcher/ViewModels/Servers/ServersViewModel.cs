@@ -259,8 +259,8 @@ namespace Launcher.ViewModels.Servers
                     }
                 }
 
-                string password = null;
-                if (server.IsPasswordRequired)
+                string password = server.Password;
+                if (password == null && server.IsPasswordRequired)
                 {
                     var passwordViewModel = new ServerPasswordViewModel(server) { ServerRow = server };
                     if (new ServerPasswordWindow(passwordViewModel).ShowDialog() != true)
