@@ -9,7 +9,7 @@ namespace Launcher.ViewModels.Servers
 {
     /// <summary>
     /// Fills a server browser tab with Steam's list of the given type (as RecentServerListSource does for the history),
-    /// told apart by the servers given (see <see cref="IServerBrowserService.GetList(ListType, CancellationToken, IEnumerable{IPEndPoint})"/>).
+    /// told apart by the servers given (see <see cref="ServerBrowserService.GetList(ListType, CancellationToken, IEnumerable{IPEndPoint})"/>).
     /// </summary>
     public class ListTypeServerListSource : ServerListSource
     {
