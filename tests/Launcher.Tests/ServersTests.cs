@@ -1,12 +1,19 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
 using Launcher.Extensions.Models;
+using Launcher.Steam;
 using Launcher.Steam.Servers;
 using Launcher.ViewModels;
 using Launcher.ViewModels.Servers;
+using SharedResources;
 using SteamLayerWrap;
+using Utils.Threading;
 using Xunit;
 
 namespace Launcher.Tests
@@ -123,6 +130,19 @@ namespace Launcher.Tests
         }
 
         [Fact]
+        public void TheJoinableFilterLeavesOutServersThatCannotBeJoined()
+        {
+            // The tab's WPF view cannot be made here: the tab is taken without it and its filter run as the view runs it.
+            var tab = (ServersTabViewModel)RuntimeHelpers.GetUninitializedObject(typeof(ServersTabViewModel));
+            Set(tab, "FilterProperty", N.Create("Filter", new ServersFilterViewModel { FilterText = "joinable" }));
+            Func<string, object[], object> call = (name, args) => typeof(ServersTabViewModel).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tab, args);
+
+            call("ParseFilter", null);
+            Assert.True((bool)call("FilterFnc", new object[] { Row("A", 20, state: new NoModsState()) }));
+            Assert.False((bool)call("FilterFnc", new object[] { Row("B", 20, state: new ExeMismatchState()) }));
+        }
+
+        [Fact]
         public void ServerModsAreMatchedToLocalModsBySteamIdOrName()
         {
             var cf = new ModInfo(new SteamAddonIdentifier(1559212036)) { DisplayName = "@CF" };
@@ -203,6 +223,45 @@ namespace Launcher.Tests
             }
         }
 
+        /// <summary>Raises the event of a Steam stand-in as its callbacks do.</summary>
+        private static void Raise(object wrap, string name, EventArgs e)
+        {
+            ((Delegate)wrap.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(wrap)).DynamicInvoke(wrap, e);
+        }
+
+        private static void Set(object target, string field, object value)
+        {
+            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+        }
+
+        /// <summary>Lists the servers of the type as Steam's callbacks bring them in answer to the query.</summary>
+        private static async Task<string[]> ListAsync(ServerBrowserService service, MatchmakingServiceWrap steam, ListType type, IPEndPoint[] official, GameServerItemWrap[] servers)
+        {
+            var future = service.GetList(type, CancellationToken.None, official);
+            for (var i = 0; i < servers.Length; i++)
+                Raise(steam, "ServerResponded", new ServerRespondedEventArgs(i, servers[i]));
+            var runner = new SteamAPIRunner(new object());
+            runner.Run();
+            await future.CompletionTask.WaitAsync(TimeSpan.FromSeconds(5));
+            runner.Stop();
+            return future.Servers.Values.Select(t => t.Name).OrderBy(t => t).ToArray();
+        }
+
+        [Fact]
+        public async Task TheOfficialTabListsOfficialServersAndTheCommunityTabTheOthers()
+        {
+            var steam = new MatchmakingServiceWrap();
+            var service = new ServerBrowserService(steam, new ServerRulesServiceWrap(), new Version(1, 24), new ServerFavoritesServiceWrap());
+            var listed = ServerItem("Listed", 0xC0000222, 27016);
+            var community = ServerItem("Community", 0xC0000223, 27016);
+            listed.Tags = community.Tags = "battleye,shard123abc";
+            var servers = new[] { ServerItem("Shard 042", 0xC0000221, 27016), listed, community };
+            var official = new[] { new IPEndPoint(IPAddress.Parse("192.0.2.34"), 2302) };
+
+            Assert.Equal(new[] { "Listed", "Shard 042" }, await ListAsync(service, steam, ListType.Official, official, servers));
+            Assert.Equal(new[] { "Community" }, await ListAsync(service, steam, ListType.Community, official, servers));
+        }
+
         [Fact]
         public async Task ServersOfTheFutureReachTheTabInABatch()
         {
@@ -216,6 +275,56 @@ namespace Launcher.Tests
             future.RaiseNewServer(info);
 
             Assert.Same(info, (await expanded.Task.WaitAsync(TimeSpan.FromSeconds(5))).Single());
+        }
+
+        /// <summary>
+        /// Steam and the UI thread as a Steam invite meets them: no server answers the first query (as on the stand-in),
+        /// the invited server answers the second (with the Livonia DLC, not installed: a row without DLC reads WPF resources).
+        /// </summary>
+        public class InviteSteam : DispatchProxy
+        {
+            private readonly List<object> _wraps = new List<object>();
+
+            protected override object Invoke(MethodInfo method, object[] args)
+            {
+                switch (method.Name)
+                {
+                    case "CreateMatchmakingServiceWrap": _wraps.Add(new MatchmakingServiceWrap()); return _wraps.Last();
+                    case "CreateRulesManagerWrap": _wraps.Add(new ServerRulesServiceWrap()); return _wraps.Last();
+                    case "get_SyncRoot":
+                        if (_wraps.Count == 4)
+                        {
+                            Raise(_wraps[2], "ServerResponded", new ServerRespondedEventArgs(0, ServerItem("Invited", 0x7F000001, 27016)));
+                            Raise(_wraps[3], "RefreshComplete", new ServerRulesRefreshCompletedEventArgs(new ServerDataWrap { DlcFlags = 1 }));
+                        }
+                        return _wraps;
+                    case "IsDlcInstalled": return false;
+                    case "Invoke": ((Action)args[0])(); return null;
+                }
+                throw new NotSupportedException(method.Name);
+            }
+        }
+
+        [Fact]
+        public async Task AnInviteIsLookedForOnBothQueryPortsAndJoinedWithItsPassword()
+        {
+            // The launcher's and the browser's view models need WPF to be made: they are taken without it and given what the invite uses.
+            var steam = DispatchProxy.Create<ILauncherSteamFacade, InviteSteam>();
+            var joined = new TaskCompletionSource<ServerRowViewModel>();
+            var servers = RuntimeHelpers.GetUninitializedObject(typeof(ServersViewModel));
+            Set(servers, "_creationContext", new ServerRowViewModel.ServerRowViewModelCreationContext(new DefaultServerStatusDecider2(new Version(1, 24)),
+                null, null, joined.SetResult, CreateServerBrowserService(), null, new Version(1, 24), null, steam));
+            var launcher = RuntimeHelpers.GetUninitializedObject(typeof(LauncherViewModel));
+            Set(launcher, "_steamFacade", steam);
+            Set(launcher, "_uiContext", DispatchProxy.Create<IContext, InviteSteam>());
+            Set(launcher, "_serversViewModel", servers);
+
+            typeof(LauncherViewModel).GetMethod("ComServerOnInviteMessageReceieved", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(launcher, new object[] { null, new InviteEventArgs(new InviteMsg("127.0.0.1:2302", "secret")) });
+
+            var server = await joined.Task.WaitAsync(TimeSpan.FromSeconds(10));
+            Assert.Equal("127.0.0.1:2302", server.IpAddress + ":" + server.Port);
+            Assert.Equal("secret", server.Password);
         }
 
         [Fact]

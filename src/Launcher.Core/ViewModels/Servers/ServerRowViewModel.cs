@@ -170,6 +170,9 @@ namespace Launcher.ViewModels.Servers
 
 		public bool IsPasswordRequired { get; set; }
 
+		/// <summary>The password that a Steam invite brings along for the join (else it is asked for when needed).</summary>
+		public string Password { get; set; }
+
 		public bool IsAntiCheatEnabled { get; set; }
 
 		public Version GameVersion { get; set; }
@@ -241,18 +244,16 @@ namespace Launcher.ViewModels.Servers
 			get { return _shardId; }
 			set
 			{
-				_shardIsOfficial = false;
 				_shardId = value;
-				var shard = 0;
-
-				if (_shardId.Length == 3 && int.TryParse(_shardId, out shard))
-				{
-					if (shard < 100)
-					{
-						_shardIsOfficial = true;
-					}
-				}
+				_shardIsOfficial = IsOfficialShard(_shardId);
 			}
+		}
+
+		/// <summary>The rule of IsOfficial: an official shard's id is a number of three digits below 100.</summary>
+		public static bool IsOfficialShard(string shardId)
+		{
+			var shard = 0;
+			return shardId.Length == 3 && int.TryParse(shardId, out shard) && shard < 100;
 		}
 
 		public bool isShardOfficial

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
@@ -76,7 +77,8 @@ namespace Launcher.ViewModels.Servers
             {
                 var source = tab == ServerBrowserTab.Recent
                     ? new RecentServerListSource(ServerViewModelFactoryMethod, steamFacade.ServerBrowserService)
-                    : (IServerListSource)new ListTypeServerListSource(ServerViewModelFactoryMethod, steamFacade.ServerBrowserService, ToListType(tab));
+                    : (IServerListSource)new ListTypeServerListSource(ServerViewModelFactoryMethod, steamFacade.ServerBrowserService, ToListType(tab),
+                        tab == ServerBrowserTab.Official || tab == ServerBrowserTab.Community ? _biServersList.OfficialServers.Select(t => new IPEndPoint(t.Address, t.Port)) : null);
                 _tabs[tab] = new ServersTabViewModel(tabParams, source, tab);
             }
             LoadSettings();
@@ -257,8 +259,8 @@ namespace Launcher.ViewModels.Servers
                     }
                 }
 
-                string password = null;
-                if (server.IsPasswordRequired)
+                string password = server.Password;
+                if (password == null && server.IsPasswordRequired)
                 {
                     var passwordViewModel = new ServerPasswordViewModel(server) { ServerRow = server };
                     if (new ServerPasswordWindow(passwordViewModel).ShowDialog() != true)
@@ -280,7 +282,8 @@ namespace Launcher.ViewModels.Servers
         private async void DirectConnect()
         {
             var viewModel = new DirectConnectViewModel();
-            if (new DirectConnectWindow(viewModel).ShowDialog() != true)
+            var window = new DirectConnectWindow(viewModel);
+            if (window.ShowDialog() != true)
             {
                 return;
             }
@@ -288,7 +291,7 @@ namespace Launcher.ViewModels.Servers
             ushort port;
             if (DirectConnectViewModel.TryParse(viewModel.Address, out host, out port))
             {
-                await _gameLauncher.PlayAsync(CreateJoinContext(host, port, null, false), GameLauncherInvocationSource.DirectConnect);
+                await _gameLauncher.PlayAsync(CreateJoinContext(host, port, window.PasswordBox.Password, false), GameLauncherInvocationSource.DirectConnect);
             }
         }
 
