@@ -13,14 +13,6 @@ namespace SteamLayerWrap
     {
         private readonly List<FavoriteServerWrap> _favorites = new List<FavoriteServerWrap>();
 
-        public List<FavoriteServerWrap> GetFavorites()
-        {
-            lock (_favorites)
-            {
-                return _favorites.ToList();
-            }
-        }
-
         public bool IsFavorite(uint ip, ushort queryPort)
         {
             lock (_favorites)

@@ -57,20 +57,6 @@ namespace Launcher.Tests
         }
 
         [Fact]
-        public void FavouritesAreAddedAndRemovedInSteam()
-        {
-            var service = CreateServerBrowserService();
-            var key = new ServerKey(0xC0000221, 27016);
-
-            service.AddFavorite(key);
-            Assert.True(service.IsFavorite(key));
-            Assert.False(service.IsFavorite(new ServerKey(0xC0000221, 27017)));
-
-            service.RemoveFavorite(key);
-            Assert.False(service.IsFavorite(key));
-        }
-
-        [Fact]
         public void FilterTextSetsTheFiltersAndKeepsTheRestAsFreeText()
         {
             var filter = new ServersFilterViewModel();

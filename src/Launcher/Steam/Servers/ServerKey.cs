@@ -23,12 +23,6 @@ namespace Launcher.Steam.Servers
             get { return new IPAddress(new[] { (byte)(IpAddress >> 24), (byte)(IpAddress >> 16), (byte)(IpAddress >> 8), (byte)IpAddress }); }
         }
 
-        public static ServerKey FromEndPoint(IPEndPoint endPoint)
-        {
-            var bytes = endPoint.Address.GetAddressBytes();
-            return new ServerKey((uint)(bytes[0] << 24 | bytes[1] << 16 | bytes[2] << 8 | bytes[3]), endPoint.Port);
-        }
-
         public bool Equals(ServerKey other)
         {
             return IpAddress == other.IpAddress && Port == other.Port;
