@@ -20,6 +20,14 @@ using Xunit;
 
 namespace Launcher.Tests
 {
+    /// <summary>The UI thread of a test: runs the work on the calling thread.</summary>
+    internal class CallerThread : IContext
+    {
+        public void Invoke(Action action) { action(); }
+        public Task Invoke(Func<Task> func) { return func(); }
+        public Task InvokeAsync(Action action) { action(); return Task.CompletedTask; }
+    }
+
     public class ModsTests
     {
         private static string NewFolder(string name)
@@ -134,13 +142,6 @@ namespace Launcher.Tests
             await ((IAsyncPreloadable)after).PreloadData(saved);
 
             Assert.Equal(new[] { "@CF", "@Own" }, after.Extensions.Select(t => t.FileSystemObject.Name).OrderBy(t => t));
-        }
-
-        private class CallerThread : IContext
-        {
-            public void Invoke(Action action) { action(); }
-            public Task Invoke(Func<Task> func) { return func(); }
-            public Task InvokeAsync(Action action) { action(); return Task.CompletedTask; }
         }
 
         /// <summary>The Workshop storage as LauncherViewModel creates it.</summary>

@@ -13,7 +13,6 @@ using Launcher.ViewModels;
 using Launcher.ViewModels.Servers;
 using SharedResources;
 using SteamLayerWrap;
-using Utils.Threading;
 using Xunit;
 
 namespace Launcher.Tests
@@ -264,7 +263,7 @@ namespace Launcher.Tests
         }
 
         /// <summary>
-        /// Steam and the UI thread as a Steam invite meets them: no server answers the first query (as on the stand-in),
+        /// Steam as a Steam invite meets it: no server answers the first query (as on the stand-in),
         /// the invited server answers the second (with the Livonia DLC, not installed: a row without DLC reads WPF resources).
         /// </summary>
         public class InviteSteam : DispatchProxy
@@ -285,7 +284,6 @@ namespace Launcher.Tests
                         }
                         return _wraps;
                     case "IsDlcInstalled": return false;
-                    case "Invoke": ((Action)args[0])(); return null;
                 }
                 throw new NotSupportedException(method.Name);
             }
@@ -302,7 +300,7 @@ namespace Launcher.Tests
                 null, null, joined.SetResult, CreateServerBrowserService(), null, new Version(1, 24), null, steam));
             var launcher = RuntimeHelpers.GetUninitializedObject(typeof(LauncherViewModel));
             Set(launcher, "_steamFacade", steam);
-            Set(launcher, "_uiContext", DispatchProxy.Create<IContext, InviteSteam>());
+            Set(launcher, "_uiContext", new CallerThread());
             Set(launcher, "_serversViewModel", servers);
 
             typeof(LauncherViewModel).GetMethod("ComServerOnInviteMessageReceieved", BindingFlags.Instance | BindingFlags.NonPublic)

@@ -61,7 +61,7 @@ namespace Launcher.Steam.Servers
         public IServerBrowserListFuture GetList(ListType requestedListType, CancellationToken cancellationToken, IEnumerable<IPEndPoint> servers)
         {
             var wanted = servers == null ? null : new HashSet<IPEndPoint>(servers);
-            var official = requestedListType == ListType.Official || requestedListType == ListType.Community ? requestedListType == ListType.Official : (bool?)null;
+            var official = requestedListType == ListType.Official ? true : requestedListType == ListType.Community ? false : (bool?)null;
             var future = new ServerBrowserListFuture(cancellationToken);
             var pending = new ConcurrentBag<Task>();
             var filter = new ServerFilterWrap();
@@ -90,7 +90,10 @@ namespace Launcher.Steam.Servers
             {
                 var info = ServerInfo.FromWrap(e.ServerIndex, e.ServerData);
                 var listed = wanted != null && (wanted.Contains(info.QueryEndPoint) || wanted.Contains(info.ConnectionEndPoint));
-                if (official.HasValue ? (listed || ServerRowViewModel.IsOfficialShard(info.GameTags.shardID ?? "")) != official : wanted != null && !listed)
+                var keep = official.HasValue
+                    ? (listed || ServerRowViewModel.IsOfficialShard(info.GameTags.shardID ?? "")) == official.Value
+                    : wanted == null || listed;
+                if (!keep)
                 {
                     return;
                 }
