@@ -86,7 +86,8 @@ namespace Utils
             var sorted = collection.OrderBy(keySelector).ToList();
             for (var i = 0; i < sorted.Count; i++)
             {
-                var oldIndex = collection.IndexOf(sorted[i]);
+                var oldIndex = i;
+                while (!EqualityComparer<T>.Default.Equals(collection[oldIndex], sorted[i])) oldIndex++;
                 if (oldIndex != i)
                 {
                     collection.Move(oldIndex, i);
