@@ -47,7 +47,11 @@ namespace Utils.IO
             if (Directory.Exists(junctionPoint))
             {
                 if (!overwrite) throw new IOException("Directory already exists and overwrite parameter is false.");
-                if (Exists(junctionPoint)) Delete(junctionPoint);
+                if (Exists(junctionPoint))
+                {
+                    Delete(junctionPoint);
+                    Directory.CreateDirectory(junctionPoint);
+                }
                 else if (Directory.EnumerateFileSystemEntries(junctionPoint).GetEnumerator().MoveNext())
                     throw new IOException("Directory is not empty: " + junctionPoint);
             }
