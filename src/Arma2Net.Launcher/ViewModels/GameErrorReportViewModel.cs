@@ -68,7 +68,7 @@ namespace Launcher.ViewModels
 
             CopyToClipboardCommand = new RelayCommand(() =>
             {
-                ClipboardUtils.SetTextToClipboardSafe(_report);
+                ClipboardUtils.SetTextToClipboardSafe(SystemInformation ?? _report);
             });
 
             OpenWebPageCommand = new RelayCommand<string>(p =>
@@ -161,7 +161,7 @@ namespace Launcher.ViewModels
         public bool IsProgressBarVisible
         {
             get { return _isProgressBarVisible; }
-            private set { _isProgressBarVisible = value; }
+            private set { this.SetValue(ref _isProgressBarVisible, value); }
         }
 
         int _exitCode;
