@@ -99,6 +99,11 @@ namespace CustomControls
                 return null;
             }
 
+            if (BasePath == null)
+            {
+                return null;
+            }
+
             var combinedFile = new FileInfo(Path.Combine(BasePath, path));
             if (combinedFile.Exists && combinedFile.Directory != null && combinedFile.Directory.Exists)
             {
