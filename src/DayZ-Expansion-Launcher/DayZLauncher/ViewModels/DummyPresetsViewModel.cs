@@ -220,7 +220,7 @@ namespace Launcher.ViewModels
 
         public bool SaveAsNewNameIsValid
         {
-            get { return !PresetNameErrorHandling.CheckNameIsValid(SaveAsNewName, Presets); }
+            get { return PresetNameErrorHandling.CheckNameIsValid(SaveAsNewName, Presets); }
         }
         
         public PresetsViewModel(
