@@ -78,6 +78,18 @@ namespace Launcher.Tests
         }
 
         [Fact]
+        public void AFilterValueNotYetReadableKeepsItsTextAndTheOtherFilters()
+        {
+            var filter = new ServersFilterViewModel();
+
+            filter.FilterText = "ping:fast map:chernarus";
+
+            Assert.Null(filter.Ping);
+            Assert.Equal("chernarus", filter.MapName);
+            Assert.Equal("ping:fast map:chernarus", filter.FilterText);
+        }
+
+        [Fact]
         public void DirectConnectReadsAddressAndPort()
         {
             string host;

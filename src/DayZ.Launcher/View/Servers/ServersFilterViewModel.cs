@@ -370,7 +370,14 @@ namespace Launcher.ViewModels.Servers
                         else
                         {
                             var conv = GetTypeConverter(metaItem);
-                            metaItem.PropertyInfo.SetValue(this, conv.ConvertFromString(value));
+                            try
+                            {
+                                metaItem.PropertyInfo.SetValue(this, conv.ConvertFromString(value));
+                            }
+                            catch (Exception e)
+                            {
+                                Logger.Warn("Cannot convert filter value for key " + key, e);
+                            }
                             _currentFilter.Add(new Pair(key, value));
                         }
                     }
