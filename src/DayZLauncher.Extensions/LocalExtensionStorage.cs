@@ -137,7 +137,10 @@ namespace Launcher.Extensions
 			watcher.Renamed += HandleWatchedFilesChanged;
 
 			_watchers.Add(watcher);
-			_directoryRescanRequests.Add(path);
+			lock (_directoryRescanRequests)
+			{
+				_directoryRescanRequests.Add(path);
+			}
 
 			RequestExtensionListUpdate();
 		}
@@ -165,8 +168,12 @@ namespace Launcher.Extensions
 			try
 			{
 
-			var dirs = _directoryRescanRequests.ToList();
-			_directoryRescanRequests.Clear();
+			List<string> dirs;
+			lock (_directoryRescanRequests)
+			{
+				dirs = _directoryRescanRequests.ToList();
+				_directoryRescanRequests.Clear();
+			}
 
 			foreach (var dir in dirs)
 			{
@@ -463,7 +470,10 @@ namespace Launcher.Extensions
 				Logger.Warn(ex);
 			}
 
-			_directoryRescanRequests.Add(send.Path);
+			lock (_directoryRescanRequests)
+			{
+				_directoryRescanRequests.Add(send.Path);
+			}
 
             // About to change, do a delayed request
 			_watcherUpdateTimer.Start();
@@ -531,8 +541,18 @@ namespace Launcher.Extensions
 
 					foreach (var directory in localData.Autodetection.Where(p => !String.IsNullOrWhiteSpace(p)))
 					{
-						AddWatcher(directory);
-						_directoryRescanRequests.Add(directory);
+						try
+						{
+							AddWatcher(directory);
+							lock (_directoryRescanRequests)
+							{
+								_directoryRescanRequests.Add(directory);
+							}
+						}
+						catch (Exception ex)
+						{
+							Logger.Warn(ex);
+						}
 					}
 
 					await Task.Run(() =>

@@ -144,6 +144,26 @@ namespace Launcher.Tests
             Assert.Equal(new[] { "@CF", "@Own" }, after.Extensions.Select(t => t.FileSystemObject.Name).OrderBy(t => t));
         }
 
+        [Fact]
+        public async Task AWatchedFolderDeletedBeforeTheRestartDoesNotStopTheOthersFromBeingListed()
+        {
+            var game = NewFolder("game");
+            MakeMod(game, "@CF");
+            var gone = NewFolder("gone");
+            var before = NewLocalStorage(game);
+            await StartManagersAsync(before);
+            before.AddWatcher(gone);
+            before.AddWatcher(game);
+            var saved = ((IAsyncPreloadable)before).SaveData();
+            Directory.Delete(gone);
+
+            var after = NewLocalStorage(game);
+            await ((IAsyncPreloadable)after).PreloadData(saved);
+
+            Assert.True(after.IsPreloaded);
+            Assert.Equal(new[] { "@CF" }, after.Extensions.Select(t => t.FileSystemObject.Name));
+        }
+
         /// <summary>The Workshop storage as LauncherViewModel creates it.</summary>
         private static SteamExtensionStorage NewSteamStorage(string game)
         {
