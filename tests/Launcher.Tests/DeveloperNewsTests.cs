@@ -63,6 +63,12 @@ namespace Launcher.Tests
         }
 
         [Fact]
+        public void TheExcerptKeepsTheTextBetweenTwoScripts()
+        {
+            Assert.Equal("Server restarts at noon", Launcher.Components.HtmlStripper.StripHtml("<script>a()</script>Server restarts at noon<script>b()</script>"));
+        }
+
+        [Fact]
         public void PostHtmlBecomesFlowDocumentXaml()
         {
             var xaml = HTMLConverter.HtmlToXamlConverter.ConvertHtmlToXaml(

@@ -73,7 +73,7 @@ namespace Launcher.Components
                 Regex.Replace(
                     Regex.Replace(input, "<( )*" + tag + "([^>])*>", "<" + tag + ">", RegexOptions.IgnoreCase | RegexOptions.Compiled),
                     "(<( )*(/)( )*" + tag + "( )*>)", "</" + tag + ">", RegexOptions.IgnoreCase | RegexOptions.Compiled),
-                "(<" + tag + ">).*(</" + tag + ">)", "", RegexOptions.IgnoreCase | RegexOptions.Compiled);
+                "(<" + tag + ">).*?(</" + tag + ">)", "", RegexOptions.IgnoreCase | RegexOptions.Compiled);
         }
     }
 }
