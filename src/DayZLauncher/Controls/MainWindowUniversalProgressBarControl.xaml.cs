@@ -45,6 +45,10 @@ namespace Launcher.Controls
 
         private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
+            if (e.NewValue == null)
+            {
+                return;
+            }
             _universalProgressBarViewModel = ((LauncherViewModel) e.NewValue).UniversalProgressBarViewModel;
 
             ((LauncherViewModel) DataContext).ViewModelReady += OnViewModelReady;
