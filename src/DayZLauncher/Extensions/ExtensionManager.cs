@@ -477,6 +477,7 @@ namespace Launcher.Extensions
 					catch (Exception e)
 					{
 						Logger.Warn(e);
+						return;
 					}
 				}
 
