@@ -40,9 +40,44 @@ namespace Launcher.Extensions
             }
         }
 
+        private static readonly HashSet<Type> KnownTypesSet = new HashSet<Type>(GetKnownTypes());
+
+        private sealed class KnownTypesBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                if (assemblyName == "0") // NetDataContractSerializer writes z:Assembly="0" for mscorlib types
+                    assemblyName = typeof(object).Assembly.FullName;
+                var type = Type.GetType(typeName + ", " + assemblyName, false);
+                if (type == null || !IsAllowedType(type))
+                    throw new SerializationException("Type not allowed: " + typeName);
+                return type;
+            }
+        }
+
+        private static bool IsAllowedType(Type type)
+        {
+            if (type.IsArray) return IsAllowedType(type.GetElementType());
+            if (type.IsGenericType)
+            {
+                foreach (var arg in type.GetGenericArguments())
+                    if (!IsAllowedType(arg)) return false;
+                type = type.GetGenericTypeDefinition();
+            }
+            if (type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) ||
+                type == typeof(DateTime) || type == typeof(TimeSpan) || type == typeof(Guid) || type == typeof(Nullable<>))
+                return true;
+            if (type.Namespace == "System.Collections.Generic" || type.Namespace == "System.Collections.ObjectModel")
+                return true;
+            var assembly = type.Assembly;
+            return KnownTypesSet.Contains(type) || assembly == typeof(SerializationHelper).Assembly ||
+                   assembly == typeof(ExtensionInfo).Assembly || assembly == typeof(ObservableObject).Assembly;
+        }
+
         public static T DeserializeFromString<T>(string s)
         {
             var dsc = new NetDataContractSerializer();
+            dsc.Binder = new KnownTypesBinder();
             using (MemoryStream readStream = new MemoryStream(Encoding.UTF8.GetBytes(s)))
             {
                 return (T)dsc.ReadObject(readStream);
