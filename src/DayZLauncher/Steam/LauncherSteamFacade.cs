@@ -210,7 +210,7 @@ namespace Launcher.Steam
             {
                 if (api.SteamApps != null)
                 {
-                    api.SteamApps.OnDlcDownloadedEvent += DlcDownloaded;
+                    api.SteamApps.OnDlcDownloadedEvent += (sender, appId) => DlcDownloaded?.Invoke(sender, appId);
                 }
             });
         }
@@ -490,6 +490,10 @@ namespace Launcher.Steam
                     if (requestId != null)
                     {
                         _ugcDetailRequests.Add(requestId, tcs);
+                    }
+                    else
+                    {
+                        tcs.TrySetResult(new UgcDetailReply());
                     }
                 }
             }));
