@@ -68,7 +68,7 @@ namespace Launcher.Steam
             }
             dlc.state = DlcState.READY;
             
-            DlcDownloaded.Invoke(this, appId);
+            DlcDownloaded?.Invoke(this, appId);
         }
 
         public bool DlcExists(uint appId)
