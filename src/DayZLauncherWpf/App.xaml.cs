@@ -71,7 +71,7 @@ namespace Launcher
             }
             catch (ConfigurationException ex)
             {
-                var filepath = ((ConfigurationException)ex.InnerException).Filename;
+                var filepath = (ex.InnerException as ConfigurationException)?.Filename ?? ex.Filename;
 
                 WindowsMessageBoxHelper.ShowSystemDialog(MessageBoxTemplates.ConfigurationCorruptedEarly);
                 try
@@ -117,6 +117,7 @@ namespace Launcher
                 catch (Exception exception)
                 {
                     Logger.Error(exception);
+                    Shutdown();
                 }
             }
             else
