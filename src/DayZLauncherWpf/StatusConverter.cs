@@ -22,7 +22,7 @@ namespace Launcher
                 var text = (string)values[3];
                 var isDone = (bool)values[4];
 
-                return isDone
+                return !isDone
                     ? string.Format(UpdatingText, text, (float)done / (1024f * 1024f), (float)total / (1024f * 1024f), (float)done / (float)total * 100f)
                     : UpdatedText;
             }
