@@ -194,6 +194,19 @@ namespace Launcher.Tests
         }
 
         [Fact]
+        public void AModStaysBusyUntilItsLastCommandEnds()
+        {
+            var mod = SteamMod(450814997);
+            mod.AddToken(CommandTokens.Downloading);
+            mod.AddToken(CommandTokens.Synchronizing);
+
+            mod.RemoveToken(CommandTokens.Downloading);
+            Assert.True(mod.IsBusy);
+            mod.RemoveToken(CommandTokens.Synchronizing);
+            Assert.False(mod.IsBusy);
+        }
+
+        [Fact]
         public async Task LoadOrderKeepsTheChosenOrderAndPutsDependenciesFirst()
         {
             var app = SteamMod(10, 11);

@@ -110,17 +110,23 @@ namespace Launcher.Extensions.Models {
         readonly object _busyLock = new object();
 
         public void AddToken(CommandToken t) {
-            BusyLogger.DebugFormat("{0}, tokens:{1}",
-                                   Identifier,
-                                   string.Join(";", CommandTokens.Select(xx => xx.Id)));
-            IsBusy = true;
+            lock (_busyLock) {
+                CommandTokens.Add(t);
+                BusyLogger.DebugFormat("{0}, tokens:{1}",
+                                       Identifier,
+                                       string.Join(";", CommandTokens.Select(xx => xx.Id)));
+                IsBusy = true;
+            }
         }
 
         public void RemoveToken(CommandToken t) {
-            BusyLogger.DebugFormat("{0}, tokens:{1}",
-                                   Identifier,
-                                   string.Join(";", CommandTokens.Select(xx => xx.Id)));
-            IsBusy = false;
+            lock (_busyLock) {
+                CommandTokens.Remove(t);
+                BusyLogger.DebugFormat("{0}, tokens:{1}",
+                                       Identifier,
+                                       string.Join(";", CommandTokens.Select(xx => xx.Id)));
+                IsBusy = CommandTokens.Count > 0;
+            }
         }
 
         readonly object _labelsLock = new object();
@@ -209,7 +215,7 @@ namespace Launcher.Extensions.Models {
         }
 
         public override int GetHashCode() {
-            return Identifier.GetHashCode();
+            return Identifier == null ? 0 : Identifier.GetHashCode();
         }
 
         public virtual string DisplayName {
