@@ -419,7 +419,7 @@ namespace Launcher.Extensions.Graphs
 
         public DependencyGraph<TNode> Clone()
         {
-            return new DependencyGraph<TNode>(_nodes, _dependencyMatrix);
+            return new DependencyGraph<TNode>(new List<TNode>(_nodes), _dependencyMatrix.ToDictionary(kv => kv.Key, kv => (ISet<TNode>)new HashSet<TNode>(kv.Value)));
         }
 
         public int GetInCount(TNode n)
