@@ -128,7 +128,7 @@ namespace HTMLConverter
                     case HtmlTokenType.OpeningTagStart:
                         if (AutoCloses(token.Item2))
                         {
-                            var open = FindOpen(current, token.Item2);
+                            var open = FindAutoClosed(current, token.Item2);
                             if (open != null)
                                 current = open.Parent;
                         }
@@ -175,6 +175,18 @@ namespace HTMLConverter
         private static bool AutoCloses(string name)
         {
             return name == "p" || name == "li";
+        }
+
+        private static Node FindAutoClosed(Node current, string name)
+        {
+            for (var node = current; node != null && node.Name != "root"; node = node.Parent)
+            {
+                if (node.Name == name)
+                    return node;
+                if (name == "li" && (node.Name == "ul" || node.Name == "ol"))
+                    return null;
+            }
+            return null;
         }
 
         private static Node FindOpen(Node current, string name)

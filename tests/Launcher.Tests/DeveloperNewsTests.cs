@@ -85,6 +85,17 @@ namespace Launcher.Tests
             Assert.DoesNotContain("track", xaml);
         }
 
+        [Fact]
+        public void AListInsideAListItemStaysNestedInIt()
+        {
+            var xaml = HTMLConverter.HtmlToXamlConverter.ConvertHtmlToXaml("<ul><li>Fixes<ul><li>Crash</li><li>Freeze</li></ul></li><li>Features</li></ul>", true);
+
+            var ns = (System.Xml.Linq.XNamespace)"http://schemas.microsoft.com/winfx/2006/xaml/presentation";
+            var outer = System.Xml.Linq.XElement.Parse(xaml).Element(ns + "List");
+            Assert.Equal(2, outer.Elements(ns + "ListItem").Count());
+            Assert.Equal(2, outer.Elements(ns + "ListItem").First().Descendants(ns + "ListItem").Count());
+        }
+
         private class Paths : IKnownPathsService
         {
             public Paths(string appData) { AppDataFolderPath = appData; }
