@@ -596,7 +596,7 @@ namespace Launcher.ViewModels.Servers
 					break;
 				case NotifyCollectionChangedAction.Remove:
 				case NotifyCollectionChangedAction.Reset:
-					foreach (var modViewModel in e.OldItems.OfType<ModViewModel>())
+					foreach (var modViewModel in (e.OldItems ?? new object[0]).OfType<ModViewModel>())
 					{
 						modViewModel.PropertyChanged -= MvmOnPropertyChanged;
 					}
