@@ -181,6 +181,8 @@ namespace Launcher.Controls
             contentScrollerNext.Content = newControl;
             SetScrollBarVisibility(contentScrollerNext, newControl.HorizontalScrollBarVisibility, newControl.VerticalScrollBarVisibility);
             contentScrollerNext.Visibility = Visibility.Visible;
+            SetHeading(newHeading);
+            SetButtonBar(newButtonBar);
 
             if (isBackTransition)
             {
