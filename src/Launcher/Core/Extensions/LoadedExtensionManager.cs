@@ -135,8 +135,14 @@ namespace Launcher.Extensions
 
 		public IDictionary<IAddonIdentifier, int> GetLoadedExtensionsIndexes()
 		{
-			GetLoadedExtensions();
-			return this._cacheLoadedListIndexes;
+			IReadOnlyList<IAddonIdentifier> loadedList = GetLoadedExtensions();
+			var indexes = new Dictionary<IAddonIdentifier, int>();
+			for (int i = 0; i < loadedList.Count; i++)
+			{
+				if (!indexes.ContainsKey(loadedList[i]))
+					indexes.Add(loadedList[i], i);
+			}
+			return indexes;
 		}
 
 		private void ClearLoadedExtensionsCache()
@@ -155,7 +161,8 @@ namespace Launcher.Extensions
 
 		public void Unload(IEnumerable<ExtensionInfo> extensions)
 		{
-			_queuedLoadCommands.Add(new UnloadExtensionCommand(extensions.FirstOrDefault()));
+			foreach (ExtensionInfo extension in extensions)
+				_queuedLoadCommands.Add(new UnloadExtensionCommand(extension));
 		}
 
 		private Task Enqueue(LoadedExtensionCommand loadCommand)
@@ -247,7 +254,17 @@ namespace Launcher.Extensions
 				bool refresh = false;
 				foreach (LoadedExtensionCommand current in dequeCommands)
 				{
-					Raise(current);
+					try
+					{
+						Raise(current);
+					}
+					catch (Exception ex)
+					{
+						Logger.Error("Failed to process load command", ex);
+						if (current.TaskCompletionSource != null)
+							current.TaskCompletionSource.TrySetException(ex);
+						continue;
+					}
 					raisedCommands.Add(current);
 					refresh = true;
 				}
