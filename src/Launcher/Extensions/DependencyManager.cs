@@ -171,6 +171,9 @@ namespace Launcher.Extensions {
 
             int selector = 0;
             while(baseExtensionList.Any()) {
+                if(selector >= baseExtensionList.Count) {
+                    break;
+                }
                 var reachable = artificialOrdering.GetReachable(baseExtensionList[selector]).ToList();
                 if(!reachable.Any()) {
                     resultList.AddRange(baseExtensionList);
@@ -199,6 +202,7 @@ namespace Launcher.Extensions {
         public IList<IAddonIdentifier> HandleDependenciesInAvailableExtensions(IList<IAddonIdentifier> baseExtensionList) {
             var resultList = new List<IAddonIdentifier>();
             var beCopy = new List<IAddonIdentifier>(baseExtensionList);
+            baseExtensionList = new List<IAddonIdentifier>(baseExtensionList);
             var graph = _dependencyMatrix.GetGraph();
             var subGraphs =
                 graph.BreakByComponentsUsed(x => baseExtensionList.Contains(x.Identifier))
