@@ -207,6 +207,12 @@ namespace Launcher.Tests
         }
 
         [Fact]
+        public void TwoCopiesOfAWorkshopModNotYetOnDiskHoldTheSameData()
+        {
+            Assert.True(new ExtensionDataEqualityComparer().Equals(SteamMod(450814997), SteamMod(450814997)));
+        }
+
+        [Fact]
         public async Task LoadOrderKeepsTheChosenOrderAndPutsDependenciesFirst()
         {
             var app = SteamMod(10, 11);

@@ -30,7 +30,7 @@ namespace Launcher.Extensions.Models
                    && x.ExtensionSignatureStatus == y.ExtensionSignatureStatus
                    && Equals(x.ModCheckResult, y.ModCheckResult)
                    && ComparerDependencyDefinitions(x.DependencyDefinitions, y.DependencyDefinitions)
-                   && (x.FileSystemObject != null && y.FileSystemObject != null && x.FileSystemObject.FullName == y.FileSystemObject.FullName)
+                   && (x.FileSystemObject == null ? null : x.FileSystemObject.FullName) == (y.FileSystemObject == null ? null : y.FileSystemObject.FullName)
                    && x.IsReady == y.IsReady
                    && x.IsFresh == y.IsFresh
                    && x.Author == y.Author
