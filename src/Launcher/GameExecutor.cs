@@ -445,6 +445,11 @@ namespace Launcher
 				while (totalRead < length)
 				{
 					read = output.Read(buf, totalRead, remainingLength - totalRead);
+					if (read <= 0)
+					{
+						message = null;
+						return false;
+					}
 					totalRead += read;
 				}
 				message = Encoding.UTF8.GetString(buf);

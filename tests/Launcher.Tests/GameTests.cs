@@ -79,6 +79,34 @@ namespace Launcher.Tests
             Assert.Equal(new[] { "0", "1", "1", "-exe", "DayZ_x64.exe", "-window" }, File.ReadAllLines(Path.Combine(gameFolder, "args.txt")));
         }
 
+        [Fact]
+        public async Task ABattlEyeMessageCutShortEndsTheStatusReading()
+        {
+            var gameFolder = Directory.CreateTempSubdirectory("dayz-be").FullName;
+            Script(Path.Combine(gameFolder, "DayZ_x64.exe"), "exit 0");
+            Script(Path.Combine(gameFolder, "DayZ_BE.exe"), "printf '\\013\\020blocked'");
+
+            var previousFolder = Directory.GetCurrentDirectory();
+            Directory.SetCurrentDirectory(gameFolder);
+            try
+            {
+                var executor = new GameExecutor(new GameLocator(new GameLocatorSettingsFactory()));
+                var states = new List<BattlEyeStatusCode>();
+                var ended = new TaskCompletionSource<bool>();
+                executor.BattlEyeStatusChanged += (sender, e) => states.Add(e.Code);
+                executor.BattlEyeProcessChanged += (sender, e) => { if (executor.BattlEyeProcess == null) ended.TrySetResult(true); };
+
+                Assert.Equal(RunError.Ok, executor.RunGame("-window", true, BattlEyeLogMode.ReportStatusToOutput));
+                await ended.Task.WaitAsync(TimeSpan.FromSeconds(10));
+
+                Assert.Equal(new[] { BattlEyeStatusCode.FileLoadingBlocked }, states);
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(previousFolder);
+            }
+        }
+
         private static void Script(string path, string body)
         {
             File.WriteAllText(path, "#!/bin/sh\n" + body + "\n");
