@@ -637,7 +637,9 @@ namespace Launcher.ViewModels {
 				}
 
 				if(!context.ForceVanilla) {
-					CheckExtensions(_extensionManagementViewModel.GetLoadedMods());
+					if(CheckExtensions(_extensionManagementViewModel.GetLoadedMods()) != BitnessResolution.PlayAnyway) {
+						return;
+					}
 				}
 
 				Logger.DebugFormat("[DayZ params]={0}", gameParameters);
