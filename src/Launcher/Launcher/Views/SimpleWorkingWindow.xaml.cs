@@ -61,7 +61,13 @@ namespace Launcher.Views
                 var dispatcher = Dispatcher;
                 Task.Run(() =>
                 {
-                    _t.Wait();
+                    try
+                    {
+                        _t.Wait();
+                    }
+                    catch (Exception)
+                    {
+                    }
                     dispatcher.Invoke((Action)this.Close);
                 });
             }
