@@ -179,6 +179,7 @@ namespace Launcher.ViewModels
                 }
             } catch (Exception exc) {
                 Console.WriteLine(exc);
+                IsLoading = false;
             }
         }
         /// <summary>
