@@ -89,6 +89,34 @@ namespace Launcher.Tests
             Assert.Equal("ping:fast map:chernarus", filter.FilterText);
         }
 
+        private class ErrorKeepingContext : SynchronizationContext
+        {
+            public Exception Error;
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                try { d(state); } catch (Exception e) { Error = e; }
+            }
+        }
+
+        [Fact]
+        public void RefreshingAServerListThatIsAlreadyCancelledThrowsNothing()
+        {
+            var context = new ErrorKeepingContext();
+            var previous = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(context);
+            try
+            {
+                new RecentServerListSource(s => null, CreateServerBrowserService()).RefreshAsync(new CancellationToken(true));
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(previous);
+            }
+
+            Assert.Null(context.Error);
+        }
+
         [Fact]
         public void DirectConnectReadsAddressAndPort()
         {

@@ -9,17 +9,21 @@ namespace Launcher.ViewModels.Servers {
         }
 
         protected override async void RefreshAsyncCore(CancellationToken cancellationToken) {
-            await Task.Run(async () => {
-                try {
-                    var future = ServerBrowserService.GetList(ListType.Recent, cancellationToken);
-                    HookFuture(future);
-                    await future.CompletionTask;
-                } catch (OperationCanceledException) {
-                    Logger.DebugFormat("Refresh cancelled");
-                } catch (Exception ex) {
-                    Logger.Error(ex);
-                }
-            }, cancellationToken);
+            try {
+                await Task.Run(async () => {
+                    try {
+                        var future = ServerBrowserService.GetList(ListType.Recent, cancellationToken);
+                        HookFuture(future);
+                        await future.CompletionTask;
+                    } catch (OperationCanceledException) {
+                        Logger.DebugFormat("Refresh cancelled");
+                    } catch (Exception ex) {
+                        Logger.Error(ex);
+                    }
+                }, cancellationToken);
+            } catch (OperationCanceledException) {
+                Logger.DebugFormat("Refresh cancelled");
+            }
         }
     }
 }
