@@ -118,6 +118,23 @@ namespace Launcher.Tests
         }
 
         [Fact]
+        public void AServerReportedTwiceIsHandedOnOnce()
+        {
+            var source = new RecentServerListSource(s => new ServerRowViewModel(null, null), CreateServerBrowserService());
+            ((Timer)typeof(ServerListSource).GetField("_batchUpdateTimer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(source)).Dispose();
+            var handedOn = new List<IServerInfo>();
+            source.ExpandedRaw += (s, e) => handedOn.AddRange(e.Servers);
+            var future = new ServerBrowserListFuture(CancellationToken.None);
+            source.HookFuture(future);
+
+            future.RaiseNewServer(ServerInfo.FromWrap(1, ServerItem("DayZ Community 1", 0xC0000221, 27016)));
+            future.RaiseNewServer(ServerInfo.FromWrap(1, ServerItem("DayZ Community 1", 0xC0000221, 27016)));
+            typeof(ServerListSource).GetMethod("BatchUpdateTimerTick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(source, new object[] { null });
+
+            Assert.Single(handedOn);
+        }
+
+        [Fact]
         public void DirectConnectReadsAddressAndPort()
         {
             string host;

@@ -89,11 +89,13 @@ namespace Launcher.ViewModels.Servers {
 
             ConcurrentBag<IServerInfo> oldQueue = Interlocked.Exchange(ref _batchUpdateQueue, new ConcurrentBag<IServerInfo>());
             List<ServerRowViewModel> newServersToAdd = new List<ServerRowViewModel>();
+            List<IServerInfo> newRawServers = new List<IServerInfo>();
 
             foreach (IServerInfo qServer in oldQueue) {
                 try {
                     if (_allServers.TryAdd(qServer)) {
                         newServersToAdd.Add(Factory(qServer));
+                        newRawServers.Add(qServer);
                     }
                 } catch (Exception ex) {
                     Logger.Error(ex);
@@ -102,7 +104,8 @@ namespace Launcher.ViewModels.Servers {
             }
 
             if (newServersToAdd.Any()) {
-                OnExpandedRaw(new ServerListSourceExtendedRawEventArgs(oldQueue));
+                OnExpanded(new ServerListSourceExtendedEventArgs(newServersToAdd));
+                OnExpandedRaw(new ServerListSourceExtendedRawEventArgs(newRawServers));
             }
         }
 
