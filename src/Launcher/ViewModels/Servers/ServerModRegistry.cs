@@ -68,7 +68,7 @@ namespace Launcher.ViewModels.Servers {
                 if (_servers.ContainsKey(server)) {
                     _servers[server].RemoveFromTab(tab);
                     if (!_servers[server].IsOnAnyTab) {
-                        _servers.Remove(server);
+                        result = _servers.Remove(server);
                     }
                 }
             });
@@ -100,11 +100,11 @@ namespace Launcher.ViewModels.Servers {
         }
 
         public IEnumerable<ServerKey> GetAllServers() {
-            return _lock.Read(() => _servers.Keys);
+            return _lock.Read(() => new List<ServerKey>(_servers.Keys));
         }
 
         public IEnumerable<ServerKey> GetAllServers(ServerBrowserTab tab) {
-            return _lock.Read(() => _tabServers[tab]);
+            return _lock.Read(() => new List<ServerKey>(_tabServers[tab]));
         }
 
         public IEnumerable<ServerRegistrationInfo> GetAllServersWithMod(ModHashKey key) {
