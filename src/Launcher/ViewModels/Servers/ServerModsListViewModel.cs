@@ -68,6 +68,7 @@ namespace Launcher.ViewModels.Servers
         private bool _refreshRequested = true;
         private ServerJoinButtonMode _serverJoinButtonMode;
         private bool _firstTimeLoad = true;
+        private bool _modsSubscribeFailed;
 
         public ServerModsListViewModel(
             [NotNull] ServerRowViewModel server,
@@ -302,6 +303,8 @@ namespace Launcher.ViewModels.Servers
             SetView(SetupModsViewName);
 
             await WaitForModsToInstallAsync(CancellationToken.None);
+            if (_modsSubscribeFailed)
+                return;
 
             var extensionsToTurnOn = new OrderedSet<ExtensionInfo>();
             foreach (var item in RequiredItems.Concat(AdditionalItems).Concat(UnsupportedItems))
@@ -333,10 +336,17 @@ namespace Launcher.ViewModels.Servers
 
         private async Task WaitForModsToInstallAsync(CancellationToken cancellationToken)
         {
+            _modsSubscribeFailed = false;
             var screen = new WaitScreen(_extensionManager, _ugcDownloadManager, UIContext);
             UIContext.Invoke(() => CurrentWaitScreen = screen);
             if (!await screen.SubscribeAsync(RequiredItems, AdditionalItems, UnsupportedItems, _steamFacade))
             {
+                _modsSubscribeFailed = true;
+                UIContext.Invoke(() =>
+                {
+                    CurrentWaitScreen = null;
+                    return CurrentWaitScreen;
+                });
                 _refreshRequested = true;
                 await LoadAsync2CoreAsync(true);
                 return;
@@ -374,12 +384,18 @@ namespace Launcher.ViewModels.Servers
             using (await _refreshLock.LockAsync())
             {
                 _refreshing = true;
-                while (_refreshRequested)
+                try
                 {
-                    _refreshRequested = false;
-                    await LoadAsync2CoreCoreAsync(reload);
+                    while (_refreshRequested)
+                    {
+                        _refreshRequested = false;
+                        await LoadAsync2CoreCoreAsync(reload);
+                    }
                 }
-                _refreshing = false;
+                finally
+                {
+                    _refreshing = false;
+                }
             }
         }
 
@@ -747,6 +763,8 @@ namespace Launcher.ViewModels.Servers
         public void Dispose()
         {
             _extensionManager.ExtensionsListChanged -= ExtensionManagerOnExtensionsListChanged;
+            _extensionManager.ModSynchronized -= ExtensionManagerOnModSynchronized;
+            _loadManager.LoadedExtensionsListChanged -= ExtensionManagerOnLoadedExtensionsListChanged;
         }
     }
 }
