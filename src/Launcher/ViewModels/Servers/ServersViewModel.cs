@@ -291,7 +291,14 @@ namespace Launcher.ViewModels.Servers
             ushort port;
             if (DirectConnectViewModel.TryParse(viewModel.Address, out host, out port))
             {
-                await _gameLauncher.PlayAsync(CreateJoinContext(host, port, window.PasswordBox.Password, false), GameLauncherInvocationSource.DirectConnect);
+                try
+                {
+                    await _gameLauncher.PlayAsync(CreateJoinContext(host, port, window.PasswordBox.Password, false), GameLauncherInvocationSource.DirectConnect);
+                }
+                catch (Exception ex)
+                {
+                    Logger.Error(ex);
+                }
             }
         }
 
