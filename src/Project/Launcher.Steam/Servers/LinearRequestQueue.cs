@@ -77,6 +77,7 @@ namespace Launcher.Steam.Servers
             catch (Exception e)
             {
                 Logger.Error(e);
+                Cancel(requestT);
             }
         }
 
