@@ -34,7 +34,7 @@ namespace Launcher.Steam.Servers
                     builder.Append(" ");
                     builder.Append(fieldData.FieldName);
                     builder.Append(":");
-                    builder.Append(value);
+                    builder.Append(value is string || !(value is System.Collections.IEnumerable) ? value : string.Join(",", ((System.Collections.IEnumerable) value).Cast<object>()));
                 }
             }
             return builder.ToString();
