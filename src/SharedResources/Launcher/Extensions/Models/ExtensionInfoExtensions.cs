@@ -17,7 +17,7 @@ namespace Launcher.Extensions.Models
 			extension.PreviewImage = null;
 			extension.PreviewImage = image2;
 
-			Logger.DebugFormat("Extension {0} preview image set to: '{1}'.", extension.DisplayName, ((System.Windows.Media.Imaging.BitmapImage) image2.Value).UriSource);
+			Logger.DebugFormat("Extension {0} preview image set to: '{1}'.", extension.DisplayName, image2.Value is System.Windows.Media.Imaging.BitmapImage ? ((System.Windows.Media.Imaging.BitmapImage) image2.Value).UriSource : null);
 		}
 
 		public static bool IsCorrupted(this ExtensionInfo extension)
