@@ -180,7 +180,7 @@ namespace Launcher.ViewModels
             var makeVirtual = currentMissing.Where(m => !string.IsNullOrWhiteSpace(m.DisplayName) && !RequiredExtensions.Any(t => Equals(m.Identifier, t.Identifier)));
             RequiredExtensions.AddRange(makeVirtual.Select(CreateMissingDependencyItemViewModel));
 
-            foreach (var toBeDisplayed in mustContain.Where(t => RequiredExtensions.All(m => t.Extension != null && !Equals(m.Identifier, t.Extension.Identifier))))
+            foreach (var toBeDisplayed in mustContain.Where(t => RequiredExtensions.All(m => !Equals(m.Identifier, t.Identifier))))
             {
                 var foundItem = toBeDisplayed.Extension ?? allExtensions.FirstOrDefault(t => Equals(t.Identifier, toBeDisplayed.Identifier));
                 if (foundItem != null)
@@ -264,7 +264,7 @@ namespace Launcher.ViewModels
                 }
 
                 Task<string>[] arr = names.ToArray();
-                Task.WaitAll(arr);
+                await Task.WhenAll(arr);
 
                 int index = 0;
                 foreach (SteamFileInfo item in result.List)
