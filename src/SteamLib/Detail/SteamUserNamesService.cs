@@ -77,6 +77,8 @@ namespace Launcher.Steam
             var cancellationTokenSource = new CancellationTokenSource(Timeout);
             using (cancellationTokenSource.Token.Register(() =>
             {
+                TaskCompletionSource<string> removed;
+                _tasks.TryRemove(steamUserId, out removed);
                 tcs.TrySetCanceled();
             }))
             {
