@@ -6,11 +6,13 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
+using Launcher.Extensions;
 using Launcher.Extensions.Models;
 using Launcher.Steam;
 using Launcher.Steam.Servers;
 using Launcher.ViewModels;
 using Launcher.ViewModels.Servers;
+using Launcher.ViewModels.Servers.Actions;
 using SharedResources;
 using SteamLayerWrap;
 using Xunit;
@@ -317,6 +319,30 @@ namespace Launcher.Tests
             future.RaiseNewServer(info);
 
             Assert.Same(info, (await expanded.Task.WaitAsync(TimeSpan.FromSeconds(5))).Single());
+        }
+
+        /// <summary>Steam whose Workshop refuses every subscription, as on the stand-in; no mod is installed.</summary>
+        public class RefusingSteam : DispatchProxy
+        {
+            protected override object Invoke(MethodInfo method, object[] args)
+            {
+                switch (method.Name)
+                {
+                    case "SubscribeAsync": return Task.FromResult(false);
+                    case "get_ObservableExtensions": return new ExtensionsCollection();
+                }
+                return null;
+            }
+        }
+
+        [Fact]
+        public async Task SettingUpServerModsReportsARefusedSubscription()
+        {
+            var screen = new WaitScreen(DispatchProxy.Create<IExtensionManager, RefusingSteam>(), DispatchProxy.Create<ISteamUgcDownloadManager, RefusingSteam>(), new CallerThread());
+            var cf = new ServerModsListItemViewModel { CurrentAction = new SubscribeAndLoadAction("@CF", 1559212036, null, 0) };
+            var none = new ServerModsListItemViewModel[0];
+
+            Assert.False(await screen.SubscribeAsync(new[] { cf }, none, none, DispatchProxy.Create<ILauncherSteamFacade, RefusingSteam>()));
         }
 
         /// <summary>

@@ -135,13 +135,17 @@ namespace Launcher.ViewModels.Servers
 			});
 			try
 			{
-				await Task.WhenAll((from t in actions
+				bool[] results = await Task.WhenAll((from t in actions
 					select new
 					{
 						t = t,
 						subscribeTask = steamFacade.SubscribeAsync(t.SteamId, cts.Token)
 					} into z
 					select Tuple.Create(z.subscribeTask, z.t)).ToArray().Select((Tuple<Task<bool>, SubscribeAndLoadAction> t) => t.Item1));
+				if (results.Contains(false))
+				{
+					return false;
+				}
 			}
 			catch (TaskCanceledException)
 			{
