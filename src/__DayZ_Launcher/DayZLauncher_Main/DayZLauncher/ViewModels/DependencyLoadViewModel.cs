@@ -151,7 +151,7 @@ namespace Launcher.ViewModels
 
 							if (idsToSubscribe.All(s => _extensionManager.ObservableExtensions.Any(t => object.Equals(t.Identifier, s))))
 								return true;
-							await _extensionListSemaphoreSlim.WaitAsync();
+							try { await _extensionListSemaphoreSlim.WaitAsync(ct); } catch (OperationCanceledException) { return false; }
 						}
 					});
 
@@ -187,7 +187,8 @@ namespace Launcher.ViewModels
         private readonly SemaphoreSlim _extensionListSemaphoreSlim = new SemaphoreSlim(0, 1);
 		private async void ExtensionManagerOnExtensionsListChanged(object sender, NotifyCollectionChangedEventArgs e)
 		{
-			_extensionListSemaphoreSlim.Release();
+			if (_extensionListSemaphoreSlim.CurrentCount == 0)
+				_extensionListSemaphoreSlim.Release();
 			await Load2();
 		}
 
@@ -279,7 +280,7 @@ namespace Launcher.ViewModels
 			IEnumerable<DependencyNode> missingNotInRequiredExtensions = missing.Where(m => !string.IsNullOrWhiteSpace(m.DisplayName) && !RequiredExtensions.Any(t => object.Equals(m.Identifier, t.Identifier)));
 			RequiredExtensions.AddRange(missingNotInRequiredExtensions.Select(CreateMissingDependencyItemViewModel));
 
-			foreach (var dependencyNode in availableNotLoaded.Where(t => RequiredExtensions.All(m => t.Extension != null && !object.Equals(m.Identifier, t.Extension.Identifier))))
+			foreach (var dependencyNode in availableNotLoaded.Where(t => RequiredExtensions.All(m => !object.Equals(m.Identifier, t.Extension != null ? t.Extension.Identifier : t.Identifier))))
 			{
 				var info = dependencyNode.Extension ?? allExtensions.FirstOrDefault(t => object.Equals(t.Identifier, dependencyNode.Identifier));
 				if (info != null)
