@@ -110,6 +110,7 @@ namespace Launcher.Tests
             try
             {
                 new RecentServerListSource(s => null, CreateServerBrowserService()).RefreshAsync(new CancellationToken(true));
+                new ListTypeServerListSource(s => null, CreateServerBrowserService(), ListType.Internet, null).RefreshAsync(new CancellationToken(true));
             }
             finally
             {

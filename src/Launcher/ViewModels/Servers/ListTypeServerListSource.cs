@@ -24,24 +24,31 @@ namespace Launcher.ViewModels.Servers
 
         protected override async void RefreshAsyncCore(CancellationToken cancellationToken)
         {
-            await Task.Run(async () =>
+            try
             {
-                try
+                await Task.Run(async () =>
                 {
-                    var future = ServerBrowserService.GetList(_listType, cancellationToken, _servers);
-                    UnhookFuture();
-                    HookFuture(future);
-                    await future.CompletionTask;
-                }
-                catch (OperationCanceledException)
-                {
-                    Logger.DebugFormat("Refresh cancelled");
-                }
-                catch (Exception ex)
-                {
-                    Logger.Error(ex);
-                }
-            }, cancellationToken);
+                    try
+                    {
+                        var future = ServerBrowserService.GetList(_listType, cancellationToken, _servers);
+                        UnhookFuture();
+                        HookFuture(future);
+                        await future.CompletionTask;
+                    }
+                    catch (OperationCanceledException)
+                    {
+                        Logger.DebugFormat("Refresh cancelled");
+                    }
+                    catch (Exception ex)
+                    {
+                        Logger.Error(ex);
+                    }
+                }, cancellationToken);
+            }
+            catch (OperationCanceledException)
+            {
+                Logger.DebugFormat("Refresh cancelled");
+            }
         }
     }
 }
