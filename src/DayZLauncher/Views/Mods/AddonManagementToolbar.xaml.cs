@@ -11,7 +11,7 @@ namespace Launcher.Controls
         {
             InitializeComponent();
 
-            //Workaround WWLV-4359
+            //Ctrl+F / Ctrl+E focus the filter box, also when pressed elsewhere in the main window
             if (Application.Current != null && Application.Current.MainWindow != null)
                 Application.Current.MainWindow.KeyDown += OnKeyDown;
 

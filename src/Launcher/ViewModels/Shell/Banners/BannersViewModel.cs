@@ -4,7 +4,7 @@ using SharedResources.Mvvm;
 namespace Launcher.ViewModels.Shell.Banners
 {
 	/// <summary>
-	/// The banner area of the main window. The first commit names no banner source, so the area only follows
+	/// The banner area of the main window. With no banner source, the area only follows
 	/// the Steam client's state: it is shown once Steam is initialized and online.
 	/// </summary>
 	internal class BannersViewModel : ViewModel
