@@ -14,7 +14,7 @@ namespace Launcher
         {
             Code = MsgCode.Invite;
             if (connectAddress == null)
-                throw new ArgumentNullException("serverAddress");
+                throw new ArgumentNullException("connectAddress");
             ConnectAddress = connectAddress;
             Password = password;
         }

@@ -100,7 +100,7 @@ namespace Launcher.Extensions.ViewModels
                                     new XAttribute("data-type", "ModContainer"),
                                     Td(new XAttribute("data-type", "DisplayName"), extension.DisplayName),
                                     Td(Type(extension)),
-                                    Td(Toop(extension))))));
+                                    Td(Link(extension))))));
         }
 
         private static XElement Type(ExtensionInfo extension)
@@ -118,7 +118,7 @@ namespace Launcher.Extensions.ViewModels
             return new XElement("span", "");
         }
 
-        private static XElement Toop(ExtensionInfo extension)
+        private static XElement Link(ExtensionInfo extension)
         {
             if (extension.Identifier is SteamAddonIdentifier)
             {
@@ -132,10 +132,10 @@ namespace Launcher.Extensions.ViewModels
                 {
                     if (extension.FileSystemObject != null)
                     {
-                        var modCfpPath = Path.Combine(extension.FileSystemObject.FullName, "mod.cpp");
-                        if (File.Exists(modCfpPath))
+                        var modCppPath = Path.Combine(extension.FileSystemObject.FullName, "mod.cpp");
+                        if (File.Exists(modCppPath))
                         {
-                            var action = new Utils.GameData.CppReader().Load(modCfpPath).FirstOrDefault(t => t.Key == "action");
+                            var action = new Utils.GameData.CppReader().Load(modCppPath).FirstOrDefault(t => t.Key == "action");
                             if (!string.IsNullOrWhiteSpace(action.Value))
                             {
                                 actionUrl = action.Value.Trim().Trim('"');

@@ -67,7 +67,7 @@ namespace Launcher.News
                 .OfType<Image>()
                 .ToList();
 
-            var jojolist = GetVisuals(flowDocument)
+            var frameworkElementList = GetVisuals(flowDocument)
                 .OfType<FrameworkElement>()
                 .ToList();
 
@@ -76,7 +76,7 @@ namespace Launcher.News
                 image.MouseWheel += HandleImageOnMouseWheel;
             }
 
-            foreach (var frameworkElement in jojolist)
+            foreach (var frameworkElement in frameworkElementList)
             {
                 frameworkElement.MouseWheel += HandleImageOnMouseWheel;
             }

@@ -308,7 +308,7 @@ namespace Launcher.ViewModels.Servers
 
 						serversTabViewModelParams.SharedRegistry.RegisterMods(entry.Key, ConvertRawModList(srvInfo));
 						Logger.DebugFormat("Server registered: {0} (mods: {1})", entry.Key, string.Join(";", entry.Mods.Select(t=>t.PublishedId)));
-						TraHelper.UpdateModMatch(_gameVersion, entry, localModSets);
+						ModMatchHelper.UpdateModMatch(_gameVersion, entry, localModSets);
 					}
 					catch(Exception e)
 					{

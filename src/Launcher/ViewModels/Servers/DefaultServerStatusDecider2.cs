@@ -4,7 +4,7 @@ namespace Launcher.ViewModels.Servers
 {
     /// <summary>
     /// Decides a server's state from the game version and from how the server's mods matched the local ones
-    /// (ModViewModel.MatchType, set by TraHelper): found with the same data, found with other data, missing, not known.
+    /// (ModViewModel.MatchType, set by ModMatchHelper): found with the same data, found with other data, missing, not known.
     /// </summary>
     public class DefaultServerStatusDecider2 : IServerStatusDecider
     {

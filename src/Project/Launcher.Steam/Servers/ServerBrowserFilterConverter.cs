@@ -8,25 +8,25 @@ namespace Launcher.Steam.Servers
 {
     public class ServerBrowserFilterConverter
     {
-        private static readonly HashSet<FieldData> Ddd;
+        private static readonly HashSet<FieldData> Fields;
 
         static ServerBrowserFilterConverter()
         {
-            Ddd = new HashSet<FieldData>();
+            Fields = new HashSet<FieldData>();
             foreach (var pi in typeof (ServerBrowserFilter).GetProperties(BindingFlags.Instance | BindingFlags.Public))
             {
                 var fieldData = new FieldData();
                 fieldData.FieldName = pi.Name;
                 fieldData.PropertyInfo = pi;
                 fieldData.DefaultValue = fieldData.PropertyInfo.PropertyType.IsValueType ? Activator.CreateInstance(fieldData.PropertyInfo.PropertyType) : null;
-                Ddd.Add(fieldData);
+                Fields.Add(fieldData);
             }
         }
 
         public string ToString(ServerBrowserFilter filter)
         {
             var builder = new StringBuilder();
-            foreach (var fieldData in Ddd)
+            foreach (var fieldData in Fields)
             {
                 var value = fieldData.PropertyInfo.GetValue(filter);
                 if (!Equals(value, fieldData.DefaultValue))

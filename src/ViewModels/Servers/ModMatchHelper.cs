@@ -7,7 +7,7 @@ using Utils.GameData;
 
 namespace Launcher.ViewModels.Servers
 {
-    class TraHelper
+    class ModMatchHelper
     {
         private static readonly log4net.ILog Logger = LoggerUtils.CreateForCurrentClass();
 
