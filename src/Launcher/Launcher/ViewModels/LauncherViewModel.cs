@@ -855,7 +855,7 @@ namespace Launcher.ViewModels {
 
 			if(_pboRegistry != null) {
 				try {
-					string pboRegPath = Path.Combine(_knownPathsService.AppDataFolderPath, "pboCache.nson");
+					string pboRegPath = Path.Combine(_knownPathsService.AppDataFolderPath, "pboCache.json");
 					AtomicFileSave(pboRegPath, _pboRegistry.Save);
 				} catch(Exception ex) {
 					Logger.Error(ex);
@@ -864,7 +864,7 @@ namespace Launcher.ViewModels {
 
 			if(_bisignRegistry != null) {
 				try {
-					string bisignPath = Path.Combine(_knownPathsService.AppDataFolderPath, "bisignCache.nson");
+					string bisignPath = Path.Combine(_knownPathsService.AppDataFolderPath, "bisignCache.json");
 					AtomicFileSave(bisignPath, _bisignRegistry.Save);
 				} catch(Exception ex) {
 					Logger.Error(ex);
@@ -1112,7 +1112,7 @@ namespace Launcher.ViewModels {
 		}
 
 		private void InitializeBisignRegistry() {
-			string bisignPath = Path.Combine(_knownPathsService.AppDataFolderPath, "bisignCache.nson");
+			string bisignPath = Path.Combine(_knownPathsService.AppDataFolderPath, "bisignCache.json");
 			if(File.Exists(bisignPath)) {
 				using(
 					var s = new FileStream(bisignPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
@@ -1121,7 +1121,7 @@ namespace Launcher.ViewModels {
 		}
 
 		private void InitializePboRegistry() {
-			string pboPath = Path.Combine(_knownPathsService.AppDataFolderPath, "pboCache.nson");
+			string pboPath = Path.Combine(_knownPathsService.AppDataFolderPath, "pboCache.json");
 			if(File.Exists(pboPath)) {
 				using(
 					var s = new FileStream(pboPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
