@@ -519,7 +519,7 @@ namespace Launcher.Extensions
 		public IModIntegrityCheckerResult CheckExtensionIntegrity(ExtensionInfo extension)
 		{
 			if (extension == null) { throw new ArgumentNullException("extension"); }
-			IModIntegrityCheckerResult result = ((IModIntegrityChecker)new ModIntegrityChecker()).Check(extension);
+			IModIntegrityCheckerResult result = new ModIntegrityChecker().Check(extension);
 
 			extension.ModCheckResult = result;
 			return result;

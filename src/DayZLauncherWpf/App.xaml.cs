@@ -107,7 +107,7 @@ namespace Launcher
                 Logger.Info("Showing BE EULA and skipping Launcher...");
                 try
                 {
-                    ((IWpfRenderFacade)new RenderFacade()).SetSotwareRenderMode();
+                    new RenderFacade().SetSotwareRenderMode();
                     ShutdownMode = System.Windows.ShutdownMode.OnExplicitShutdown;
                     var beAccepted = BattlEyeEulaHelper.ShowBattlEyeEula(null, false, true);
                     var gameExecutor = new GameExecutor(new GameLocator(new GameLocatorSettingsFactory()));

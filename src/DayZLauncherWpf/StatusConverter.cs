@@ -23,7 +23,7 @@ namespace Launcher
                 var isDone = (bool)values[4];
 
                 return !isDone
-                    ? string.Format(UpdatingText, text, (float)done / (1024f * 1024f), (float)total / (1024f * 1024f), (float)done / (float)total * 100f)
+                    ? string.Format(UpdatingText, text, done / (1024f * 1024f), total / (1024f * 1024f), (float)done / total * 100f)
                     : UpdatedText;
             }
             catch (Exception)

@@ -18,7 +18,7 @@ namespace Launcher
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             if (value is Int32)
-                return (float)((Int32)value) / (float)((Int32)Mode);
+                return (float)((Int32)value) / (Int32)Mode;
 
             if (value is UInt32)
                 return (float)((UInt32)value) / (Int32)Mode;
@@ -27,7 +27,7 @@ namespace Launcher
                 return (float)((UInt64)value) / (Int32)Mode;
 
             if (value is Int64)
-                return (float)((Int64)value) / (float)((Int32)Mode);
+                return (float)((Int64)value) / (Int32)Mode;
 
             return -1;
         }

@@ -24,13 +24,13 @@ namespace Launcher
 
             float size = 0;
             if (value is Int32)
-                size = (float)((Int32)value) / (float)((Int32)Mode);
+                size = (float)((Int32)value) / (Int32)Mode;
             else if (value is UInt32)
                 size = (float)((UInt32)value) / (Int32)Mode;
             else if (value is UInt64)
                 size = (float)((UInt64)value) / (Int32)Mode;
             else if (value is Int64)
-                size = (float)((Int64)value) / (float)((Int32)Mode);
+                size = (float)((Int64)value) / (Int32)Mode;
 
             return String.Format("{0:F1} {1}", size, Mode);
         }

@@ -164,7 +164,7 @@ namespace Launcher.Extensions
 		private void ExtensionInfoOnPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
 		{
 			EventHandleExtensions.Raise(ExtensionPropertyHasChanged, this,
-									 new ExtensionPropertyChangedEventArgs((ExtensionInfo)sender, (string)e.PropertyName));
+									 new ExtensionPropertyChangedEventArgs((ExtensionInfo)sender, e.PropertyName));
 		}
 
 		private void ExtensionInfoOnDependenciesHasChanged(object sender, EventArgs e)

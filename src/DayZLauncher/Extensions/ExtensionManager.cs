@@ -378,7 +378,7 @@ namespace Launcher.Extensions
 			ssi.InSitu = true;
 
 			extension.SetFileSystemObject(junctionPath);
-			extension.FileSystemSpaceRequired = (ulong)(extension.FileSystemObject != null ? FileSystemUtils.GetFileSystemObjectSize(extension.FileSystemObject).GetValueOrDefault() : 0L);
+			extension.FileSystemSpaceRequired = extension.FileSystemObject != null ? FileSystemUtils.GetFileSystemObjectSize(extension.FileSystemObject).GetValueOrDefault() : 0L;
 
 			UpdateInfoFromModCpp(extension, installDirectoryBySteam);
 

@@ -25,7 +25,7 @@ namespace Launcher.Steam
         private readonly IContext _uiContext;
         private readonly IFileSystem _fileSystem;
         private readonly IMediator _mediator;
-        private readonly NotifyingProperty<ISteamDownloadManagerStatus> _viewDownloadNotifyingProperty = N.Create<ISteamDownloadManagerStatus>("CurrentStatus", (ISteamDownloadManagerStatus) null);
+        private readonly NotifyingProperty<ISteamDownloadManagerStatus> _viewDownloadNotifyingProperty = N.Create<ISteamDownloadManagerStatus>("CurrentStatus", null);
         private readonly IDictionary<ulong, DownloadQueueItem> _ugcItems = new ConcurrentDictionary<ulong, DownloadQueueItem>();
 
         public SteamDownloadManager([NotNull] ILauncherSteamFacade steamFacade, [NotNull] IContext uiContext,
@@ -79,7 +79,7 @@ namespace Launcher.Steam
 
         public ISteamDownloadManagerStatus CurrentStatus
         {
-            get { return (ISteamDownloadManagerStatus) GetValue(_viewDownloadNotifyingProperty); }
+            get { return GetValue(_viewDownloadNotifyingProperty); }
             private set { SetValue(_viewDownloadNotifyingProperty, value); }
         }
 

@@ -178,7 +178,6 @@ namespace Launcher.Steam
                 _manager.UgcItems.Where(t => t.Value.Status != DownloadItemStatus.Downloaded).Select(t => t.Value.BytesDownloaded).Aggregate((ulong)0, (a, b) => a + b);
             TotalDownloads = _manager.DownloadQueue.Count() + _manager.UgcItems.Count;
             TotalSize =
-    (ulong)
         (_manager.DownloadQueue.Any()
              ? _manager.DownloadQueue.Select(d => d.BytesTotal).DefaultIfEmpty().Aggregate((s1, s2) => s1 + s2)
              : 0);

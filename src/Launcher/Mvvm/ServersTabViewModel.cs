@@ -107,7 +107,7 @@ namespace Launcher.ViewModels.Servers
 			set { SetValue(CurrentServerCountProperty, value, silent: false); }
 		}
 
-		private readonly NotifyingProperty<ServersFilterViewModel> FilterProperty = N.Create<ServersFilterViewModel>("Filter", (ServersFilterViewModel)null);
+		private readonly NotifyingProperty<ServersFilterViewModel> FilterProperty = N.Create<ServersFilterViewModel>("Filter", null);
 
 		public ServersFilterViewModel Filter
 		{

@@ -432,7 +432,7 @@ namespace Launcher.ViewModels.Servers
 			sr.IsDedicated = serverInfo.GameTags.Dedicated ?? false;
 			sr.RemainingTime = TimeSpan.FromMinutes(serverInfo.GameTags.TimeRemaining ?? 0);
 			sr.AllowedFilePatchingMode = (AllowedFilePatchingMode) (serverInfo.GameTags.AllowedFilePatching ?? 0);
-			sr.PlayersRatio = (float) serverInfo.CurrentPlayers / Math.Max(1, (float) serverInfo.MaxPlayers);
+			sr.PlayersRatio = serverInfo.CurrentPlayers / Math.Max(1, (float) serverInfo.MaxPlayers);
 			
 			sr.IsExpansionTerrainRequired = serverInfo.RequiresExpansionTerrain;
 			sr.IsRequiredExpansionTerrainMissing = sr.IsExpansionTerrainRequired;

@@ -705,7 +705,7 @@ namespace Launcher.ViewModels {
 				var messageBox = new BitnessMismatchMessageBox(checkResults) {
 					Owner = Application.Current.MainWindow
 				};
-				bool? dialogResult = ((Window)messageBox).ShowDialog();
+				bool? dialogResult = messageBox.ShowDialog();
 				if(dialogResult == true) {
 					IsModalOverlayEnabled = false;
 					return messageBox.Resolution;
@@ -787,7 +787,7 @@ namespace Launcher.ViewModels {
 
 		private async Task PlayDayZWithPresetExecuteAsync(PresetViewModel presetViewModel) {
 			if(presetViewModel != null) {
-				((ICommand)PresetsViewModel.ActivatePresetCommand).Execute(presetViewModel);
+				PresetsViewModel.ActivatePresetCommand.Execute(presetViewModel);
 			}
 			var context = new GameParameterProcessorContext {
 				ParameterProvider = (ILegacyGameParametersProvider)Parameters,

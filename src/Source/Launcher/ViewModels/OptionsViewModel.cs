@@ -231,7 +231,7 @@ namespace Launcher.ViewModels
                         newFolderPath,
                         result.Drive.RootDirectory,
                         result.Drive.VolumeLabel,
-                        (float) result.CopyTransfer / 1024f / 1024f,
+                        result.CopyTransfer / 1024f / 1024f,
                         result.Drive.AvailableFreeSpace / 1024f / 1024f);
                     return;
                 }
