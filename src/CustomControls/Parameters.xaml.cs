@@ -156,9 +156,7 @@ namespace CustomControls
 
         public string GetCommandLine()
         {
-            var commandLine = ToString();
-
-            return commandLine;
+            return ToString();
         }
     }
 }

@@ -6,8 +6,7 @@ namespace Launcher
     {
         public static bool ParametersContainsServerParameter(string parameters)
         {
-            DayZStyleCommandLineToArgsParser splittor = new DayZStyleCommandLineToArgsParser();
-            var args = splittor.ParseCommandLine(parameters).ToList();
+            var args = new DayZStyleCommandLineToArgsParser().ParseCommandLine(parameters).ToList();
             return args.Contains(@"-server", System.StringComparer.InvariantCultureIgnoreCase);
         }
     }

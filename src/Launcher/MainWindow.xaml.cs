@@ -227,24 +227,16 @@ namespace Launcher
                         TaskbarItemInfo.ProgressValue = progress;
                         if (eventArgs.PropertyName == "SummaryStatusKind")
                         {
-                            MainProgressBarViewModel.Sta x = _launcherViewModel.MainProgressBarViewModel.SummaryStatusKind;
-
-                            switch (x)
+                            switch (_launcherViewModel.MainProgressBarViewModel.SummaryStatusKind)
                             {
                                 case MainProgressBarViewModel.Sta.Busy:
-                                    var image = (BitmapImage)Resources["BusyIcon"];
-
-                                    TaskbarItemInfo.Overlay = image;
+                                    TaskbarItemInfo.Overlay = (BitmapImage)Resources["BusyIcon"];
                                     break;
                                 case MainProgressBarViewModel.Sta.Corrupted:
-                                    var image2 = (BitmapImage)Resources["CorruptedIcon"];
-
-                                    TaskbarItemInfo.Overlay = image2;
+                                    TaskbarItemInfo.Overlay = (BitmapImage)Resources["CorruptedIcon"];
                                     break;
                                 case MainProgressBarViewModel.Sta.Waiting:
-                                    var image3 = (BitmapImage)Resources["QueuedIcon"];
-
-                                    TaskbarItemInfo.Overlay = image3;
+                                    TaskbarItemInfo.Overlay = (BitmapImage)Resources["QueuedIcon"];
                                     break;
                                 default:
                                     TaskbarItemInfo.Overlay = null;

@@ -661,8 +661,7 @@ namespace Launcher.Extensions
                     try
                     {
                         Logger.DebugFormat(@"Updating data signatures for {0}", extension.Identifier);
-                        ExtensionInfo e = extension;
-                        ModSignatureCalculator.RecalculateSignature(e, false);
+                        ModSignatureCalculator.RecalculateSignature(extension, false);
                         ModSynchronized.Raise(this, new ModSynchronizedArgs(extension));
                     }
                     catch (Exception ex)
@@ -1219,8 +1218,7 @@ namespace Launcher.Extensions
             internal static string GetModJunctionPath(ExtensionInfo extension, string modFolder)
             {
                 var workshopFolder = Path.Combine(modFolder, @"!Workshop");
-                var junctionPath = extension.DisplayName.CombineDirSteamAddonDownloadPath(workshopFolder);
-                return junctionPath;
+                return extension.DisplayName.CombineDirSteamAddonDownloadPath(workshopFolder);
             }
 
             public async Task MoveExtensionDirectoryAsync([NotNull] ExtensionInfo extension)
@@ -1421,8 +1419,7 @@ namespace Launcher.Extensions
         [CanBeNull]
         private ExtensionInfo FindByPreviewFile([NotNull] SteamFileIdentity steamFileIdentity)
         {
-            var collection = _observableExtensionsFromSteam;
-            return collection.FirstOrDefault(
+            return _observableExtensionsFromSteam.FirstOrDefault(
                 a => IsExtensionMatchForPreviewImageFile(a, steamFileIdentity.PublishedId, steamFileIdentity.FileHandle)
                 );
         }

@@ -235,8 +235,7 @@ namespace Launcher.ViewModels.Servers
 				if (IsMonetized) l.Add((string) ApplicationResources["SBS_Label_Monetized"]);
 				if (IsOfficial) l.Add((string) ApplicationResources["SBS_Label_Official"]);
 
-				var r = string.Join(", ", l);
-				return r;
+				return string.Join(", ", l);
 			}
 		}
 		public string ShardId

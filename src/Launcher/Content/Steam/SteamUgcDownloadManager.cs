@@ -431,8 +431,7 @@ namespace Launcher.Steam {
 
         private void OnUgcDownloadProgressChanged(UgcDownloadProgressChangedMessage m) {
             var args = m.Args;
-            var args_progress = args.Progress;
-            MarkAsDownloading(args.PublishedId, args_progress);
+            MarkAsDownloading(args.PublishedId, args.Progress);
         }
 
         private void MarkAsDownloading(ulong publishedId, DownloadProgressWrap progress) {

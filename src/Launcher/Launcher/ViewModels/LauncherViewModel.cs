@@ -2247,9 +2247,7 @@ namespace Launcher.ViewModels {
 								var prepared = _ses.Extensions
 									.Where(CanBeTransfered)
 									.ToList();
-								var transferResult = await helper.TransferStorageFolder(prepared, oldFolder);
-
-								realtransferResult = transferResult;
+								realtransferResult = await helper.TransferStorageFolder(prepared, oldFolder);
 							} catch(Exception ex) {
 								MessageBox.Show(Strings.DirectoryTransfer_UnexpectedFatalError + "\n\n" + ex, "");
 							}
