@@ -85,7 +85,7 @@ namespace Launcher
                 }
 
                 DisableSingleInstance();
-                Current.RestartAndExit(string.Join(" ", e.Args), 101);
+                Current.RestartAndExit(string.Join(" ", e.Args), (int)LauncherExitCodes.InvalidConfigForcedRestart);
             }
 
             var file = new FileInfo(cmdLineArgsSplit[0]);

@@ -256,26 +256,26 @@ namespace Launcher
                 Logger.Fatal(exc);
                 if (exc.HResult == -2147024770)
                 {
-                    WindowsMessageBoxHelper.ShowSystemDialog(MessageBoxTemplates.LoadingFailed_FileNotFoundAssemblyMissing, -105, exc.FileName, Config.PrerequirementsTroubleshootingUrl);
-                    Environment.Exit(-105);
+                    WindowsMessageBoxHelper.ShowSystemDialog(MessageBoxTemplates.LoadingFailed_FileNotFoundAssemblyMissing, (int)LauncherExitCodes.FileLoadErrorUnableLoadAssembly, exc.FileName, Config.PrerequirementsTroubleshootingUrl);
+                    Environment.Exit((int)LauncherExitCodes.FileLoadErrorUnableLoadAssembly);
                 }
                 else
                 {
-                    WindowsMessageBoxHelper.ShowSystemDialog(MessageBoxTemplates.LoadingFailed_FileNotFound, -102, exc.FileName);
-                    Environment.Exit(-102);
+                    WindowsMessageBoxHelper.ShowSystemDialog(MessageBoxTemplates.LoadingFailed_FileNotFound, (int)LauncherExitCodes.FileNotFound, exc.FileName);
+                    Environment.Exit((int)LauncherExitCodes.FileNotFound);
                 }
             }
             catch (FileLoadException exc)
             {
                 Logger.Fatal(exc);
-                WindowsMessageBoxHelper.ShowSystemDialog(MessageBoxTemplates.LoadingFailed_FileLoadException, -104, exc.FileName);
-                Environment.Exit(-104);
+                WindowsMessageBoxHelper.ShowSystemDialog(MessageBoxTemplates.LoadingFailed_FileLoadException, (int)LauncherExitCodes.FileLoadError, exc.FileName);
+                Environment.Exit((int)LauncherExitCodes.FileLoadError);
             }
             catch (Exception exc)
             {
                 Logger.Fatal(exc);
-                WindowsMessageBoxHelper.ShowSystemDialog(MessageBoxTemplates.LoadingFailed_GeneralError, -103);
-                Environment.Exit(-103);
+                WindowsMessageBoxHelper.ShowSystemDialog(MessageBoxTemplates.LoadingFailed_GeneralError, (int)LauncherExitCodes.GeneralError);
+                Environment.Exit((int)LauncherExitCodes.GeneralError);
             }
         }
 
