@@ -929,7 +929,7 @@ namespace Launcher.Extensions
                         Mapper.SetProperties(eidto, ext);
 
                         ext.SetFileSystemObject(eidto.ExtensionPath);
-                        ext.Tag = 1;
+                        ext.Tag = Launcher.Extensions.Models.LauncherAddonTag.SteamWorkshop;
                         ext.CanBeRepaired = true;
                         ext.SetDependencies(eidto.SteamDependencies ?? new ulong[0]);
 

@@ -851,12 +851,12 @@ namespace Launcher.Extensions.ViewModels
         {
             switch (extensionInfo.Tag)
             {
-                case 1:
+                case Launcher.Extensions.Models.LauncherAddonTag.SteamWorkshop:
                     var steam = (SteamStorageInfo) extensionInfo.StorageInfo;
                     ExtensionSource = steam.IsUgcContent ? ExtensionSource.SteamUGC : ExtensionSource.Steam;
                     return;
 
-                case 2:
+                case Launcher.Extensions.Models.LauncherAddonTag.Local:
                 case 3:
                     ExtensionSource = ExtensionSource.Local;
                     return;
