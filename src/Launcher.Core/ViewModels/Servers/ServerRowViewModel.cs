@@ -551,7 +551,7 @@ namespace Launcher.ViewModels.Servers
 			set
 			{
 				SetValue(ref _dlcs, value);
-				DlcString = (int) _dlcs == 0
+				DlcString = _dlcs == Dlcs.None
 					? (ApplicationResources != null ? ApplicationResources["SBS_Label_None"].ToString() : "-")
 					: Dlcs.ToString();
 			}
