@@ -229,13 +229,13 @@ namespace Launcher
                         {
                             switch (_launcherViewModel.MainProgressBarViewModel.SummaryStatusKind)
                             {
-                                case MainProgressBarViewModel.Sta.Busy:
+                                case MainProgressBarViewModel.StatusKind.Busy:
                                     TaskbarItemInfo.Overlay = (BitmapImage)Resources["BusyIcon"];
                                     break;
-                                case MainProgressBarViewModel.Sta.Corrupted:
+                                case MainProgressBarViewModel.StatusKind.Corrupted:
                                     TaskbarItemInfo.Overlay = (BitmapImage)Resources["CorruptedIcon"];
                                     break;
-                                case MainProgressBarViewModel.Sta.Waiting:
+                                case MainProgressBarViewModel.StatusKind.Waiting:
                                     TaskbarItemInfo.Overlay = (BitmapImage)Resources["QueuedIcon"];
                                     break;
                                 default:

@@ -16,7 +16,7 @@ namespace Launcher.ViewModels
 	/// </summary>
 	internal class MainProgressBarViewModel : ViewModel, IMainProgressBarViewModel
 	{
-		public enum Sta
+		public enum StatusKind
 		{
 			Ready,
 			Busy,
@@ -29,7 +29,7 @@ namespace Launcher.ViewModels
 		private readonly ISteamUgcDownloadStatus _downloadStatus;
 		private IProgressBarStatus _status = new StringModStatus("");
 		private double _currentProgress;
-		private Sta _summaryStatusKind;
+		private StatusKind _summaryStatusKind;
 		private bool _isExtensionManagerAttached;
 
 		public MainProgressBarViewModel(LauncherViewModel launcherViewModel, ISteamExtensionStorage steamExtensionStorage, ISteamUgcDownloadStatus downloadStatus)
@@ -51,7 +51,7 @@ namespace Launcher.ViewModels
 			private set { SetValue(ref _currentProgress, value, "CurrentProgress"); }
 		}
 
-		public Sta SummaryStatusKind {
+		public StatusKind SummaryStatusKind {
 			get { return _summaryStatusKind; }
 			private set { SetValue(ref _summaryStatusKind, value, "SummaryStatusKind"); }
 		}
@@ -94,42 +94,42 @@ namespace Launcher.ViewModels
 					.Select(t => t.ModStatus).ToList();
 
 			double progress = 0;
-			Sta kind;
+			StatusKind kind;
 			string text;
 			if (_downloadStatus.IsDownloading)
 			{
-				kind = Sta.Busy;
+				kind = StatusKind.Busy;
 				progress = _downloadStatus.TotalBytes > 0 ? 100.0 * _downloadStatus.DownloadedBytes / _downloadStatus.TotalBytes : 0;
 				text = string.IsNullOrEmpty(_downloadStatus.DisplayName) ? Strings.PBUpdating : string.Format(Strings.PBUpdatingName, _downloadStatus.DisplayName);
 			}
 			else if (mods.Contains(ModStatus.Corrupted))
 			{
-				kind = Sta.Corrupted;
+				kind = StatusKind.Corrupted;
 				text = Strings.ModStatus_Label_Corrupted;
 			}
 			else if (mods.Any(t => t == ModStatus.InstallationQueued || t == ModStatus.UpdateAvailable))
 			{
-				kind = Sta.Waiting;
+				kind = StatusKind.Waiting;
 				text = Strings.PBWaitingForSteamToDownloadMods;
 			}
 			else if (mods.Contains(ModStatus.InstallationQueuedListed))
 			{
-				kind = Sta.Waiting;
+				kind = StatusKind.Waiting;
 				text = Strings.PBWaitingForSteamToDownloadMods_Listed;
 			}
 			else if (mods.Contains(ModStatus.Busy))
 			{
-				kind = Sta.Busy;
+				kind = StatusKind.Busy;
 				text = Strings.PBWorking;
 			}
 			else if (_launcherViewModel.FirstTimeInitInProgress)
 			{
-				kind = Sta.Busy;
+				kind = StatusKind.Busy;
 				text = Strings.PBLoadingData;
 			}
 			else
 			{
-				kind = Sta.Ready;
+				kind = StatusKind.Ready;
 				text = !_launcherViewModel.IsSteamRunning ? Strings.PBSteamClientIsNotRunning
 					: !_launcherViewModel.IsSteamOnline ? Strings.PBSteamClientIsOffline
 					: _steamExtensionStorage.Extensions.Any() ? Strings.PBModsAreUpToDate
