@@ -7,7 +7,7 @@ namespace Launcher.Extensions
 	internal partial class LoadedExtensionManager
 	{
 		/// <summary>
-		/// Snapshot of the load order; cached (with the index of each identifier) until the list changes.
+		/// Snapshot of the load order; cached until the list changes.
 		/// </summary>
 		public IReadOnlyList<IAddonIdentifier> GetLoadedExtensions()
 		{
@@ -20,11 +20,7 @@ namespace Launcher.Extensions
 				_cacheSynchronizationLock.EnterWriteLock();
 				try
 				{
-					var list = _loadedExtensions.ToList();
-					_cacheLoadedListIndexes.Clear();
-					for (int i = 0; i < list.Count; i++)
-						_cacheLoadedListIndexes[list[i]] = i;
-					_cachedLoadedList = list.AsReadOnly();
+					_cachedLoadedList = _loadedExtensions.ToList().AsReadOnly();
 					return _cachedLoadedList;
 				}
 				finally
