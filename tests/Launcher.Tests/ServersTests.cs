@@ -396,6 +396,30 @@ namespace Launcher.Tests
         }
 
         [Fact]
+        public void UnregisteringTheModsOfOneServerLeavesThemOnTheOthers()
+        {
+            // ServerRowViewModel.Create reads WPF resources: the row gets only the key that the registry uses.
+            var registry = new ServerModRegistry(si =>
+            {
+                var row = new ServerRowViewModel(null, null);
+                typeof(ServerRowViewModel).GetProperty("ServerKey").SetValue(row, si.Key);
+                return row;
+            });
+            var cf = new ServerModRegistry.ModHashKey(1559212036, 77);
+            var first = registry.RegisterServer(ServerInfo.FromWrap(3, ServerItem("A", 0xC0000221, 27016)), ServerBrowserTab.Community);
+            var second = registry.RegisterServer(ServerInfo.FromWrap(3, ServerItem("B", 0xC0000222, 27016)), ServerBrowserTab.Community);
+            registry.RegisterMods(first.Key, new[] { cf });
+            registry.RegisterMods(second.Key, new[] { cf });
+
+            registry.UnregisterMods(first.Key, new[] { cf });
+
+            Assert.Empty(first.Mods);
+            Assert.Contains(cf, second.Mods);
+            Assert.Equal(new[] { second }, registry.GetAllServersWithMod(cf));
+            Assert.Equal(new[] { second }, registry.GetAllServersWithModId(cf.PublishedId));
+        }
+
+        [Fact]
         public void JoiningAPasswordedServerHandsAddressPortAndPasswordToTheGame()
         {
             var context = ServersViewModel.CreateJoinContext("localhost", 2302, "secret", true);

@@ -127,19 +127,19 @@ namespace Launcher.ViewModels.Servers {
 
                 _lock.Write(() => {
                     foreach (var mod in mods) {
-                        UnregisterModCore(mod);
+                        UnregisterModCore(server, mod);
                     }
                 });
             });
         }
 
-        private void UnregisterModCore(ModHashKey mod) {
-            foreach (var entry in this._modToServer[mod]) {
-                _servers[entry.Key].RemoveMod(mod);
-            }
-            _modToServer.Remove(mod);
-            _modToServerByHash.Remove(mod.ShortHash);
-            _modToServerById.Remove(mod.PublishedId);
+        private void UnregisterModCore(ServerKey serverKey, ModHashKey mod) {
+            _servers[serverKey].RemoveMod(mod);
+            var regInfo = _servers[serverKey];
+
+            _modToServer[mod].Remove(regInfo);
+            _modToServerByHash[mod.ShortHash].Remove(regInfo);
+            _modToServerById[mod.PublishedId].Remove(regInfo);
         }
     }
 }
