@@ -205,7 +205,7 @@ namespace HTMLConverter
 
         private static bool IsBlock(Node node)
         {
-            return node.Text == null && (BlockTags.Contains(node.Name) || (node.Name == "img") || node.Children.Any(IsBlock));
+            return node.Text == null && (BlockTags.Contains(node.Name) || (node.Name == "img") || node.Children.Any(t => t.Name != "img" && IsBlock(t)));
         }
 
         private static void AddBlocks(XElement container, IEnumerable<Node> nodes)

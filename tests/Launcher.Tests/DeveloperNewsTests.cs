@@ -96,6 +96,17 @@ namespace Launcher.Tests
             Assert.Equal(2, outer.Elements(ns + "ListItem").First().Descendants(ns + "ListItem").Count());
         }
 
+        [Fact]
+        public void AnImageInsideALinkKeepsTheLink()
+        {
+            var xaml = HTMLConverter.HtmlToXamlConverter.ConvertHtmlToXaml("<a href='https://news.example/post/8'><img src='https://news.example/b.png'></a>", true);
+
+            var ns = (System.Xml.Linq.XNamespace)"http://schemas.microsoft.com/winfx/2006/xaml/presentation";
+            var link = System.Xml.Linq.XElement.Parse(xaml).Descendants(ns + "Hyperlink").Single();
+            Assert.Equal("https://news.example/post/8", (string)link.Attribute("NavigateUri"));
+            Assert.Single(link.Descendants(ns + "Image"));
+        }
+
         private class Paths : IKnownPathsService
         {
             public Paths(string appData) { AppDataFolderPath = appData; }
