@@ -298,13 +298,17 @@ namespace Launcher.Controls
         private Storyboard GetFadeInContentAnimation()
         {
             contentScroller.Visibility = Visibility.Visible;
-            return null;
+            var storyboard = new Storyboard();
+            storyboard.Completed += OnAnimationComplete;
+            return storyboard;
         }
 
         private Storyboard GetFadeOutContentAnimation()
         {
             contentScroller.Visibility = Visibility.Hidden;
-            return null;
+            var storyboard = new Storyboard();
+            storyboard.Completed += OnAnimationComplete;
+            return storyboard;
         }
 
         private Storyboard GetSlideNextAnimation()
