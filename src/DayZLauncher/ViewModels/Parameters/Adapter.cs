@@ -10,7 +10,7 @@ namespace Launcher.ViewModels.Parameters
 
         public override object ProvideValue(IServiceProvider serviceProvider)
         {
-            return Activator.CreateInstance(typeof(AppSettingsValueAdapter<>).MakeGenericType(Type), PropertyName);
+            return Activator.CreateInstance(typeof(AppSettingsValueAdapter<>).MakeGenericType(Type), Properties.Settings.Default, PropertyName);
         }
     }
 }
