@@ -134,8 +134,8 @@ namespace Launcher.ViewModels.Servers {
         }
 
         private void UnregisterModCore(ServerKey serverKey, ModHashKey mod) {
-            _servers[serverKey].RemoveMod(mod);
             var regInfo = _servers[serverKey];
+            regInfo.RemoveMod(mod);
 
             _modToServer[mod].Remove(regInfo);
             _modToServerByHash[mod.ShortHash].Remove(regInfo);
